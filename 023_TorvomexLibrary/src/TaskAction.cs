@@ -1,0 +1,7 @@
+namespace Torvomex.Library
+{
+    /// <summary>
+    /// Signature for any job a TimedTask runs: no arguments and no return value.
+    /// </summary>
+    public delegate void TaskAction();
+}
