@@ -1,0 +1,49 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Torvomex.Library;
+
+namespace HEUI180
+{
+	/// <summary>
+	/// Saves the edited plan by handing over to the SaveTestPlan page, which returns to the
+	/// TestPlan page when it is done.
+	/// </summary>
+	public class SaveTestPane : UserControl
+	{
+		public SaveTestPane()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>Regular update</summary>
+		public void RefreshData()
+		{
+			if (Visible)
+			{
+				// Back on the TestPlan page the step's own pane is shown again.
+				((TestPlanPage)Parent.Parent).AllowChangePane = true;
+				BasePage.SetActivePage("SaveTestPlan");
+			}
+		}
+
+		#region Designer
+
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			// 
+			// SaveTestPane
+			// 
+			this.AutoScaleDimensions = new SizeF(6F, 14F);
+			this.AutoScaleMode = AutoScaleMode.Font;
+			this.BackColor = Color.White;
+			this.Name = "SaveTestPane";
+			this.Size = new Size(980, 340);
+			this.ResumeLayout(false);
+		}
+
+		#endregion Designer
+	}
+}
