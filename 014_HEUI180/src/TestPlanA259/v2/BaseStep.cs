@@ -572,6 +572,15 @@ namespace HEUI180.TestPlanA259.v2
 
 
         /// <summary>
+        /// Marks a result passed or failed against its limit. A failed result fails the step.
+        /// </summary>
+        protected void Judge<T>(StepResult<T> result, StepLimit<T> limit)
+        {
+            result.Status = limit.InRange(result.Value) ? TestResultState.Passed : TestResultState.Failed;
+            if (result.Status == TestResultState.Failed) StepStatus = TestResultState.Failed;
+        }
+
+        /// <summary>
         /// Common instance variables - most run time instance variables should be read in each 
         /// concrete instance's own load below, but those common to all are read here.
         /// should really ought to be a copy constructor of the below base items used all over the geenral

@@ -569,6 +569,13 @@ namespace HEUI180.TestPlanA259.v2
                 // machine.
                 Teardown_Coil();
                 m_IsActive = false;
+                // A step that ends in error fails; otherwise its results are judged against their limits.
+                StepStatus = (_workingDataSet.Error == ErrorType.NoError) ? TestResultState.Passed : TestResultState.Failed;
+                for (int i = 0; i < AppDat.NumOfCoils; i++)
+                {
+                    Judge(m_ResultSet[i].MeasuredResistance, m_ResistanceLimit[i]);
+                    Judge(m_ResultSet[i].MeasuredInductance, m_InductanceLimit[i]);
+                }
 
                 if (_workingDataSet.Error != ErrorType.NoError)
                 {

@@ -517,6 +517,12 @@ namespace HEUI180.TestPlanA259.v2
                 // acquisition event can move the state machine after completion.
                 Teardown_Delivery();
                 m_IsActive = false;
+                // A step that ends in error fails; otherwise its results are judged against their limits.
+                StepStatus = (_workingDataSet.Error == ErrorType.NoError) ? TestResultState.Passed : TestResultState.Failed;
+                Judge(m_ResultSet.MeasuredDelivery, m_quantityLimit);
+                Judge(m_ResultSet.MeasuredBackleakFlow, m_backleakFlowLimit);
+                Judge(m_ResultSet.MeasuredResponseTime, m_responseTimeLimit);
+                Judge(m_ResultSet.MeasuredPressure, m_pressureLimit);
 
                 if (_workingDataSet.Error != BaseStep.ErrorType.NoError)
             {

@@ -475,6 +475,8 @@ namespace HEUI180.TestPlanA259.v2
             {
                 Teardown_MDP();
                 m_IsActive = false;
+                // A step that ends in error fails; otherwise its results are judged against their limits.
+                StepStatus = (_workingDataSet.Error == ErrorType.NoError) ? TestResultState.Passed : TestResultState.Failed;
                 if (_workingDataSet.Error != ErrorType.NoError)
                 {
                     bool retVal = false;
@@ -499,6 +501,8 @@ namespace HEUI180.TestPlanA259.v2
                     {
                         m_MDPQuantityMeasured.Value = _workingDataSet.ResultSet[ResultSet.Count - 2].Quantity;
                         m_MDPPulseWidthMeasured.Value = _workingDataSet.ResultSet[ResultSet.Count - 2].PulseWidthdmnd;
+                        Judge(m_MDPPulseWidthMeasured, m_MDPPulseWidthLimit);
+                        Judge(m_MDPQuantityMeasured, m_MDPQuantityLimit);
                     }
                     session.onStepComplete();
                 }

@@ -849,6 +849,8 @@ namespace HEUI180.TestPlanA259.v2
             {
                 Teardown_NOP();
                 m_IsActive = false;
+                // A step that ends in error fails; otherwise its results are judged against their limits.
+                StepStatus = (_workingDataSet.Error == ErrorType.NoError) ? H.TestResultState.Passed : H.TestResultState.Failed;
                 
                 if (_workingDataSet.Error != ErrorType.NoError)
                 {
@@ -878,6 +880,8 @@ namespace HEUI180.TestPlanA259.v2
                     {
                         m_NOPQuantityMeasured.Value = _workingDataSet.ResultSet[ResultSet.Count - 2].Quantity;
                         m_NOPPressureMeasured.Value = _workingDataSet.ResultSet[ResultSet.Count - 2].RailPressure;
+                        Judge(m_NOPPressureMeasured, m_NOPPressureLimit);
+                        Judge(m_NOPQuantityMeasured, m_NOPQuantityLimit);
                     }
 
                     session.onStepComplete();
