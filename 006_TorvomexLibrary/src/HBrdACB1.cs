@@ -663,3 +663,4 @@ namespace Torvomex.Library
 		}
 	}
 }
+namespace Torvomex.QuaneRel.ClsGenFn { }         // For documentation

@@ -651,3 +651,4 @@ namespace Torvomex.Library
         }
     }
 } // namspace
+namespace Torvomex.Library.Maths { }         // For documentation

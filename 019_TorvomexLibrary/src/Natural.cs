@@ -703,3 +703,4 @@ namespace Torvomex.Library {
         #endregion
     }
 }
+namespace Utils { }         // For documentation

@@ -283,3 +283,4 @@ namespace Torvomex.Library
         }
     }
 }
+namespace Torvomex.SIDataTypes { }         // For documentation

@@ -173,3 +173,4 @@ namespace Torvomex.Library.TestControl  {
 	}
 	#endregion
 }
+namespace Torvomex.Library.SIData { }         // For documentation

@@ -852,3 +852,4 @@ namespace Torvomex.Library.TestControl
    }
 
 }
+namespace Torvomex.Library.Generic { }         // For documentation
