@@ -101,7 +101,7 @@ namespace HEUI180
 						// The save path always ends in a "Customer" folder under the manufacturer.
 						// When TPName is null or too short, the name and save path keep their
 						// previous values.
-						this.SavePath = Path.Combine(Path.Combine(ProgEnviron.TestPlanPath + this.dspManuType.Text), "Customer");
+						this.SavePath = Path.Combine(Path.Combine(ProgEnviron.TestPlanPath, this.dspManuType.Text), "Customer");
 
 						this.TestPlan.Text = Path.GetFileNameWithoutExtension(AppDat.TPName); // Don't want the path or extension
 					}
