@@ -9,8 +9,7 @@ namespace Torvomex.Library
 
         public override void Insert(double value)
         {
-            // Slot 1 holds the new value; slot 0 holds the previous result, not the previous raw
-            // input.
+            // Slot 1 holds the new value; slot 0 holds the previous raw input.
             m_DataSet[1] = value;
 
             if (m_Nval == 0)
@@ -23,10 +22,9 @@ namespace Torvomex.Library
             else
                 m_Nval = 2;
 
-            // Averages the new value with the last result, so earlier values keep decaying weight:
-            // inputs 2, 4, 8 give 2, 3, 5.5.
-            m_DataSet[0] = (m_DataSet[0] + m_DataSet[1]) / m_Nval;
-            m_Result = m_DataSet[0];
+            // Averages the new value with the previous one: inputs 2, 4, 8 give 2, 3, 6.
+            m_Result = (m_DataSet[0] + m_DataSet[1]) / m_Nval;
+            m_DataSet[0] = m_DataSet[1];
         }
     }
 }
