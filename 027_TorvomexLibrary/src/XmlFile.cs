@@ -65,6 +65,11 @@ namespace Torvomex.Library
 		protected string m_RootName;
 		protected bool m_IsEncrypted;
 		protected bool m_DefaultUsed;
+		// key of the encrypted variants (Torvomex.Library.Crypto.XmlCfgCrypt etc.)
+		protected Crypto.SecureXmlData.CryptMethod m_method;
+		protected CategoryID m_catID;
+		protected int m_accessID;
+		protected string m_password;
 
 		/// <summary>
 		/// Index 0 ("//") is the absolute prefix that marks a path as already rooted; index 1 ("/")

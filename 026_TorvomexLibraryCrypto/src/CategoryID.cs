@@ -1,0 +1,10 @@
+namespace Torvomex.Library
+{
+	/// <summary>
+	/// Key category of a file encrypted by SecureXmlData.
+	/// </summary>
+	public enum CategoryID
+	{
+		TIMESTORE
+	}
+}
