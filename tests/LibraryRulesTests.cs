@@ -32,17 +32,18 @@ public class LibraryRulesTests
 		try
 		{
 			XmlDatFile xfile = new XmlDatFile(file);
+			xfile.CreateNewDocument("Plan");
 			StatusItem failed = new StatusItem("StepStatus") { Value = TestResultState.Failed };
 			StatusItem passed = new StatusItem("Other") { Value = TestResultState.Pass };
-			failed.Store(xfile, "Plan/Step1/");
-			passed.Store(xfile, "Plan/Step1/");
+			failed.Store(xfile, "Step1/");
+			passed.Store(xfile, "Step1/");
 			xfile.Commit();
 
 			XmlDatFile reread = new XmlDatFile(file);
 			StatusItem back = new StatusItem("StepStatus");
 			StatusItem back2 = new StatusItem("Other");
-			back.Load(reread, "Plan/Step1/");
-			back2.Load(reread, "Plan/Step1/");
+			back.Load(reread, "Step1/");
+			back2.Load(reread, "Step1/");
 			Assert.Equal(TestResultState.Failed, back.Value);
 			Assert.Equal(TestResultState.Passed, back2.Value);
 			Assert.Equal(TestResultState.NotTested, new StatusItem("x").Value);
