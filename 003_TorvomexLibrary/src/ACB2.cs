@@ -521,42 +521,42 @@ namespace Torvomex.Library
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Voltage U = new Voltage();
-                        U.SetValueTo(dResponse, Voltage.Units.V);
+                        U.SetValueTo(dResponse, Voltage.Units.Volts);
                         Injector.Supply = U;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Current I = new Current();
-                        I.SetValueTo(dResponse, Current.Units.A);
+                        I.SetValueTo(dResponse, Current.Units.Amps);
                         Actuator_1.current = I;
                     }
                     
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Voltage U = new Voltage();
-                        U.SetValueTo(dResponse, Voltage.Units.V);
+                        U.SetValueTo(dResponse, Voltage.Units.Volts);
                         Cable.PumpVolts = U;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Voltage U = new Voltage();
-                        U.SetValueTo(dResponse, Voltage.Units.V);
+                        U.SetValueTo(dResponse, Voltage.Units.Volts);
                         Actuator_1.voltage = U;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Current C = new Current();
-                        C.SetValueTo(dResponse, Current.Units.A);
+                        C.SetValueTo(dResponse, Current.Units.Amps);
                         Motor.Current = C;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Temperature T = new Temperature();
-                        T.SetValueTo(dResponse, Temperature.Units.DegC);
+                        T.SetValueTo(dResponse, Temperature.Units.degC);
                         Tank.FuelTemp = T;
                     }
 
@@ -570,48 +570,48 @@ namespace Torvomex.Library
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Voltage U = new Voltage();
-                        U.SetValueTo(dResponse, Voltage.Units.V);
+                        U.SetValueTo(dResponse, Voltage.Units.Volts);
                         Cable.InjVolts = U;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Current I = new Current();
-                        I.SetValueTo(dResponse, Current.Units.A);
+                        I.SetValueTo(dResponse, Current.Units.Amps);
                         VCV.current = I;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Current I = new Current();
-                        I.SetValueTo(dResponse, Current.Units.A);
+                        I.SetValueTo(dResponse, Current.Units.Amps);
                         PCV.current = I;
                     }
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Voltage U = new Voltage();
-                        U.SetValueTo(dResponse, Voltage.Units.V);
+                        U.SetValueTo(dResponse, Voltage.Units.Volts);
                         VCV.voltage = U;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Voltage U = new Voltage();
-                        U.SetValueTo(dResponse, Voltage.Units.V);
+                        U.SetValueTo(dResponse, Voltage.Units.Volts);
                         PCV.voltage = U;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Current I = new Current();
-                        I.SetValueTo(dResponse, Current.Units.A);
+                        I.SetValueTo(dResponse, Current.Units.Amps);
                         Actuator_2.current = I;
                     }
 
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Voltage U = new Voltage();
-                        U.SetValueTo(dResponse, Voltage.Units.V);
+                        U.SetValueTo(dResponse, Voltage.Units.Volts);
                         Actuator_2.voltage = U;
                     }
 
@@ -644,7 +644,7 @@ namespace Torvomex.Library
                     {
                         if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                         {
-                            R.SetValueTo(dResponse, Resistance.Units.Ohms);
+                            R.SetValueTo(dResponse, Resistance.Units.ohms);
                             Injector.SetResistance((uint)i, R);
                         }
                     }
@@ -654,7 +654,7 @@ namespace Torvomex.Library
                     {
                         if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                         {
-                            T1.SetValueTo(dResponse, Time.Units.uS);
+                            T1.SetValueTo(dResponse, Time.Units.MicroSeconds);
                             Injector.SetResponse((uint)i, T1);
                         }
                     }
@@ -682,13 +682,13 @@ namespace Torvomex.Library
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Resistance res = new Resistance();
-                        res.SetValueTo(dResponse, Resistance.Units.Ohms);
+                        res.SetValueTo(dResponse, Resistance.Units.ohms);
                         VCV.Resistance = res;
                     }
                     if (double.TryParse(strs[chanIndex++], _floatNumStyle, _enCulture, out dResponse))
                     {
                         Resistance res = new Resistance();
-                        res.SetValueTo(dResponse, Resistance.Units.Ohms);
+                        res.SetValueTo(dResponse, Resistance.Units.ohms);
                         PCV.Resistance = res;
                     }
 
@@ -906,7 +906,7 @@ namespace Torvomex.Library
                     m_Mode = 0;
                     m_Pressure.SetValueTo(0, Pressure.Units.bar);
                     m_Demand.SetValueTo(0, Pressure.Units.bar);
-                    m_PumpSupply.SetValueTo(12, Voltage.Units.V);
+                    m_PumpSupply.SetValueTo(12, Voltage.Units.Volts);
                 }
             }
             internal ACB2_Limits Limits
@@ -962,7 +962,7 @@ namespace Torvomex.Library
                     {
                         // Sent as whole volts. "####" rounds 12.6 to "13" and writes 0 as an empty
                         // string.
-                        if (m_acb2.TalkToDevice(49, "Pump supply voltage", value.GetValueAs(Voltage.Units.V).ToString("####", _enCulture)))
+                        if (m_acb2.TalkToDevice(49, "Pump supply voltage", value.GetValueAs(Voltage.Units.Volts).ToString("####", _enCulture)))
                             m_PumpSupply = value;
                     }
                 }
@@ -1141,7 +1141,7 @@ namespace Torvomex.Library
                 get{return m_CommsTimeOut;}
                 set
                 {
-                    double Value = value.GetValueAs(Time.Units.ms);
+                    double Value = value.GetValueAs(Time.Units.Milliseconds);
                     // No limit check here. Sent as whole milliseconds.
                     if(m_acb2.TalkToDevice(42,
                                            "Coms Time out",
@@ -1190,7 +1190,7 @@ namespace Torvomex.Library
                     if (m_Limits.CommsWatchDogTmOut.InRange(value))
                     {
                         // The value is taken in ms rounded to 0 places before it is formatted.
-                        double Value = value.GetValueAs(Time.Units.ms, 0);
+                        double Value = value.GetValueAs(Time.Units.Milliseconds, 0);
                         if (m_acb2.TalkToDevice(53,
                                                "Comms Watchdog Timeout",
                                                Value.ToString("####", _enCulture)))
@@ -1258,8 +1258,8 @@ namespace Torvomex.Library
                     // and is not zero.
                     m_Resistance = value.PCVResistance;
                     m_OnPercent = 0;
-                    m_Demand.SetValueTo(0, Current.Units.A);
-                    m_Current.SetValueTo(0, Current.Units.A);
+                    m_Demand.SetValueTo(0, Current.Units.Amps);
+                    m_Current.SetValueTo(0, Current.Units.Amps);
                 }
             }
             internal ACB2_Limits Limits
@@ -1317,7 +1317,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(15, "PCV feedback current", out dResponse))
                     {
-                        m_Current.SetValueTo(dResponse, Current.Units.A);
+                        m_Current.SetValueTo(dResponse, Current.Units.Amps);
                         return true;
                     }
                     return false;
@@ -1331,7 +1331,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(17, "PCV feedback voltage", out dResponse))
                     {
-                        m_Voltage.SetValueTo(dResponse, Voltage.Units.V);
+                        m_Voltage.SetValueTo(dResponse, Voltage.Units.Volts);
                         return true;
                     }
                     return false;
@@ -1345,7 +1345,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(30, "PCV feedback resistance", out dResponse))
                     {
-                        m_Resistance.SetValueTo(dResponse, Resistance.Units.Ohms);
+                        m_Resistance.SetValueTo(dResponse, Resistance.Units.ohms);
                         return true;
                     }
                     return false;
@@ -1373,7 +1373,7 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.Freq.InRange(value))
                     {
-                        if (m_acb2.TalkToDevice(62, "PCV frequency",  value.GetValueAs(Frequency.Units.Hz).ToString("####", _enCulture)))
+                        if (m_acb2.TalkToDevice(62, "PCV frequency",  value.GetValueAs(Frequency.Units.hertz).ToString("####", _enCulture)))
                             m_Frequency = value;
                     }
                 }
@@ -1400,7 +1400,7 @@ namespace Torvomex.Library
                     if (m_Limits.Demand.InRange(value))
                     {
                         // Current in amps with at least one integer digit: 0.25 becomes "0.25".
-                        if (m_acb2.TalkToDevice(66, "PCV current demand", value.GetValueAs(Current.Units.A).ToString("0.###", _enCulture)))
+                        if (m_acb2.TalkToDevice(66, "PCV current demand", value.GetValueAs(Current.Units.Amps).ToString("0.###", _enCulture)))
                             m_Demand = value;
                     }
                 }
@@ -1473,8 +1473,8 @@ namespace Torvomex.Library
                     m_PumpID = value.CableID;
                     // Both cable IDs start from the same default CableID.
                     m_InjID = value.CableID;
-                    m_PumpVolts.SetValueTo(0, Voltage.Units.V);
-                    m_InjVolts.SetValueTo(0, Voltage.Units.V);
+                    m_PumpVolts.SetValueTo(0, Voltage.Units.Volts);
+                    m_InjVolts.SetValueTo(0, Voltage.Units.Volts);
                 }
             }
             internal ACB2_Limits Limits
@@ -1496,7 +1496,7 @@ namespace Torvomex.Library
                     double dResponse = 0;
                     if (m_acb2.TalkToDevice(8, "Pump Cable voltage", out dResponse))
                     {
-                        m_PumpVolts.SetValueTo(dResponse, Voltage.Units.V);
+                        m_PumpVolts.SetValueTo(dResponse, Voltage.Units.Volts);
                         return true;
                     }
                     return false;
@@ -1532,7 +1532,7 @@ namespace Torvomex.Library
                     double dResponse = 0;
                     if (m_acb2.TalkToDevice(13, "Inj Cable voltage", out dResponse))
                     {
-                        m_InjVolts.SetValueTo(dResponse, Voltage.Units.V);
+                        m_InjVolts.SetValueTo(dResponse, Voltage.Units.Volts);
                         return true;
                     }
                     return false;
@@ -1580,7 +1580,7 @@ namespace Torvomex.Library
             {
                 set
                 {
-                    m_FuelTemp.SetValueTo(0, Temperature.Units.DegC);
+                    m_FuelTemp.SetValueTo(0, Temperature.Units.degC);
                 }
             }
             internal ACB2_Limits Limits
@@ -1603,7 +1603,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(11, "Fuel Temperature", out dResponse))
                     {
-                        m_FuelTemp.SetValueTo(dResponse, Temperature.Units.DegC);
+                        m_FuelTemp.SetValueTo(dResponse, Temperature.Units.degC);
                         return true;
                     }
                     return false;
@@ -1786,11 +1786,11 @@ namespace Torvomex.Library
                     // already given out by Response and resistance stay valid.
                     for (int i = 0; i < Response.Length; i++)
                     {
-                        m_Response[i].SetValueTo(0, Time.Units.uS);
+                        m_Response[i].SetValueTo(0, Time.Units.MicroSeconds);
                     }
                     for (int i = 0; i < m_Resistance.Length; i++)
                     {
-                        m_Resistance[i].SetValueTo(0, Resistance.Units.Ohms);
+                        m_Resistance[i].SetValueTo(0, Resistance.Units.ohms);
                     }
                     m_Enable = value.InjEnable;
                     m_InternalTrigger = value.InternalTrigger;
@@ -1894,7 +1894,7 @@ namespace Torvomex.Library
                         {
                             if (strs[i] != null)
                             {
-                                m_Resistance[i].SetValueTo(Convert.ToDouble(strs[i]), Resistance.Units.Ohms);
+                                m_Resistance[i].SetValueTo(Convert.ToDouble(strs[i]), Resistance.Units.ohms);
                                 m_Resistance[i] = FixResistanceForFirmware110(m_Resistance[i]);
                             }
                             else
@@ -1917,7 +1917,7 @@ namespace Torvomex.Library
             {
                 const double FIX_FIRMWARE_BEFORE = 1.1;
                 double fwNumber =  0;
-                Resistance offset = new Resistance(0.15, Resistance.Units.Ohms);
+                Resistance offset = new Resistance(0.15, Resistance.Units.ohms);
                 string strNum = Transforms.ExtractFloat(m_acb2.Board.FirmwareVersion);
                 // Parsed with the current culture, unlike the other fields.
                 if (!Double.TryParse(strNum, out fwNumber))
@@ -1942,7 +1942,7 @@ namespace Torvomex.Library
                             if (strs[i] != null)       // response=  100,200,300,400<CR>
                             {
                                 strs[i] = strs[i].Trim();
-                                m_Response[i].SetValueTo(Convert.ToDouble(strs[i]), Time.Units.uS);
+                                m_Response[i].SetValueTo(Convert.ToDouble(strs[i]), Time.Units.MicroSeconds);
                             }
                             else
                                 return false;
@@ -1973,7 +1973,7 @@ namespace Torvomex.Library
                     double dValue;
                     if (m_acb2.TalkToDevice(6, "Power supply Voltage", out dValue))
                     {
-                        m_Supply.SetValueTo(dValue, Voltage.Units.V);
+                        m_Supply.SetValueTo(dValue, Voltage.Units.Volts);
                         return true;
                     }
                     return false;
@@ -2024,7 +2024,7 @@ namespace Torvomex.Library
                     if (m_Limits.InjSupply.InRange(value))
                     {
                         // Rounded to whole volts before it is sent.
-                        double dValue = value.GetValueAs(Voltage.Units.V, 0);
+                        double dValue = value.GetValueAs(Voltage.Units.Volts, 0);
                         if (m_acb2.TalkToDevice(92, "Injector power supply ", dValue.ToString("##0", _enCulture)))
                             m_InjSupply = value;
                     }
@@ -2109,18 +2109,18 @@ namespace Torvomex.Library
                     m_CurrentGain = value.InjCurrentGainDemand;
                     m_RisingEdge = true;
                     m_InternalTrigger = false;
-                    m_Current.SetValueTo(0, Current.Units.A);
-                    m_Voltage.SetValueTo(0, Voltage.Units.V);
-                    m_Delay.SetValueTo(0, Time.Units.uS);
-                    m_Width.SetValueTo(0, Time.Units.uS);
+                    m_Current.SetValueTo(0, Current.Units.Amps);
+                    m_Voltage.SetValueTo(0, Voltage.Units.Volts);
+                    m_Delay.SetValueTo(0, Time.Units.MicroSeconds);
+                    m_Width.SetValueTo(0, Time.Units.MicroSeconds);
 
                     m_MaxChargeVolts = value.PiezoMaxChargeVolts;
-                    m_ChargeCurrent.SetValueTo(0, Current.Units.A);
-                    m_ChargeTout.SetValueTo(40, Time.Units.uS);
+                    m_ChargeCurrent.SetValueTo(0, Current.Units.Amps);
+                    m_ChargeTout.SetValueTo(40, Time.Units.MicroSeconds);
 
-                    m_PeakCurrent.SetValueTo(0, Current.Units.A);
-                    m_HoldCurrent.SetValueTo(0, Current.Units.A);
-                    m_PeakDuration.SetValueTo(0, Time.Units.uS);
+                    m_PeakCurrent.SetValueTo(0, Current.Units.Amps);
+                    m_HoldCurrent.SetValueTo(0, Current.Units.Amps);
+                    m_PeakDuration.SetValueTo(0, Time.Units.MicroSeconds);
                 }
             }
             internal ACB2_Limits Limits
@@ -2209,7 +2209,7 @@ namespace Torvomex.Library
                         bCommandNumber = 19;
                     if (m_acb2.TalkToDevice(bCommandNumber, "Actuator " + m_Chan.ToString() + " Voltage", out dResponse))
                     {
-                        m_Voltage.SetValueTo(dResponse, Voltage.Units.V);
+                        m_Voltage.SetValueTo(dResponse, Voltage.Units.Volts);
                         return true;
                     }
                     return false;
@@ -2227,7 +2227,7 @@ namespace Torvomex.Library
                         bCommandNumber = 18;
                     if (m_acb2.TalkToDevice(bCommandNumber, "Actuator " + m_Chan.ToString() + " current", out dResponse))
                     {
-                        m_Current.SetValueTo(dResponse, Current.Units.A);
+                        m_Current.SetValueTo(dResponse, Current.Units.Amps);
                         return true;
                     }
                     return false;
@@ -2257,7 +2257,7 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.Delay.InRange(value))
                     {
-                        double dValue = value.GetValueAs(Time.Units.uS);
+                        double dValue = value.GetValueAs(Time.Units.MicroSeconds);
                         if (m_acb2.TalkToDevice(51, "Actuator Trigger Delay", m_Chan.ToString("#") + "," + dValue.ToString("######0",_enCulture)))
                             m_Delay = value;
                     }
@@ -2268,7 +2268,7 @@ namespace Torvomex.Library
                 get { return m_Width; }
                 set
                 {
-                    double dValue = value.GetValueAs(Time.Units.uS);
+                    double dValue = value.GetValueAs(Time.Units.MicroSeconds);
                     // A width of 0 skips the limit check and always sends "chan,0".
                     if (dValue == 0)
                     {
@@ -2291,9 +2291,9 @@ namespace Torvomex.Library
                     if (m_Limits.Period.InRange(value))
                     {
                         // Sent in whole ms. "######" rounds and writes 0 as empty.
-                        double dValue = value.GetValueAs(Time.Units.ms);
-                        m_Frequency.SetValueTo(1.0 / dValue, Frequency.Units.Hz);
-                        m_Speed.SetValueTo(1.0 / dValue, EventRate.Units.Hz);
+                        double dValue = value.GetValueAs(Time.Units.Milliseconds);
+                        m_Frequency.SetValueTo(1.0 / dValue, Frequency.Units.hertz);
+                        m_Speed.SetValueTo(1.0 / dValue, EventRate.Units.ips);
                         if (m_acb2.TalkToDevice(85, "Actuator period", m_Chan.ToString("#") +"," + dValue.ToString("######", _enCulture)))
                             m_Period = value;
                     }
@@ -2306,9 +2306,9 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.InjFrequency.InRange(value))
                     {
-                        double dValue = value.GetValueAs(Frequency.Units.Hz);
-                        m_Period.SetValueTo(1 / dValue, Time.Units.ms);
-                        m_Speed.SetValueTo(dValue, EventRate.Units.Hz);
+                        double dValue = value.GetValueAs(Frequency.Units.hertz);
+                        m_Period.SetValueTo(1 / dValue, Time.Units.Milliseconds);
+                        m_Speed.SetValueTo(dValue, EventRate.Units.ips);
                         if (m_acb2.TalkToDevice(86, "Actuator frequency", m_Chan.ToString("#") + "," + dValue.ToString("##.##",_enCulture)))
                             m_Frequency = value;
                     }
@@ -2322,9 +2322,9 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.InjSpeed.InRange(value))
                     {
-                        double dValue = value.GetValueAs(EventRate.Units.rpm);
-                        m_Period.SetValueTo(1 / dValue, Time.Units.ms); ;
-                        m_Frequency.SetValueTo(1 / dValue, Frequency.Units.Hz);
+                        double dValue = value.GetValueAs(EventRate.Units.ipm);
+                        m_Period.SetValueTo(1 / dValue, Time.Units.Milliseconds); ;
+                        m_Frequency.SetValueTo(1 / dValue, Frequency.Units.hertz);
                         if (m_acb2.TalkToDevice(87, "Actuator speed", m_Chan.ToString("#") + "," + dValue.ToString("####", _enCulture)))
                             m_Speed = value;
                     }
@@ -2377,7 +2377,7 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.MaxChargeVolts.InRange(value))
                     {
-                        double dValue = value.GetValueAs(Voltage.Units.V);
+                        double dValue = value.GetValueAs(Voltage.Units.Volts);
                         if (m_acb2.TalkToDevice(78, "Piezo max charge voltage", m_Chan.ToString("#") + "," + dValue.ToString("##0", _enCulture)))
                             m_MaxChargeVolts = value;
                     }
@@ -2392,7 +2392,7 @@ namespace Torvomex.Library
                     if (m_Limits.ChargeCurrent.InRange(value))
                     {
                         // Taken in amps rounded to 1 place, for example 1.26 becomes "1.3".
-                        double dValue = value.GetValueAs(Current.Units.A, 1);
+                        double dValue = value.GetValueAs(Current.Units.Amps, 1);
                         if (m_acb2.TalkToDevice(79, "Piezo charge current", m_Chan.ToString("#") + "," + dValue.ToString("0.#", _enCulture)))
                             m_ChargeCurrent = value;
                     }
@@ -2406,7 +2406,7 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.ChargeTout.InRange(value))
                     {
-                        double dValue = value.GetValueAs(Time.Units.uS);
+                        double dValue = value.GetValueAs(Time.Units.MicroSeconds);
                         if (m_acb2.TalkToDevice(80, "Piezo charge timeout", m_Chan.ToString("#") + "," + dValue.ToString("###", _enCulture)))
                             m_ChargeTout = value;
                     }
@@ -2418,7 +2418,7 @@ namespace Torvomex.Library
                 set
                 {
                     if (PeakCurrentLimit.InRange(value))
-                        if (m_acb2.TalkToDevice(81, "coil Peak current", m_Chan.ToString("#") + "," + value.GetValueAs(Current.Units.A).ToString("#0.#", _enCulture)))
+                        if (m_acb2.TalkToDevice(81, "coil Peak current", m_Chan.ToString("#") + "," + value.GetValueAs(Current.Units.Amps).ToString("#0.#", _enCulture)))
                             m_PeakCurrent = value;
                 }
             }
@@ -2429,7 +2429,7 @@ namespace Torvomex.Library
                 set
                 {
                     if (HoldCurrentLimit.InRange(value))
-                        if (m_acb2.TalkToDevice(82, "coil Hold current", m_Chan.ToString("#") + "," + value.GetValueAs(Current.Units.A).ToString("#0.#", _enCulture)))
+                        if (m_acb2.TalkToDevice(82, "coil Hold current", m_Chan.ToString("#") + "," + value.GetValueAs(Current.Units.Amps).ToString("#0.#", _enCulture)))
                             m_HoldCurrent = value;
                 }
             }
@@ -2440,7 +2440,7 @@ namespace Torvomex.Library
                 set
                 {
                     if (PeakDurationLimit.InRange(value))
-                        if (m_acb2.TalkToDevice(83, "coil peak duration", m_Chan.ToString("#") + "," + value.GetValueAs(Time.Units.uS).ToString("###0", _enCulture)))
+                        if (m_acb2.TalkToDevice(83, "coil peak duration", m_Chan.ToString("#") + "," + value.GetValueAs(Time.Units.MicroSeconds).ToString("###0", _enCulture)))
                             m_PeakDuration = value;
                 }
             }
@@ -2941,7 +2941,7 @@ namespace Torvomex.Library
             public bool WrtDigitalOutPWMFreq()
             {
                 // Frequency in Hz at 0 decimals, followed by a comma.
-                string sCommand = string.Format("{0},", m_Dig2_PWMFreq.GetValueAs(Frequency.Units.Hz, 0));
+                string sCommand = string.Format("{0},", m_Dig2_PWMFreq.GetValueAs(Frequency.Units.hertz, 0));
 
                 if (m_acb2.TalkToDevice(95, "Digital output-2 PWMFreq", sCommand))
                     return true;
@@ -3039,7 +3039,7 @@ namespace Torvomex.Library
                 set
                 {
                     m_MaxCurrent = value.MaxMotorCurrent;
-                    m_Current.SetValueTo(0, Current.Units.A);
+                    m_Current.SetValueTo(0, Current.Units.Amps);
                 }
             }
             internal ACB2_Limits Limits
@@ -3060,7 +3060,7 @@ namespace Torvomex.Library
                 set 
                 {
                     // Amps with one decimal: 12.34 becomes "12.3".
-                    if (m_acb2.TalkToDevice(76, "Max. motor current", value.GetValueAs(Current.Units.A).ToString("#0.#", _enCulture)))
+                    if (m_acb2.TalkToDevice(76, "Max. motor current", value.GetValueAs(Current.Units.Amps).ToString("#0.#", _enCulture)))
                         m_MaxCurrent = value;
                 }
             }
@@ -3076,7 +3076,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(10, "Motor current", out dResponse))
                     {
-                        m_Current.SetValueTo(dResponse, Current.Units.A);
+                        m_Current.SetValueTo(dResponse, Current.Units.Amps);
                         return true;
                     }
                     return false;
@@ -3142,8 +3142,8 @@ namespace Torvomex.Library
                     m_MinCurrent = value.VCVMinCurrent;
                     m_Resistance = value.VCVResistance;
                     m_OnPercent = 0;
-                    m_Demand.SetValueTo(0, Current.Units.A);
-                    m_Current.SetValueTo(0, Current.Units.A);
+                    m_Demand.SetValueTo(0, Current.Units.Amps);
+                    m_Current.SetValueTo(0, Current.Units.Amps);
                 }
             }
             internal ACB2_Limits Limits
@@ -3205,7 +3205,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(14, "VCV feedback current", out dResponse))
                     {
-                        m_Current.SetValueTo(dResponse, Current.Units.A);
+                        m_Current.SetValueTo(dResponse, Current.Units.Amps);
                         return true;
                     }
                     return false;
@@ -3219,7 +3219,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(16, "VCV feedback voltage", out dResponse))
                     {
-                        m_Voltage.SetValueTo(dResponse, Voltage.Units.V);
+                        m_Voltage.SetValueTo(dResponse, Voltage.Units.Volts);
                         return true;
                     }
                     return false;
@@ -3232,7 +3232,7 @@ namespace Torvomex.Library
                     double dResponse;
                     if (m_acb2.TalkToDevice(29, "VCV feedback resistance", out dResponse))
                     {
-                        m_Resistance.SetValueTo(dResponse, Resistance.Units.Ohms);
+                        m_Resistance.SetValueTo(dResponse, Resistance.Units.ohms);
                         return true;
                     }
                     return false;
@@ -3247,7 +3247,7 @@ namespace Torvomex.Library
                     {
                         // Sent as whole amps. "####" writes values below 0.5 A as an empty
                         // payload.
-                        if (m_acb2.TalkToDevice(47, "Lock VCV to input", value.GetValueAs(Current.Units.A).ToString("####", _enCulture)))
+                        if (m_acb2.TalkToDevice(47, "Lock VCV to input", value.GetValueAs(Current.Units.Amps).ToString("####", _enCulture)))
                             m_MinCurrent = value;
                     }
                 }
@@ -3271,7 +3271,7 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.Freq.InRange(value))
                     {
-                        if (m_acb2.TalkToDevice(61, "VCV frequency", value.GetValueAs(Frequency.Units.Hz).ToString("####", _enCulture)))
+                        if (m_acb2.TalkToDevice(61, "VCV frequency", value.GetValueAs(Frequency.Units.hertz).ToString("####", _enCulture)))
                             m_Frequency = value;
                     }
                 }
@@ -3296,7 +3296,7 @@ namespace Torvomex.Library
                 {
                     if (m_Limits.Demand.InRange(value))
                     {
-                        if (m_acb2.TalkToDevice(65, "VCV current demand", value.GetValueAs(Current.Units.A).ToString("0.###", _enCulture)))
+                        if (m_acb2.TalkToDevice(65, "VCV current demand", value.GetValueAs(Current.Units.Amps).ToString("0.###", _enCulture)))
                             m_Demand = value;
                     }
                 }

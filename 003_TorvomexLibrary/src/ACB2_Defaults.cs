@@ -461,7 +461,7 @@ namespace Torvomex.Library
             _FirmwareID = "?ACB2";
             _FirmwareVersion = "1.01";
             // 20 ms lies inside the 1..255 ms limits.
-            _CommsTimeOut = new Time(20.0, Time.Units.t_ms);
+            _CommsTimeOut = new Time(20.0, Time.Units.Milliseconds);
             _CableID = 1;
             // A zero duty keeps the digital output 2 PWM off at startup.
             _Dig2_PWM = 0.0;
@@ -469,9 +469,9 @@ namespace Torvomex.Library
             _VCVPressLockedTo = 8;
             _PCVPressLockedTo = 8;
             // 0.3 A lies inside the 0..3 A limits.
-            _VCVMinCurrent = new Current(0.300, Current.Units.i_Amp);
-            _VCVFrequency = new Frequency(1000, Frequency.Units.f_Hz);
-            _PCVFrequency = new Frequency(1000, Frequency.Units.f_Hz);
+            _VCVMinCurrent = new Current(0.300, Current.Units.Amps);
+            _VCVFrequency = new Frequency(1000, Frequency.Units.hertz);
+            _PCVFrequency = new Frequency(1000, Frequency.Units.hertz);
             _VCVPTerm = 0.100;
             _VCVITerm = 0.400;
             _VCVDTerm = 0.0;
@@ -479,10 +479,10 @@ namespace Torvomex.Library
             _PCVITerm = 0.150;
             _PCVDTerm = 0.000;
             // Both resistances start at zero ohms.
-            _VCVResistance = new Resistance(0.0, Resistance.Units.r_ohm);
-            _PCVResistance = new Resistance(0.0, Resistance.Units.r_ohm);
+            _VCVResistance = new Resistance(0.0, Resistance.Units.ohms);
+            _PCVResistance = new Resistance(0.0, Resistance.Units.ohms);
             // The injector drive supply starts at 0 V, the lower limit.
-            _InjPowerSupply = new Voltage(0.0, Voltage.Units.v_Volt);
+            _InjPowerSupply = new Voltage(0.0, Voltage.Units.Volts);
             // Selection, enable and trigger all start at zero or off, so nothing is triggered from
             // the defaults.
             _CycleCount = 0;
@@ -491,27 +491,27 @@ namespace Torvomex.Library
             _InternalTrigger = false;
             // A load of zero is the lower limit of the 0..40 range.
             _Load = 0.0;
-            _SpeedFeedBack = new Speed(0.0, Speed.Units.spd_rpm);
+            _SpeedFeedBack = new Speed(0.0, Speed.Units.rpm);
             // 12.5 A lies below the 15 A limit.
-            _MaxMotorCurrent = new Current(12.5, Current.Units.i_Amp);
+            _MaxMotorCurrent = new Current(12.5, Current.Units.Amps);
             // 160 V lies below the 192 V limit.
-            _PiezoMaxChargeVolts = new Voltage(160.00, Voltage.Units.v_Volt);
+            _PiezoMaxChargeVolts = new Voltage(160.00, Voltage.Units.Volts);
 
-            _InjTriggerDelay = new Time(0.0, Time.Units.t_us);
+            _InjTriggerDelay = new Time(0.0, Time.Units.MicroSeconds);
             // 500000 microseconds is 0.5 s, which is the period of the 2 Hz frequency on the next
             // line.
-            _InjCyclePeriod = new Time(500000, Time.Units.t_us);
+            _InjCyclePeriod = new Time(500000, Time.Units.MicroSeconds);
             // 2 Hz is the lowest frequency the limits allow.
-            _InjCycleFreq = new Frequency(2, Frequency.Units.f_Hz);
+            _InjCycleFreq = new Frequency(2, Frequency.Units.hertz);
             // 180 rpm is 3 events per second. This lies inside the 120..3000 rpm limits.
-            _InjSpeed = new EventRate(180, EventRate.Units.r_rpm);
+            _InjSpeed = new EventRate(180, EventRate.Units.ipm);
             // A gain of 1.00 is the midpoint of the 0.80..1.20 limits.
             _InjCurrentGainDemand = 1.00;
             // A slope of 1.0 is the midpoint of the 0.8..1.2 limits.
             _RailPressSlope = 1.0;
-            _Dig2_PWMFreq = new Frequency(1000, Frequency.Units.f_Hz);
+            _Dig2_PWMFreq = new Frequency(1000, Frequency.Units.hertz);
             // A watchdog time of zero is the lower limit of the 0..3600 ms range.
-            _CommsWatchDogTmOut = new Time(0.0, Time.Units.t_ms);
+            _CommsWatchDogTmOut = new Time(0.0, Time.Units.Milliseconds);
         }
     }
 }

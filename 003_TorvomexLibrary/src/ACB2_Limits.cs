@@ -673,30 +673,30 @@ namespace Torvomex.Library
         public ACB2_Limits_101() : base()
         {
             // Bounds of 1..255 ms. The upper value is the largest that fits in one unsigned byte.
-            this._CommsTimeOut = new SIBounds<Time>(new Time(255.0, Time.Units.t_ms), new Time(1.0, Time.Units.t_ms));
+            this._CommsTimeOut = new SIBounds<Time>(new Time(255.0, Time.Units.Milliseconds), new Time(1.0, Time.Units.Milliseconds));
             // Duty bounds in percent, on a 0..100 scale. They are not a 0.0..1.0 fraction.
             this._Dig2_PWM = new SIBounds<double>(100.0, 0.0);
             // Valve and pressure lock selections share the range 0..10. The shipped default of 8
             // lies inside it.
             this._VCVPressLockedTo = new SIBounds<uint>(10, 0);
             this._PCVPressLockedTo = new SIBounds<uint>(10, 0);
-            this._VCVMinCurrent = new SIBounds<Current>(new Current(3.0, Current.Units.i_Amp), new Current(0.0, Current.Units.i_Amp));
+            this._VCVMinCurrent = new SIBounds<Current>(new Current(3.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
             // This is an enumerated mode index with values 0..3. It is not a measured quantity.
             this._DigitalInLatchMode = new SIBounds<uint>(3, 0);
             // This is an enumerated pump control mode index with values 0..6.
             this._CRPumpControlMode = new SIBounds<uint>(6, 0);
             // Both valve PWM frequencies are bounded to 50..2000 Hz. The defaults of 1000 Hz sit
             // inside.
-            this._VCVFrequency = new SIBounds<Frequency>(new Frequency(2000.0, Frequency.Units.f_Hz), new Frequency(50.0, Frequency.Units.f_Hz));
-            this._PCVFrequency = new SIBounds<Frequency>(new Frequency(2000.0, Frequency.Units.f_Hz), new Frequency(50.0, Frequency.Units.f_Hz));
+            this._VCVFrequency = new SIBounds<Frequency>(new Frequency(2000.0, Frequency.Units.hertz), new Frequency(50.0, Frequency.Units.hertz));
+            this._PCVFrequency = new SIBounds<Frequency>(new Frequency(2000.0, Frequency.Units.hertz), new Frequency(50.0, Frequency.Units.hertz));
             // On-time is capped at 95%, so a demand can never set the output fully on at 100%.
             this._VCVOnPercent = new SIBounds<double>(95.0, 0.0);
             this._PCVOnPercent = new SIBounds<double>(95.0, 0.0);
             // Current demands are bounded to 0..3 A, the same as the minimum current bound.
-            this._VCVCurrentDemand = new SIBounds<Current>(new Current(3.0, Current.Units.i_Amp), new Current(0.0, Current.Units.i_Amp));
-            this._PCVCurrentDemand = new SIBounds<Current>(new Current(3.0, Current.Units.i_Amp), new Current(0.0, Current.Units.i_Amp));
+            this._VCVCurrentDemand = new SIBounds<Current>(new Current(3.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
+            this._PCVCurrentDemand = new SIBounds<Current>(new Current(3.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
             // Pressure bounds in bar, from 0 to 2200.
-            this._RailPressDemand = new SIBounds<Pressure>(new Pressure(2200.0, Pressure.Units.p_Bar), new Pressure(0.0, Pressure.Units.p_Bar));
+            this._RailPressDemand = new SIBounds<Pressure>(new Pressure(2200.0, Pressure.Units.bar), new Pressure(0.0, Pressure.Units.bar));
             // All six control loop gains share 0..100. The defaults, such as 0.1 and 0.4, lie near
             // the bottom of that range.
             this._VCVPTerm = new SIBounds<double>(100.0, 0.0);
@@ -709,33 +709,33 @@ namespace Torvomex.Library
             // of 0 lies inside the range.
             this._Load = new SIBounds<double>(40.0, 0.0);
             // Speed bounds of 0..4000 rpm.
-            this._SpeedFeedBack = new SIBounds<Speed>(new Speed(4000, Speed.Units.spd_rpm), new Speed(0, Speed.Units.spd_rpm));
+            this._SpeedFeedBack = new SIBounds<Speed>(new Speed(4000, Speed.Units.rpm), new Speed(0, Speed.Units.rpm));
             // Motor current bounds of 0..15 A. The default of 12.5 A lies below the upper bound.
-            this._MaxMotorCurrent = new SIBounds<Current>(new Current(15.0, Current.Units.i_Amp), new Current(0.0, Current.Units.i_Amp));
+            this._MaxMotorCurrent = new SIBounds<Current>(new Current(15.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
             // The upper bound of 65535 is the largest 16-bit unsigned value. It matches the 0xFFFF
             // cycle count noted in the defaults.
             this._InjCycles = new SIBounds<uint>(65535, 0);
             // Piezo charge bounds of 0..192 V. The default of 160 V lies inside.
-            this._PiezoMaxChargeVolts = new SIBounds<Voltage>(new Voltage(192.0, Voltage.Units.v_Volt), new Voltage(0.0, Voltage.Units.v_Volt));
-            this._PiezoChargeCurrent = new SIBounds<Current>(new Current(25.0, Current.Units.i_Amp), new Current(0.0, Current.Units.i_Amp));
+            this._PiezoMaxChargeVolts = new SIBounds<Voltage>(new Voltage(192.0, Voltage.Units.Volts), new Voltage(0.0, Voltage.Units.Volts));
+            this._PiezoChargeCurrent = new SIBounds<Current>(new Current(25.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
             // A charge timeout of 40..500 microseconds. Zero is not allowed.
-            this._PiezoChargeTout = new SIBounds<Time>(new Time(500.0, Time.Units.t_us), new Time(40.0, Time.Units.t_us));
-            this._CoilPeakCurrent = new SIBounds<Current>(new Current(25.0, Current.Units.i_Amp), new Current(0.0, Current.Units.i_Amp));
-            this._CoilHoldCurrent = new SIBounds<Current>(new Current(25.0, Current.Units.i_Amp), new Current(0.0, Current.Units.i_Amp));
+            this._PiezoChargeTout = new SIBounds<Time>(new Time(500.0, Time.Units.MicroSeconds), new Time(40.0, Time.Units.MicroSeconds));
+            this._CoilPeakCurrent = new SIBounds<Current>(new Current(25.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
+            this._CoilHoldCurrent = new SIBounds<Current>(new Current(25.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
             // Peak duration bounds of 0..2000 microseconds, which is up to 2 ms.
-            this._CoilPeakDuration = new SIBounds<Time>(new Time(2000.0, Time.Units.t_us), new Time(0.0, Time.Units.t_us));
+            this._CoilPeakDuration = new SIBounds<Time>(new Time(2000.0, Time.Units.MicroSeconds), new Time(0.0, Time.Units.MicroSeconds));
             // At least one event must be selected, and at most five. Zero is not allowed.
             this._InjNumEvents = new SIBounds<uint>(5, 1);
             // The delay upper bound of 1000000 microseconds equals one second.
-            this._InjDelay = new SIBounds<Time>(new Time(1000000.0, Time.Units.t_us), new Time(0.0, Time.Units.t_us));
+            this._InjDelay = new SIBounds<Time>(new Time(1000000.0, Time.Units.MicroSeconds), new Time(0.0, Time.Units.MicroSeconds));
             // Width bounds of 100 microseconds to 22 ms.
-            this._InjWidth = new SIBounds<Time>(new Time(22000.0, Time.Units.t_us), new Time(100.0, Time.Units.t_us));
-            this._InjCyclePeriod = new SIBounds<Time>(new Time(50000.0, Time.Units.t_us), new Time(200000.0, Time.Units.t_us));
+            this._InjWidth = new SIBounds<Time>(new Time(22000.0, Time.Units.MicroSeconds), new Time(100.0, Time.Units.MicroSeconds));
+            this._InjCyclePeriod = new SIBounds<Time>(new Time(50000.0, Time.Units.MicroSeconds), new Time(200000.0, Time.Units.MicroSeconds));
             // 2..50 Hz is the same rate range as the 120..3000 rpm speed bounds below. For
             // example, 2 Hz × 60 = 120 per minute and 50 Hz × 60 = 3000 per minute.
-            this._InjCycleFreq = new SIBounds<Frequency>(new Frequency(50.0, Frequency.Units.f_Hz), new Frequency(2.0, Frequency.Units.f_Hz));
+            this._InjCycleFreq = new SIBounds<Frequency>(new Frequency(50.0, Frequency.Units.hertz), new Frequency(2.0, Frequency.Units.hertz));
             // Event rate bounds in rpm, matching the 2..50 Hz frequency bounds above.
-            this._InjSpeed = new SIBounds<EventRate>(new EventRate(3000.0, EventRate.Units.r_rpm), new EventRate(120.0, EventRate.Units.r_rpm));
+            this._InjSpeed = new SIBounds<EventRate>(new EventRate(3000.0, EventRate.Units.ipm), new EventRate(120.0, EventRate.Units.ipm));
             // The selection and response-start indices both range 0..4.
             this._SelectLimits = new SIBounds<uint>(4, 0);
             // Enable event index 0 or 1 chooses between the two enable events.
@@ -746,17 +746,17 @@ namespace Torvomex.Library
             // Analogue input index 0 or 1.
             this._AnalogueInFeedback = new SIBounds<uint>(1, 0);
             // Injector drive supply bounds of 0..185 V.
-            this._InjPSUVoltage = new SIBounds<Voltage>(new Voltage(185.0, Voltage.Units.v_Volt), new Voltage(0.0, Voltage.Units.v_Volt));
+            this._InjPSUVoltage = new SIBounds<Voltage>(new Voltage(185.0, Voltage.Units.Volts), new Voltage(0.0, Voltage.Units.Volts));
             // Pump supply bounds of 12..24 V. Zero lies outside this range.
-            this._PumpSupplyVoltage = new SIBounds<Voltage>(new Voltage(24.0, Voltage.Units.v_Volt), new Voltage(12.0, Voltage.Units.v_Volt));
+            this._PumpSupplyVoltage = new SIBounds<Voltage>(new Voltage(24.0, Voltage.Units.Volts), new Voltage(12.0, Voltage.Units.Volts));
             // A slope of 0.8..1.2 allows ±20% around the default of 1.0.
             this._RailPressSlope = new SIBounds<double>(1.2, 0.8);
             // The offset may be negative, with bounds of -100..+100 bar.
-            this._RailPressOffset = new SIBounds<Pressure>(new Pressure(100.0, Pressure.Units.p_Bar), new Pressure(-100.0, Pressure.Units.p_Bar));
+            this._RailPressOffset = new SIBounds<Pressure>(new Pressure(100.0, Pressure.Units.bar), new Pressure(-100.0, Pressure.Units.bar));
             // PWM clock bounds of 1 Hz to 20 kHz. The default of 1000 Hz lies inside.
-            this._Dig2_PWMFreq = new SIBounds<Frequency>(new Frequency(20000, Frequency.Units.f_Hz), new Frequency(1, Frequency.Units.f_Hz));
+            this._Dig2_PWMFreq = new SIBounds<Frequency>(new Frequency(20000, Frequency.Units.hertz), new Frequency(1, Frequency.Units.hertz));
             // Watchdog bounds of 0..3600 ms. The default of 0 lies at the lower bound.
-            this._CommsWatchDogTmOut = new SIBounds<Time>(new Time(3600.0, Time.Units.t_ms), new Time(0.0, Time.Units.t_ms));
+            this._CommsWatchDogTmOut = new SIBounds<Time>(new Time(3600.0, Time.Units.Milliseconds), new Time(0.0, Time.Units.Milliseconds));
         }
     }
 }

@@ -314,13 +314,13 @@ namespace Torvomex.Library
                     if (double.TryParse(strElements[RxIdx++], out Amps))                    // Actual tank fuel temperature value
                     {
                         Temperature x = new Temperature();
-                        x.SetValueTo(Amps, Temperature.Units.Celsius);
+                        x.SetValueTo(Amps, Temperature.Units.degC);
                         Tank.FuelTemp = x;                                                 // load the value into the associated object property
                     }
                     if (double.TryParse(strElements[RxIdx++], out Amps))                    // Actual rail pressure value
                     {
                         Pressure x = new Pressure();
-                        x.SetValueTo(Amps, Pressure.Units.Bar);
+                        x.SetValueTo(Amps, Pressure.Units.bar);
                         Rail.RailPress = x;                                                 // load the value into the associated object property
                     }
                     if (double.TryParse(strElements[RxIdx++], out Amps))                    // Actual cable voltage value
@@ -352,7 +352,7 @@ namespace Torvomex.Library
                     {
                         if (double.TryParse(strElements[RxIdx++], out Amps))
                         {
-                            Resistance y = new Resistance(); y.SetValueTo(Amps, Resistance.Units.Ohms);
+                            Resistance y = new Resistance(); y.SetValueTo(Amps, Resistance.Units.ohms);
                             r = y;
                             Injector.SetResistance(Idx, r);                                 // load the value into the associated object
                         }
@@ -360,9 +360,9 @@ namespace Torvomex.Library
                     if (double.TryParse(strElements[RxIdx++], out Amps))                    // Actual Solenoid response time
                     {
                         Time x = new Time();
-                        x.SetValueTo(Amps, Time.Units.Micros);
+                        x.SetValueTo(Amps, Time.Units.MicroSeconds);
                         Injector.Response = x;
-                        Injector.Response.SetValueTo(Amps, Time.Units.Micros);              // load the value into the associated object property
+                        Injector.Response.SetValueTo(Amps, Time.Units.MicroSeconds);              // load the value into the associated object property
                     }
                     // Idx is reused here as the parse target, after the resistance loop no longer
                     // needs it.
@@ -1033,9 +1033,9 @@ namespace Torvomex.Library
                     // never writes into a shared instance.
                     for (int Idx = 0; Idx < m_Resistance.Length; Idx++)
                     {
-                        m_Resistance[Idx] = new Resistance(0, Resistance.Units.Ohms);
+                        m_Resistance[Idx] = new Resistance(0, Resistance.Units.ohms);
                     }
-                    m_Response = new Time(0, Time.Units.Micros);
+                    m_Response = new Time(0, Time.Units.MicroSeconds);
                     m_Select = 0;
                     m_Enable = 0;
 
@@ -1340,7 +1340,7 @@ namespace Torvomex.Library
                                 val0 = 0;
                                 Success = false;
                             }
-                            m_Resistance[Idx].SetValueTo(val0, Resistance.Units.Ohms);
+                            m_Resistance[Idx].SetValueTo(val0, Resistance.Units.ohms);
                         }
                         else
                         {
@@ -1379,7 +1379,7 @@ namespace Torvomex.Library
                 double val0;
                 if (m_acb1.TalkToDevice(17, "Response time", out val0) == true)
                 {
-                    m_Response.SetValueTo(val0, Time.Units.Micros);                         // convert to uSec
+                    m_Response.SetValueTo(val0, Time.Units.MicroSeconds);                         // convert to uSec
                     return true;
                 }
                 return false;
@@ -1494,7 +1494,7 @@ namespace Torvomex.Library
                     {
                         // Each event adds "event,delay,width," in microseconds. Events 1..2 give
                         // "1,d1,w1,2,d2,w2,".
-                        TxPayload += string.Format("{0},{1},{2},", Event, m_TempDelay[Event - 1].GetValueAs(Time.Units.Micros), m_TempWidth[Event - 1].GetValueAs(Time.Units.Micros));
+                        TxPayload += string.Format("{0},{1},{2},", Event, m_TempDelay[Event - 1].GetValueAs(Time.Units.MicroSeconds), m_TempWidth[Event - 1].GetValueAs(Time.Units.MicroSeconds));
                     }
                     if (m_acb1.TalkToDevice(84, "Event data", TxPayload) == true)
                     {
@@ -1523,7 +1523,7 @@ namespace Torvomex.Library
                     {
                         // This reads the live values, not the staged ones, and returns null when
                         // the range is rejected.
-                        TxPayload += string.Format("{0},{1},{2},", Event, m_Delay[Event - 1].GetValueAs(Time.Units.Micros), m_Width[Event - 1].GetValueAs(Time.Units.Micros));
+                        TxPayload += string.Format("{0},{1},{2},", Event, m_Delay[Event - 1].GetValueAs(Time.Units.MicroSeconds), m_Width[Event - 1].GetValueAs(Time.Units.MicroSeconds));
                     }
                 }
                 return TxPayload;
@@ -1538,7 +1538,7 @@ namespace Torvomex.Library
                 get { return m_Period; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Time.Units.Micros);
+                    double SendValue = value.GetValueAs(Time.Units.MicroSeconds);
                     m_Period = value;
                 }
             }
@@ -1551,7 +1551,7 @@ namespace Torvomex.Library
                 get { return m_Frequency; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Frequency.Units.Hertz);
+                    double SendValue = value.GetValueAs(Frequency.Units.hertz);
                     // "##.##" rounds to two decimals and drops leading zeros, so 0.5 Hz is sent as
                     // ".5". The separator follows the current culture.
                     if (m_acb1.TalkToDevice(86, "Injection frequency", SendValue.ToString("##.##")) == true)
@@ -1569,7 +1569,7 @@ namespace Torvomex.Library
                 get { return m_Speed; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Speed.Units.RPM);
+                    double SendValue = value.GetValueAs(Speed.Units.rpm);
                     // "####" rounds to a whole number, so 1500.6 rpm is sent as "1501".
                     if (m_acb1.TalkToDevice(87, "Injection speed", SendValue.ToString("####")) == true)
                     {
@@ -1698,8 +1698,8 @@ namespace Torvomex.Library
                 set
                 {
                     m_Mode = 0;
-                    m_Pressure = new Pressure(0, Pressure.Units.Bar);           // locally held object for the rail pressure
-                    m_Demand = new Pressure(0, Pressure.Units.Bar);             // locally held object for the rail pressure demand
+                    m_Pressure = new Pressure(0, Pressure.Units.bar);           // locally held object for the rail pressure
+                    m_Demand = new Pressure(0, Pressure.Units.bar);             // locally held object for the rail pressure demand
                     m_Slope = value.RailPressSlope;
                     m_Offset = value.RailPressOffset;
                 }
@@ -1802,7 +1802,7 @@ namespace Torvomex.Library
                     {
                         // A new Pressure object is created, so references to the old RailPress
                         // value keep the old reading.
-                        RailPress = new Pressure(Amps, Pressure.Units.Bar);
+                        RailPress = new Pressure(Amps, Pressure.Units.bar);
                         return true;
                     }
                 }
@@ -1831,7 +1831,7 @@ namespace Torvomex.Library
                 get { return m_Demand; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Pressure.Units.Bar);
+                    double SendValue = value.GetValueAs(Pressure.Units.bar);
                     // The demand is sent as whole bar, so 1500.4 bar goes out as "1500".
                     if(m_acb1.TalkToDevice(67, "Rail pressure demand", SendValue.ToString("####")) == true)
                     {
@@ -1862,7 +1862,7 @@ namespace Torvomex.Library
                 get { return m_Offset; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Pressure.Units.Bar);
+                    double SendValue = value.GetValueAs(Pressure.Units.bar);
                     // The offset is sent with one decimal in bar.
                     if (m_acb1.TalkToDevice(94, "Rail pressure offset valuet", SendValue.ToString("###.#")) == true)
                     {
@@ -2304,7 +2304,7 @@ namespace Torvomex.Library
                 get { return m_Frequency; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Frequency.Units.Hertz);
+                    double SendValue = value.GetValueAs(Frequency.Units.hertz);
                     if (m_acb1.TalkToDevice(61, "VCV frequency", SendValue.ToString("####")) == true)
                     {
                         m_Frequency = value;
@@ -2737,7 +2737,7 @@ namespace Torvomex.Library
                 get { return m_Dig2_PWMFreq; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Frequency.Units.Hertz);
+                    double SendValue = value.GetValueAs(Frequency.Units.hertz);
                     // The frequency is sent as whole hertz.
                     if (m_acb1.TalkToDevice(95, "Dig2_PWM Frequency value", SendValue.ToString("#####")) == true)
                     {
@@ -2787,7 +2787,7 @@ namespace Torvomex.Library
                 set
                 {
                     m_ChargeCurrent = new Current (0, Current.Units.Amps);          // local object holder for current value
-                    m_ChargeTout = new Time(0, Time.Units.Micros);                   // local object holder for time value
+                    m_ChargeTout = new Time(0, Time.Units.MicroSeconds);                   // local object holder for time value
                     m_MaxChargeVolts = value.PiezoMaxChargeVolts;
                 }
             }
@@ -2885,7 +2885,7 @@ namespace Torvomex.Library
                 get { return m_ChargeTout; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Time.Units.Micros);
+                    double SendValue = value.GetValueAs(Time.Units.MicroSeconds);
                     // The timeout is sent in whole microseconds.
                     if (m_acb1.TalkToDevice(80, "Piezo charge time out", SendValue.ToString("###")) == true)
                     {
@@ -3025,7 +3025,7 @@ namespace Torvomex.Library
             {
                 set
                 {
-                    m_FuelTemp.SetValueTo(0, Temperature.Units.Celsius);              // locally held object for the tank temperature
+                    m_FuelTemp.SetValueTo(0, Temperature.Units.degC);              // locally held object for the tank temperature
                 }
             }
 
@@ -3079,7 +3079,7 @@ namespace Torvomex.Library
                     value = 0;
                     return false;
                 }
-                m_FuelTemp.SetValueTo(value, Temperature.Units.Celsius);
+                m_FuelTemp.SetValueTo(value, Temperature.Units.degC);
                 return true;
             }
         }
@@ -3316,7 +3316,7 @@ namespace Torvomex.Library
                 get { return m_Frequency; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Frequency.Units.Hertz);
+                    double SendValue = value.GetValueAs(Frequency.Units.hertz);
                     if (m_acb1.TalkToDevice(62, "PCV frequency", SendValue.ToString("####")) == true)
                     {
                         m_Frequency = value;
@@ -3443,7 +3443,7 @@ namespace Torvomex.Library
                 {
                     m_PeakCurrent.SetValueTo(0, Current.Units.Amps);
                     m_HoldCurrent.SetValueTo(0, Current.Units.Amps);
-                    m_PeakDuration.SetValueTo(0, Time.Units.Micros);
+                    m_PeakDuration.SetValueTo(0, Time.Units.MicroSeconds);
                 }
             }
 
@@ -3544,7 +3544,7 @@ namespace Torvomex.Library
                 get { return m_PeakDuration; }
                 set
                 {
-                    double SendValue = value.GetValueAs(Time.Units.Micros);
+                    double SendValue = value.GetValueAs(Time.Units.MicroSeconds);
                     // The duration is sent as whole microseconds.
                     if (m_acb1.TalkToDevice(83, "Coil peak duration", SendValue.ToString("####")) == true)
                     {

@@ -282,8 +282,8 @@ namespace Torvomex.Library
 			_DigitalInLatchMode		= new SIBounds<uint>(Convert.ToUInt16("3"), Convert.ToUInt16("0"));
 			_CRPumpControlMode		= new SIBounds<uint>(Convert.ToUInt16("6"), Convert.ToUInt16("0"));
 			// Valve drive frequency spans 50 Hz to 2 kHz. The 1000 Hz default lies inside it.
-			_VCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.Hertz), new Frequency(50,  Frequency.Units.Hertz));
-			_PCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.Hertz), new Frequency(50,  Frequency.Units.Hertz));
+			_VCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.hertz), new Frequency(50,  Frequency.Units.hertz));
+			_PCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.hertz), new Frequency(50,  Frequency.Units.hertz));
 			// On time is a percentage capped at 95, not 100. The default in the field comment sits
 			// at that cap.
 			_VCVOnPercent			= new SIBounds<double>( 95.0, 0.0);
@@ -292,7 +292,7 @@ namespace Torvomex.Library
 			_PCVCurrentDemand		= new SIBounds<Current>( new Current(  3.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
 			// Rail pressure demand is capped at 2200 bar. The field comment gives that cap as the
 			// default as well.
-			_RailPressDemand		= new SIBounds<Pressure>(new Pressure(2200, Pressure.Units.Bars), new Pressure(0 , Pressure.Units.Bars));
+			_RailPressDemand		= new SIBounds<Pressure>(new Pressure(2200, Pressure.Units.bar), new Pressure(0 , Pressure.Units.bar));
 			// The gain bounds are the same 0 to 100 for all six proportional, integral and
 			// differential terms. The defaults stay well below 1.
 			_VCVPTerm				= new SIBounds<double>(100.0, 0.0);
@@ -315,21 +315,21 @@ namespace Torvomex.Library
 			_CoilPeakCurrent		= new SIBounds<Current>( new Current( 25.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
 			_CoilHoldCurrent		= new SIBounds<Current>( new Current( 25.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
 			// Units are ten microseconds, so 100 to 1000 gives 1 ms to 10 ms of peak drive.
-			_CoilPeakDuration		= new SIBounds<Time>(new Time(1000, Time.Units.TenMicroseconds), new Time(100,  Time.Units.TenMicroseconds));
+			_CoilPeakDuration		= new SIBounds<Time>(new Time(1000 * 10, Time.Units.MicroSeconds), new Time(100 * 10,  Time.Units.MicroSeconds));
 			// In ten-microsecond units, 100 is 1 ms and 65535 is 655.35 ms.
-			_InjDelay				= new SIBounds<Time>(new Time(65535, Time.Units.TenMicroseconds), new Time(100,  Time.Units.TenMicroseconds));
+			_InjDelay				= new SIBounds<Time>(new Time(65535 * 10, Time.Units.MicroSeconds), new Time(100 * 10,  Time.Units.MicroSeconds));
 			// In ten-microsecond units, 150 is 1.5 ms and 4000 is 40 ms. The 10 ms default width
 			// of the first injection falls inside this range.
-			_InjWidth				= new SIBounds<Time>(new Time(4000, Time.Units.TenMicroseconds), new Time(150,  Time.Units.TenMicroseconds));
+			_InjWidth				= new SIBounds<Time>(new Time(4000 * 10, Time.Units.MicroSeconds), new Time(150 * 10,  Time.Units.MicroSeconds));
 			// In ten-microsecond units, 200000 is 2 s and 500000 is 5 s. The 5 s default period
 			// sits at the upper bound.
-			_InjCyclePeriod			= new SIBounds<Time>(new Time(500000, Time.Units.TenMicroseconds), new Time(200000,  Time.Units.TenMicroseconds));
+			_InjCyclePeriod			= new SIBounds<Time>(new Time(500000 * 10, Time.Units.MicroSeconds), new Time(200000 * 10,  Time.Units.MicroSeconds));
 			// 2 Hz is a 500 ms cycle and 50 Hz is a 20 ms cycle. These match the 120 to 3000 RPM
 			// speed bounds once divided by 60.
-			_InjCycleFreq			= new SIBounds<Frequency>(new Frequency(50, Frequency.Units.Hertz),  new Frequency(2 , Frequency.Units.Hertz));
+			_InjCycleFreq			= new SIBounds<Frequency>(new Frequency(50, Frequency.Units.hertz),  new Frequency(2 , Frequency.Units.hertz));
 			// In revolutions per second, 120 RPM / 60 = 2 and 3000 RPM / 60 = 50. This is the same
 			// 2 to 50 span as the injection cycle frequency bounds.
-			_InjSpeed				= new SIBounds<Speed>(new Speed(3000, Speed.Units.RPM), new Speed(120  , Speed.Units.RPM));
+			_InjSpeed				= new SIBounds<Speed>(new Speed(3000, Speed.Units.rpm), new Speed(120  , Speed.Units.rpm));
 			// Selection runs 0 to 4, giving five values. This is the same count as the five-slot
 			// injection delay and width arrays in the defaults.
 			_InjSelect				= new SIBounds<uint>(Convert.ToUInt16("4"), Convert.ToUInt16("0"));
@@ -342,13 +342,13 @@ namespace Torvomex.Library
 			_RailPressSlope			= new SIBounds<double>( 1.2, 0.8);
 			// The offset range is symmetric, from -100 to +100 bar, around a 0 bar default. This
 			// is the only bound here with a negative floor.
-			_RailPressOffset		= new SIBounds<Pressure>(new Pressure( 100.0, Pressure.Units.Bars), new Pressure(-100  , Pressure.Units.Bars));
+			_RailPressOffset		= new SIBounds<Pressure>(new Pressure( 100.0, Pressure.Units.bar), new Pressure(-100  , Pressure.Units.bar));
 			// PWM frequency spans 1 Hz to 20 kHz. The 1000 Hz default lies inside it.
-			_Dig2_PWMFreq			= new SIBounds<Frequency>(new Frequency(20000, Frequency.Units.Hertz), new Frequency(1,  Frequency.Units.Hertz));
-			_FuelTemperature		= new SIBounds<Temperature>(new Temperature(100, Temperature.Units.Celsius), new Temperature(0 , Temperature.Units.Celsius));
+			_Dig2_PWMFreq			= new SIBounds<Frequency>(new Frequency(20000, Frequency.Units.hertz), new Frequency(1,  Frequency.Units.hertz));
+			_FuelTemperature		= new SIBounds<Temperature>(new Temperature(100, Temperature.Units.degC), new Temperature(0 , Temperature.Units.degC));
 			// Injector resistance tops out at 200 ohms for revision 1.03, against 100 ohms for
 			// 1.01. Every other bound in this constructor is the same for both revisions.
-			_InjResistance			= new SIBounds<Resistance>(new Resistance(200, Resistance.Units.Ohms), new Resistance(0 , Resistance.Units.Ohms));
+			_InjResistance			= new SIBounds<Resistance>(new Resistance(200, Resistance.Units.ohms), new Resistance(0 , Resistance.Units.ohms));
 		}
 	}
 
@@ -513,8 +513,8 @@ namespace Torvomex.Library
 			_VCVPressLockedTo		= Convert.ToUInt16("8");
 			_PCVPressLockedTo		= Convert.ToUInt16("8");
 			_VCVMinCurrent			= new Current(0.3, Current.Units.Amps);
-			_VCVFrequency			= new Frequency(1000, Frequency.Units.Hertz);
-			_PCVFrequency			= new Frequency(1000, Frequency.Units.Hertz);
+			_VCVFrequency			= new Frequency(1000, Frequency.Units.hertz);
+			_PCVFrequency			= new Frequency(1000, Frequency.Units.hertz);
 			_VCVPTerm				= 0.1;
 			_VCVITerm				= 0.4;
 			_VCVDTerm				= 0.0;
@@ -527,22 +527,22 @@ namespace Torvomex.Library
 			_PiezoMaxChargeVolts	= new Voltage(160, Voltage.Units.Volts);
 			// Zero in ten-microsecond units. It fills every delay slot and the four unused width
 			// slots.
-			Time min				= new Time(    0, Time.Units.TenMicroseconds);
+			Time min				= new Time(    0, Time.Units.MicroSeconds);
 			// 1000 × 10 µs = 10 ms. Only the first injection gets this width.
-			Time max				= new Time( 1000, Time.Units.TenMicroseconds);
+			Time max				= new Time( 1000 * 10, Time.Units.MicroSeconds);
 			// Five delay slots, indexed 0 to 4, all starting at zero.
 			_InjDelay				= new Time[] {min, min, min, min, min};
 			// Only slot 0 is given a non-zero width, so by default the first injection alone has a
 			// pulse.
 			_InjWidth				= new Time[] {max, min, min, min, min};
 			// 500000 × 10 µs = 5 s, the upper bound of the cycle period limits.
-			_InjCyclePeriod			= new Time(  500000, Time.Units.TenMicroseconds);
-			_InjCycleFreq			= new Frequency(  2, Frequency.Units.Hertz);
+			_InjCyclePeriod			= new Time(  500000 * 10, Time.Units.MicroSeconds);
+			_InjCycleFreq			= new Frequency(  2, Frequency.Units.hertz);
 			// 180 RPM is 3 revolutions per second.
-			_InjSpeed				= new Speed( 180, Speed.Units.RPM);
+			_InjSpeed				= new Speed( 180, Speed.Units.rpm);
 			_InjCurrentGainDemand	= 1.0;
 			_RailPressSlope			= 1.0;
-			_Dig2_PWMFreq			= new Frequency( 1000, Frequency.Units.Hertz);
+			_Dig2_PWMFreq			= new Frequency( 1000, Frequency.Units.hertz);
 		}
 	}
 	/// <summary>Board defaults and limit values specific to firmware revision 1.01.</summary>
@@ -575,13 +575,13 @@ namespace Torvomex.Library
 			_VCVMinCurrent			= new SIBounds<Current>( new Current(  3.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
 			_DigitalInLatchMode		= new SIBounds<uint>(Convert.ToUInt16("3"), Convert.ToUInt16("0"));
 			_CRPumpControlMode		= new SIBounds<uint>(Convert.ToUInt16("6"), Convert.ToUInt16("0"));
-			_VCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.Hertz), new Frequency(50,  Frequency.Units.Hertz));
-			_PCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.Hertz), new Frequency(50,  Frequency.Units.Hertz));
+			_VCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.hertz), new Frequency(50,  Frequency.Units.hertz));
+			_PCVFrequency			= new SIBounds<Frequency>(new Frequency(2000, Frequency.Units.hertz), new Frequency(50,  Frequency.Units.hertz));
 			_VCVOnPercent			= new SIBounds<double>( 95.0, 0.0);
 			_PCVOnPercent			= new SIBounds<double>( 95.0, 0.0);
 			_VCVCurrentDemand		= new SIBounds<Current>( new Current(  3.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
 			_PCVCurrentDemand		= new SIBounds<Current>( new Current(  3.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
-			_RailPressDemand		= new SIBounds<Pressure>(new Pressure(2200, Pressure.Units.Bars), new Pressure(0 , Pressure.Units.Bars));
+			_RailPressDemand		= new SIBounds<Pressure>(new Pressure(2200, Pressure.Units.bar), new Pressure(0 , Pressure.Units.bar));
 			_VCVPTerm				= new SIBounds<double>(100.0, 0.0);
 			_VCVITerm				= new SIBounds<double>(100.0, 0.0);
 			_VCVDTerm				= new SIBounds<double>(100.0, 0.0);
@@ -595,24 +595,24 @@ namespace Torvomex.Library
 			_PiezoChargeTout		= new SIBounds<Time>(new Time(500, Time.Units.Milliseconds), new Time( 40,  Time.Units.Milliseconds));
 			_CoilPeakCurrent		= new SIBounds<Current>( new Current( 25.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
 			_CoilHoldCurrent		= new SIBounds<Current>( new Current( 25.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
-			_CoilPeakDuration		= new SIBounds<Time>(new Time(1000, Time.Units.TenMicroseconds), new Time(100,  Time.Units.TenMicroseconds));
-			_InjDelay				= new SIBounds<Time>(new Time(65535, Time.Units.TenMicroseconds), new Time(100,  Time.Units.TenMicroseconds));
-			_InjWidth				= new SIBounds<Time>(new Time(4000, Time.Units.TenMicroseconds), new Time(150,  Time.Units.TenMicroseconds));
-			_InjCyclePeriod			= new SIBounds<Time>(new Time(500000, Time.Units.TenMicroseconds), new Time(200000,  Time.Units.TenMicroseconds));
-			_InjCycleFreq			= new SIBounds<Frequency>(new Frequency(50, Frequency.Units.Hertz),  new Frequency(2 , Frequency.Units.Hertz));
-			_InjSpeed				= new SIBounds<Speed>(new Speed(3000, Speed.Units.RPM), new Speed(120  , Speed.Units.RPM));
+			_CoilPeakDuration		= new SIBounds<Time>(new Time(1000 * 10, Time.Units.MicroSeconds), new Time(100 * 10,  Time.Units.MicroSeconds));
+			_InjDelay				= new SIBounds<Time>(new Time(65535 * 10, Time.Units.MicroSeconds), new Time(100 * 10,  Time.Units.MicroSeconds));
+			_InjWidth				= new SIBounds<Time>(new Time(4000 * 10, Time.Units.MicroSeconds), new Time(150 * 10,  Time.Units.MicroSeconds));
+			_InjCyclePeriod			= new SIBounds<Time>(new Time(500000 * 10, Time.Units.MicroSeconds), new Time(200000 * 10,  Time.Units.MicroSeconds));
+			_InjCycleFreq			= new SIBounds<Frequency>(new Frequency(50, Frequency.Units.hertz),  new Frequency(2 , Frequency.Units.hertz));
+			_InjSpeed				= new SIBounds<Speed>(new Speed(3000, Speed.Units.rpm), new Speed(120  , Speed.Units.rpm));
 			_InjSelect				= new SIBounds<uint>(Convert.ToUInt16("4"), Convert.ToUInt16("0"));
 			_InjEnableEvents		= new SIBounds<uint>(Convert.ToUInt16("1"), Convert.ToUInt16("0"));
 			_InjCurrentGainDemand	= new SIBounds<double>(1.2, 0.8);
 			_AnalogueInFeedback		= new SIBounds<uint>(Convert.ToUInt16("1"), Convert.ToUInt16("0"));
 			_InjPSUType				= new SIBounds<uint>(Convert.ToUInt16("192"), Convert.ToUInt16("0"));
 			_RailPressSlope			= new SIBounds<double>( 1.2, 0.8);
-			_RailPressOffset		= new SIBounds<Pressure>(new Pressure( 100.0, Pressure.Units.Bars), new Pressure(-100  , Pressure.Units.Bars));
-			_Dig2_PWMFreq			= new SIBounds<Frequency>(new Frequency(20000, Frequency.Units.Hertz), new Frequency(1,  Frequency.Units.Hertz));
-			_FuelTemperature		= new SIBounds<Temperature>(new Temperature(100, Temperature.Units.Celsius), new Temperature(0 , Temperature.Units.Celsius));
+			_RailPressOffset		= new SIBounds<Pressure>(new Pressure( 100.0, Pressure.Units.bar), new Pressure(-100  , Pressure.Units.bar));
+			_Dig2_PWMFreq			= new SIBounds<Frequency>(new Frequency(20000, Frequency.Units.hertz), new Frequency(1,  Frequency.Units.hertz));
+			_FuelTemperature		= new SIBounds<Temperature>(new Temperature(100, Temperature.Units.degC), new Temperature(0 , Temperature.Units.degC));
 			// Injector resistance tops out at 100 ohms for revision 1.01, against 200 ohms for
 			// 1.03. This is the only value that differs between the two limit tables.
-			_InjResistance			= new SIBounds<Resistance>(new Resistance(100, Resistance.Units.Ohms), new Resistance(0 , Resistance.Units.Ohms));
+			_InjResistance			= new SIBounds<Resistance>(new Resistance(100, Resistance.Units.ohms), new Resistance(0 , Resistance.Units.ohms));
 		}
 	}
 
@@ -634,8 +634,8 @@ namespace Torvomex.Library
 			_VCVPressLockedTo		= Convert.ToUInt16("8");
 			_PCVPressLockedTo		= Convert.ToUInt16("8");
 			_VCVMinCurrent			= new Current(0.3, Current.Units.Amps);
-			_VCVFrequency			= new Frequency(1000, Frequency.Units.Hertz);
-			_PCVFrequency			= new Frequency(1000, Frequency.Units.Hertz);
+			_VCVFrequency			= new Frequency(1000, Frequency.Units.hertz);
+			_PCVFrequency			= new Frequency(1000, Frequency.Units.hertz);
 			_VCVPTerm				= 0.1;
 			_VCVITerm				= 0.4;
 			_VCVDTerm				= 0.0;
@@ -646,20 +646,20 @@ namespace Torvomex.Library
 			_PiezoMaxChargeVolts	= new Voltage(160, Voltage.Units.Volts);
 			// Zero in ten-microsecond units. It fills every delay slot and the four unused width
 			// slots.
-			Time min				= new Time(    0, Time.Units.TenMicroseconds);
+			Time min				= new Time(    0, Time.Units.MicroSeconds);
 			// 1000 × 10 µs = 10 ms. Only the first injection gets this width.
-			Time max				= new Time( 1000, Time.Units.TenMicroseconds);
+			Time max				= new Time( 1000 * 10, Time.Units.MicroSeconds);
 			_InjDelay				= new Time[] {min, min, min, min, min};
 			// Only slot 0 is given a non-zero width. The array keeps five entries to match
 			// selection values 0 to 4.
 			_InjWidth				= new Time[] {max, min, min, min, min};
 			// 500000 × 10 µs = 5 s.
-			_InjCyclePeriod			= new Time(  500000, Time.Units.TenMicroseconds);
-			_InjCycleFreq			= new Frequency(  2, Frequency.Units.Hertz);
-			_InjSpeed				= new Speed( 180, Speed.Units.RPM);
+			_InjCyclePeriod			= new Time(  500000 * 10, Time.Units.MicroSeconds);
+			_InjCycleFreq			= new Frequency(  2, Frequency.Units.hertz);
+			_InjSpeed				= new Speed( 180, Speed.Units.rpm);
 			_InjCurrentGainDemand	= 1.0;
 			_RailPressSlope			= 1.0;
-			_Dig2_PWMFreq			= new Frequency( 1000, Frequency.Units.Hertz);
+			_Dig2_PWMFreq			= new Frequency( 1000, Frequency.Units.hertz);
 		}
 	}
 }

@@ -199,7 +199,7 @@ namespace Torvomex.Library
       {
          // Uses the shared per-unit default places, so kW shows 2 places and MW 5 until
          // SetUnitDefaultDP changes them for every Power.
-         return m_value.ToString( Torvomex.Library.Render.ToDecPlaces( m_DefaultDP[ (int)m_units])) + " " + HClsGenFn.Localise.Translate( m_Title[ (int)m_units]);
+         return m_value.ToString( Torvomex.Library.Render.ToDecPlaces( m_DefaultDP[ (int)m_units])) + " " + Localise.Translate( m_Title[ (int)m_units]);
 
       }
 
@@ -224,7 +224,7 @@ namespace Torvomex.Library
       {
          // format goes straight to double.ToString; an invalid format string throws
          // FormatException.
-         return m_value.ToString( format) + " " + HClsGenFn.Localise.Translate( m_Title[ (int)m_units]);
+         return m_value.ToString( format) + " " + Localise.Translate( m_Title[ (int)m_units]);
       }
 
       /// <summary>
@@ -234,7 +234,7 @@ namespace Torvomex.Library
       /// <returns>The resulting string</returns>
       public string ToString(int DecPlaces)
       {
-         return m_value.ToString(Torvomex.Library.Render.ToDecPlaces(DecPlaces)) + " " + HClsGenFn.Localise.Translate(m_Title[(int)m_units]);
+         return m_value.ToString(Torvomex.Library.Render.ToDecPlaces(DecPlaces)) + " " + Localise.Translate(m_Title[(int)m_units]);
 
       }
 
@@ -506,7 +506,7 @@ namespace Torvomex.Library
             string[] result = new string[n];
             //  put into result array
             for (int i = 0; i < n; i++)
-               result[i] = HClsGenFn.Localise.Translate( m_Title[i]);
+               result[i] = Localise.Translate( m_Title[i]);
 
             return result;
          }
@@ -519,7 +519,7 @@ namespace Torvomex.Library
       /// <returns>The name</returns>
       public static string UnitName( Units u)
       {
-         return HClsGenFn.Localise.Translate( m_Title[ (int) u]);
+         return Localise.Translate( m_Title[ (int) u]);
       }
 
       /// <summary>
@@ -567,7 +567,7 @@ namespace Torvomex.Library
          //  look for localised unit string
          for( ix = 0; ix < c; ix++)
             {
-            if( name == HClsGenFn.Localise.Translate( m_Title[ ix]))
+            if( name == Localise.Translate( m_Title[ ix]))
                {
                found = true;
                break;
@@ -577,7 +577,7 @@ namespace Torvomex.Library
                found = true;
                break;
                }
-            if( name == HClsGenFn.Localise.TranslateToDefault( m_Title[ ix]))
+            if( name == Localise.TranslateToDefault( m_Title[ ix]))
                {
                found = true;
                break;

@@ -184,7 +184,7 @@ namespace Torvomex.Library
       {
          // Uses the shared per-unit default places, so SetUnitDefaultDP changes the output of
          // every Speed in the process.
-         return m_value.ToString( Torvomex.Library.Render.ToDecPlaces( m_DefaultDP[ (int)m_units])) + " " + HClsGenFn.Localise.Translate( m_Title[ (int)m_units]);
+         return m_value.ToString( Torvomex.Library.Render.ToDecPlaces( m_DefaultDP[ (int)m_units])) + " " + Localise.Translate( m_Title[ (int)m_units]);
 
       }
 
@@ -209,7 +209,7 @@ namespace Torvomex.Library
       {
          // format goes straight to double.ToString; an invalid format string throws
          // FormatException.
-         return m_value.ToString( format) + " " + HClsGenFn.Localise.Translate( m_Title[ (int)m_units]);
+         return m_value.ToString( format) + " " + Localise.Translate( m_Title[ (int)m_units]);
       }
 
       /// <summary>
@@ -219,7 +219,7 @@ namespace Torvomex.Library
       /// <returns>The resulting string</returns>
       public string ToString(int DecPlaces)
       {
-         return m_value.ToString(Torvomex.Library.Render.ToDecPlaces(DecPlaces)) + " " + HClsGenFn.Localise.Translate(m_Title[(int)m_units]);
+         return m_value.ToString(Torvomex.Library.Render.ToDecPlaces(DecPlaces)) + " " + Localise.Translate(m_Title[(int)m_units]);
 
       }
 
@@ -490,7 +490,7 @@ namespace Torvomex.Library
             string[] result = new string[n];
             //  put into result array
             for (int i = 0; i < n; i++)
-               result[i] = HClsGenFn.Localise.Translate( m_Title[i]);
+               result[i] = Localise.Translate( m_Title[i]);
 
             return result;
          }
@@ -503,7 +503,7 @@ namespace Torvomex.Library
       /// <returns>The name</returns>
       public static string UnitName( Units u)
       {
-         return HClsGenFn.Localise.Translate( m_Title[ (int) u]);
+         return Localise.Translate( m_Title[ (int) u]);
       }
 
       /// <summary>
@@ -551,7 +551,7 @@ namespace Torvomex.Library
          //  look for localised unit string
          for( ix = 0; ix < c; ix++)
             {
-            if( name == HClsGenFn.Localise.Translate( m_Title[ ix]))
+            if( name == Localise.Translate( m_Title[ ix]))
                {
                found = true;
                break;
@@ -561,7 +561,7 @@ namespace Torvomex.Library
                found = true;
                break;
                }
-            if( name == HClsGenFn.Localise.TranslateToDefault( m_Title[ ix]))
+            if( name == Localise.TranslateToDefault( m_Title[ ix]))
                {
                found = true;
                break;

@@ -132,12 +132,12 @@ namespace Torvomex.Library.TestControl  {
 			// Decimal places only affect the written text; Load reads values back the same way in
 			// either mode.
 			if (m_UseDecPlaces) { //Do it the newfangled way
-				xfile.SetValue( ba + N_TolName,	m_tolerance.ToStringTagIdAs( Fraction.Units.milli, m_dpTolerance ) );
+				xfile.SetValue( ba + N_TolName,	m_tolerance.ToStringTagIdAs( Fraction.Units.percentage, m_dpTolerance ) );
 				xfile.SetValue( ba + N_MinName,	SIGeneric.ToStringTagId<T>( m_bounds.Lower, m_dpLimits ) );
 				xfile.SetValue( ba + N_MaxName,	SIGeneric.ToStringTagId<T>( m_bounds.Upper, m_dpLimits ) );
 			}
 			else { //NOT newfangled
-				xfile.SetValue( ba + N_TolName,	m_tolerance.ToStringTagIdAs( Fraction.Units.milli ) );
+				xfile.SetValue( ba + N_TolName,	m_tolerance.ToStringTagIdAs( Fraction.Units.percentage ) );
 				xfile.SetValue( ba + N_MinName,	SIGeneric.ToStringTagId<T>( m_bounds.Lower ) );
 				xfile.SetValue( ba + N_MaxName,	SIGeneric.ToStringTagId<T>( m_bounds.Upper ) );
 			}
