@@ -56,6 +56,10 @@ namespace Torvomex.Library
         /// <summary>
         /// Clock has been adjusted backwards
         /// </summary>
-        ClockBackstep = 8
+        ClockBackstep = 8,
+        /// <summary>
+        /// Licence is for a period that has not begun
+        /// </summary>
+        FuturePeriodLicenced = 9
     }
 }

@@ -27,7 +27,11 @@ namespace Torvomex.Library
         /// display-only.
         /// </summary>
         private static bool[] m_ActiveSelect;
-        public enum State { Hidden, Disabled, Enabled, Selected };
+        /// <summary>
+        /// Ready, Active and Inactive are other names the pages use for Enabled and Disabled; Busy
+        /// shows the Selected icon, unclickable unless ActiveSelect was called.
+        /// </summary>
+        public enum State { Hidden, Disabled, Enabled, Selected, Ready = Enabled, Active = Enabled, Inactive = Disabled, Busy = Selected };
 
         private IconFnKeys()
         {
@@ -56,7 +60,7 @@ namespace Torvomex.Library
             int StateCount = Enum.GetNames(typeof(State)).Length;
             for(int i=0; i<m_NumKeys; i++)
             {
-                // Sized to the number of State values (4), so that any state can be used as an
+                // Sized to the number of State names (8, aliases included), so that any state can be used as an
                 // index; DefineKey later replaces this array with the caller's own.
                 IconArray[i] = new Image[ Enum.GetNames(typeof(State)).Length ];   
             }

@@ -65,7 +65,7 @@ namespace Torvomex.Library
         /// </summary>
         /// <param name="t">current value</param>
         /// <param name="u">units</param>
-        public Current(double t, Units u)
+        public Current(double t, Units u = Units.Amps)
         {
             // Any double is accepted, including NaN and infinities, with no range check; the unit
             // is kept as given rather than converted.
@@ -90,7 +90,7 @@ namespace Torvomex.Library
         /// </summary>
         /// <param name="t">current value</param>
         /// <param name="u">units</param>
-        public void SetValueTo(double t, Units u)
+        public void SetValueTo(double t, Units u = Units.Amps)
         {
             // Mutates this struct; called on a copy, such as a value read from a property or list,
             // the original stays unchanged.

@@ -65,7 +65,7 @@ namespace Torvomex.Library
 		/// </summary>
 		/// <param name="t">value</param>
 		/// <param name="u">units</param>
-		public EventRate(double t, Units u)
+		public EventRate(double t, Units u = Units.ips)
 		{
 			// There is no check on t, so NaN and infinities are stored as given.
 			m_value = t ;

@@ -82,7 +82,7 @@ namespace Torvomex.Library {
     }
 
     // Constructors -
-    public Flow(double t, double s, Units u)
+    public Flow(double t, double s, Units u = Units.LperHr)
     {
       m_units = u;
       m_value = t;
@@ -104,7 +104,7 @@ namespace Torvomex.Library {
     }
 
     // Non-operator methods to get properties
-    public void SetValueTo(double t, double s, Units u)
+    public void SetValueTo(double t, double s, Units u = Units.LperHr)
     {
       m_units = u;
       m_value = t;
@@ -134,6 +134,13 @@ namespace Torvomex.Library {
     {
       // Converts at the given speed first and rounds after, in the target unit.
       return Math.Round(GetValueAs(u, speed), DecPlaces);
+    }
+    /// <summary>
+    /// Get the Flow (magnitude) as a different unit at its own engine speed.
+    /// </summary>
+    public double GetValueAs(Units u)
+    {
+      return GetValueAs(u, m_speed);
     }
     /// <summary>
     /// Get the Flow (magnitude) as a different unit at a known engine speed.

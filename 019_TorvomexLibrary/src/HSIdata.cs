@@ -111,7 +111,7 @@ namespace Torvomex.Library {
         /// <summary>
         /// Delivery construction from a value and Units   
         /// </summary>
-        public Delivery(double t, double s, Units u)
+        public Delivery(double t, double s = 0, Units u = Units.mm3perst)
         {
             // The unit is not range-checked. A value outside the enum makes the byTurns lookup
             // throw IndexOutOfRangeException.
@@ -160,7 +160,7 @@ namespace Torvomex.Library {
         /// <summary>
         /// Delivery setter
         /// </summary>
-        public void SetValueTo(double t, double s, Units u)
+        public void SetValueTo(double t, double s, Units u = Units.mm3perst)
         {
             m_units = u;
             m_value = t;
@@ -215,6 +215,13 @@ namespace Torvomex.Library {
             // Rounding is applied after conversion. Math.Round's default midpoint rule rounds
             // halves to even.
             return Math.Round(GetValueAs(u, speed), DecPlaces);
+        }
+        /// <summary>
+        /// Returns the member according to Units, at its own speed
+        /// </summary>
+        public double GetValueAs(Units u)
+        {
+            return GetValueAs(u, m_speed);
         }
         /// <summary>
         /// Returns the member according to Units, at a given speed
@@ -908,7 +915,7 @@ namespace Torvomex.Library {
         /// <summary>
         /// Construction from a value and a unit
         /// </summary>
-        public Time(double t, Units u)
+        public Time(double t, Units u = Units.MicroSeconds)
         {
             // The unit is not range-checked; it is first used as an index when converting or
             // rendering.
@@ -929,7 +936,7 @@ namespace Torvomex.Library {
         /// <summary>
         /// Set to a specific value and Units
         /// </summary>
-        public void SetValueTo(double t, Units u)
+        public void SetValueTo(double t, Units u = Units.MicroSeconds)
         {
             m_value = t;
             m_units = u;

@@ -35,7 +35,7 @@ namespace Torvomex.Library {
         /// Nothing is validated: NaN, infinity or any int cast to Units is stored. A unit outside
         /// the enum fails later, when formatting or conversion indexes the tables.
         /// </summary>
-        public Natural(double t, Units u) {
+        public Natural(double t, Units u = Units.count) {
             m_value=t; m_units=u;
         }
 

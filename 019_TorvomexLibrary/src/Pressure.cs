@@ -133,7 +133,7 @@ namespace Torvomex.Library
 		/// </summary>
 		/// <param name="t">The measurement value</param>
 		/// <param name="u">The units producing the conversion</param>
-		public Pressure(double t, Units u )
+		public Pressure(double t, Units u = Units.bar)
 		{
 			// Any double is stored as given, including negative values. There is no speed, so
 			// every conversion is a fixed scale.
@@ -167,7 +167,7 @@ namespace Torvomex.Library
 		/// <remarks>
 		/// Creation will use defaults for all initialisation.
 		/// </remarks>
-		public void SetValueTo(double t,Units u)
+		public void SetValueTo(double t,Units u = Units.bar)
 		{
 			m_value = t;
 			m_units = u;

@@ -55,7 +55,7 @@ namespace Torvomex.Library {
     }
 
 		// Non-operator methods to get properties
-		public void SetValueTo(double t, Units u) { m_value = t; m_units = u; }
+		public void SetValueTo(double t, Units u = Units.ohms) { m_value = t; m_units = u; }
 		public void SetValueTo(double t, string un) { m_value = t; m_units = UnitFor(un); }
 		/// <summary>
 		/// Rounds in the current unit with Math.Round's default to-even midpoint rule.

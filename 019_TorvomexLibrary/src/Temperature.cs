@@ -73,7 +73,7 @@ namespace Torvomex.Library
         /// </summary>
         /// <param name="t">temp value</param>
         /// <param name="u">units</param>
-        public Temperature(double t, Units u)
+        public Temperature(double t, Units u = Units.degC)
         {
             // Any double is accepted, including NaN and infinities, with no range check; the unit
             // is kept as given rather than converted.
