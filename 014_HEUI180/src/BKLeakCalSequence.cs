@@ -205,13 +205,13 @@ namespace HEUI180
 
             _workingDataSet.ReportInfo = new StateReportFn(ReportProgress);
             _workingDataSet.daq = DAQ.Instance();
-            _workingDataSet.SpillFlow = new Flow(0, 0, Flow.Units.mL_min);
-            _workingDataSet.BackLeakFlow = new Flow(0, 0, Flow.Units.mL_min);
-            _workingDataSet.DelayTime = new Time(0, Time.Units.second);
-            _workingDataSet.DelayTimeRemaining = new Time(0, Time.Units.second);
+            _workingDataSet.SpillFlow = new Flow(0, 0, Flow.Units.mLperMin);
+            _workingDataSet.BackLeakFlow = new Flow(0, 0, Flow.Units.mLperMin);
+            _workingDataSet.DelayTime = new Time(0, Time.Units.Seconds);
+            _workingDataSet.DelayTimeRemaining = new Time(0, Time.Units.Seconds);
             _workingDataSet.SampleCount = new Natural(0, Natural.Units.count);
             _workingDataSet.SamplesRequired = new Natural(0, Natural.Units.count);
-            _workingDataSet.MinimumFlow = new Flow(0, 0, Flow.Units.uL_s);
+            _workingDataSet.MinimumFlow = new Flow(0, 0, Flow.Units.mm3perS);
             _BKLeakCalState = new BKLeakCalIdleState(_workingDataSet);
 
         }
@@ -224,10 +224,10 @@ namespace HEUI180
         {
             _workingDataSet.IsFinished = false;
             _workingDataSet.Message = string.Empty;
-            _workingDataSet.SpillFlow = new Flow(0, 0, Flow.Units.mL_min);
-            _workingDataSet.BackLeakFlow = new Flow(0, 0, Flow.Units.mL_min);
+            _workingDataSet.SpillFlow = new Flow(0, 0, Flow.Units.mLperMin);
+            _workingDataSet.BackLeakFlow = new Flow(0, 0, Flow.Units.mLperMin);
             _workingDataSet.SampleCount = new Natural(0, Natural.Units.count);
-            _workingDataSet.DelayTimeRemaining = new Time(0, Time.Units.second);
+            _workingDataSet.DelayTimeRemaining = new Time(0, Time.Units.Seconds);
 
             // These settings must be copied before the Idle state is built below, because its
             // constructor loads DelayTimeRemaining and SampleCount from them.
@@ -565,9 +565,9 @@ namespace HEUI180
 
             // Steps are whole seconds: a 10 s delay takes ten ticks to reach zero, and the
             // eleventh tick moves on.
-            if (m_data.DelayTimeRemaining > new Time(0, Time.Units.second))
+            if (m_data.DelayTimeRemaining > new Time(0, Time.Units.Seconds))
             {
-                m_data.DelayTimeRemaining -= new Time(1, Time.Units.second);
+                m_data.DelayTimeRemaining -= new Time(1, Time.Units.Seconds);
             }
             else
             {

@@ -71,10 +71,10 @@ namespace HEUI180
                     // files cannot be swapped even though the part number is the same.
                     if (header.SignatureOK(N_SoftwarePartNumber,N_FileTypeID))
                     {
-                        StabilisationTime = cfgFile.GetValue<Time>(N_StabilisationTime, new Time(10, Time.Units.second));
-                        MinimumFlowLimit = cfgFile.GetValue<Flow>(N_MinimumFlowLimit, new Flow(10, 0, Flow.Units.uL_s));
+                        StabilisationTime = cfgFile.GetValue<Time>(N_StabilisationTime, new Time(10, Time.Units.Seconds));
+                        MinimumFlowLimit = cfgFile.GetValue<Flow>(N_MinimumFlowLimit, new Flow(10, 0, Flow.Units.mm3perS));
                         AverageSamples = cfgFile.GetValue<Natural>(N_AverageSamples, new Natural(10, Natural.Units.count));
-                        MaxSpillFlowValue = cfgFile.GetValue<Flow>(N_MaxSpillFlowValue, new Flow(2000, 0, Flow.Units.uL_s));                        
+                        MaxSpillFlowValue = cfgFile.GetValue<Flow>(N_MaxSpillFlowValue, new Flow(2000, 0, Flow.Units.mm3perS));                        
                         rc = true;
                     }
                     else

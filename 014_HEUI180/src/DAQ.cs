@@ -87,7 +87,7 @@ namespace HEUI180
         private Torvomex.Library.Time m_LastValidResponse = new Torvomex.Library.Time(0);
         private Torvomex.Library.Time m_AvResponse = new Torvomex.Library.Time(0);
         private Torvomex.Library.Time m_Response = new Torvomex.Library.Time(0);
-        private Torvomex.Library.Time m_ResponseMin = new Torvomex.Library.Time(100, Torvomex.Library.Time.Units.us);
+        private Torvomex.Library.Time m_ResponseMin = new Torvomex.Library.Time(100, Torvomex.Library.Time.Units.MicroSeconds);
         private double m_ResponseSD = 20.0d;
         private Torvomex.Library.Pressure m_Pressure = new Torvomex.Library.Pressure(0);
         private Torvomex.Library.Flow m_BkLeakFlow = new Torvomex.Library.Flow(0, 0);
@@ -202,9 +202,9 @@ namespace HEUI180
                         m_InitialiseComplete = true;
                         initialiseStage = initStage.Idle;
                         Torvomex.Library.Time tOut = new Torvomex.Library.Time();
-                        tOut.SetValueTo(_commsDataTOut, Torvomex.Library.Time.Units.s);      //data timeout
+                        tOut.SetValueTo(_commsDataTOut, Torvomex.Library.Time.Units.Seconds);      //data timeout
                         m_acb.Board.CommsTimeOut = tOut;        //limit comms read timeout
-                        tOut.SetValueTo(_commsWatchDog, Torvomex.Library.Time.Units.s);      //watchdog timeout
+                        tOut.SetValueTo(_commsWatchDog, Torvomex.Library.Time.Units.Seconds);      //watchdog timeout
                         m_acb.Board.CommsWatchDogTimeOut = tOut;
                         break;
 
@@ -538,7 +538,7 @@ namespace HEUI180
                     // A width outside WidthLimit is sent as zero, and the read-back is compared
                     // with that zero.
                     if (!m_acb.Actuator[chan - 1].WidthLimit.InRange(tm))
-                        tm.SetValueTo(0, Torvomex.Library.Time.Units.us);
+                        tm.SetValueTo(0, Torvomex.Library.Time.Units.MicroSeconds);
                     m_acb.Actuator[chan - 1].Width = tm;
                     if (m_acb.Actuator[chan - 1].Width == tm)
                         return true;
@@ -562,7 +562,7 @@ namespace HEUI180
                     // A period outside PeriodLimit is sent as zero, and the read-back is compared
                     // with that zero.
                     if (!m_acb.Actuator[chan - 1].PeriodLimit.InRange(tm))
-                        tm.SetValueTo(0, Torvomex.Library.Time.Units.us);
+                        tm.SetValueTo(0, Torvomex.Library.Time.Units.MicroSeconds);
                     m_acb.Actuator[chan - 1].Period = tm;
                     if (m_acb.Actuator[chan - 1].Period == tm)
                         return true;
@@ -1128,7 +1128,7 @@ namespace HEUI180
             if (m_AvQuantityStore.Value < new Torvomex.Library.Delivery(0.1))
                 m_AvQuantity.SetValueTo(0, 0);
             else
-                m_AvQuantity.SetValueTo(m_AvQuantityStore.Value.GetValueAs(Torvomex.Library.Delivery.Units.mm3), 0);
+                m_AvQuantity.SetValueTo(m_AvQuantityStore.Value.GetValueAs(Torvomex.Library.Delivery.Units.mm3perst), 0);
             
             return MUCountReadOk;
         }
@@ -1141,7 +1141,7 @@ namespace HEUI180
             if (m_BkLeakFlow < new Torvomex.Library.Flow(0, 0))
                 m_BkLeakFlow = new Torvomex.Library.Flow(0, 0);
             m_AvBkLeakFlowStore.Insert(m_BkLeakFlow);
-            m_AvBkLeakFlow.SetValueTo(m_AvBkLeakFlowStore.Value.GetValueAs(Torvomex.Library.Flow.Units.lph), 0, Torvomex.Library.Flow.Units.lph);
+            m_AvBkLeakFlow.SetValueTo(m_AvBkLeakFlowStore.Value.GetValueAs(Torvomex.Library.Flow.Units.LperHr), 0, Torvomex.Library.Flow.Units.LperHr);
             return true;
         }
 
@@ -1151,7 +1151,7 @@ namespace HEUI180
             if (m_SpillFlow < new Torvomex.Library.Flow(0, 0))
                 m_SpillFlow = new Torvomex.Library.Flow(0, 0);
             m_AvSpillFlowStore.Insert(m_SpillFlow);
-            m_AvSpillFlow.SetValueTo(m_AvSpillFlowStore.Value.GetValueAs(Torvomex.Library.Flow.Units.lph), 0, Torvomex.Library.Flow.Units.lph);
+            m_AvSpillFlow.SetValueTo(m_AvSpillFlowStore.Value.GetValueAs(Torvomex.Library.Flow.Units.LperHr), 0, Torvomex.Library.Flow.Units.LperHr);
             return true;
         }
 
@@ -1183,7 +1183,7 @@ namespace HEUI180
 
             for (int i = 0; i < _MaxActuators; i++)
             {   //Each resistance needs to be set to zero if smaller than zero (offset and cable connected)
-                if (m_Resistance[i].GetValueAs(Torvomex.Library.Resistance.Units.oh) < 0.00)
+                if (m_Resistance[i].GetValueAs(Torvomex.Library.Resistance.Units.ohms) < 0.00)
                     m_Resistance[i].SetValueTo(0.0);
             }
         }
@@ -1194,15 +1194,15 @@ namespace HEUI180
         private Torvomex.Library.Time FilterAvResponse()
         {
             m_Response = m_acb.Injector.Response[0];
-            m_AvResponse = new Torvomex.Library.Time(m_RespStdDev.RollingAvgValue, Torvomex.Library.Time.Units.us);
+            m_AvResponse = new Torvomex.Library.Time(m_RespStdDev.RollingAvgValue, Torvomex.Library.Time.Units.MicroSeconds);
 
             // A response below m_ResponseMin (100 us by default) is stored as zero, and that zero
             // still goes into the statistics. A reading of 60 us therefore adds a 0 us sample,
             // which raises the standard deviation.
             if (m_Response < m_ResponseMin)
-                m_Response = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.us);
+                m_Response = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.MicroSeconds);
 
-            m_RespStdDev.Insert(m_Response.GetValueAs(Torvomex.Library.Time.Units.us));
+            m_RespStdDev.Insert(m_Response.GetValueAs(Torvomex.Library.Time.Units.MicroSeconds));
 
             // m_RespStdDev is built once, in InitDAQ, with the m_StdDevSamples value at that
             // moment (5 by default). A later StdDevSamples assignment only changes this count
@@ -1214,7 +1214,7 @@ namespace HEUI180
                 // us, the spread is about 1.6 us, so the roughly 300 us average is used.
                 if (m_RespStdDev.Value < m_ResponseSD)
                 {   //Std dev below requirement, so filter is allowing
-                    m_AvResponse = new Torvomex.Library.Time(m_RespStdDev.RollingAvgValue, Torvomex.Library.Time.Units.us);
+                    m_AvResponse = new Torvomex.Library.Time(m_RespStdDev.RollingAvgValue, Torvomex.Library.Time.Units.MicroSeconds);
                 }
             }
             return m_AvResponse;
@@ -1394,8 +1394,8 @@ namespace HEUI180
             if (!SetCoilHoldCurr(ManData.HoldCurrent)) return false;
             if (!SetCoilPeakTime(ManData.MaxPullInWidth)) return false;
 
-            if (!SetActuatorTriggerDelay(1, new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.us))) return false;
-            if (!SetActuatorTriggerDelay(2, new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.us))) return false;
+            if (!SetActuatorTriggerDelay(1, new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.MicroSeconds))) return false;
+            if (!SetActuatorTriggerDelay(2, new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.MicroSeconds))) return false;
 
             m_acb.Injector.InjCycles = 0;
             if (m_acb.Injector.InjCycles != 0)
@@ -1485,8 +1485,8 @@ namespace HEUI180
             // pull-in of 300 us, coil 1 drives from 0 to 300 us and coil 2 from 800 to 1100 us.
             if (AppDat.DualCoil)
             {   //Twin drives - PW is the pull in only - along with set twin coil startup...
-               Torvomex.Library.Time PW_HackStart = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.us);
-               Torvomex.Library.Time PW_HackEnd = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.us);
+               Torvomex.Library.Time PW_HackStart = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.MicroSeconds);
+               Torvomex.Library.Time PW_HackEnd = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.MicroSeconds);
                // A zero PulseWidth leaves both widths at zero and both delays at zero, so neither
                // coil is driven.
                if (PulseWidth != PW_HackStart)
@@ -1655,7 +1655,7 @@ namespace HEUI180
             if (m_acb == null)
                 return false;
 
-            Torvomex.Library.Time tZero = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.us);
+            Torvomex.Library.Time tZero = new Torvomex.Library.Time(0, Torvomex.Library.Time.Units.MicroSeconds);
 
             //Set Rail pressure to 0 bar
             SetRailPressure(new Torvomex.Library.Pressure(0));

@@ -52,8 +52,8 @@ namespace HEUI180
         static ElectricalCal()
         {
             m_CableOffset = new Resistance[2];
-            m_CableOffset[0] = new Resistance(0, Resistance.Units.mOhm);
-            m_CableOffset[1] = new Resistance(0, Resistance.Units.mOhm);                      
+            m_CableOffset[0] = new Resistance(0, Resistance.Units.milliohms);
+            m_CableOffset[1] = new Resistance(0, Resistance.Units.milliohms);                      
 
             LoadData();
             // The values held in memory at exit are stored, including the zero defaults if the
@@ -86,8 +86,8 @@ namespace HEUI180
                     // calibration file with the same part number is rejected here.
                     if (header.SignatureOK(N_SoftwarePartNumber,N_FileTypeID))
                     {
-                        m_CableOffset[0] = cfgFile.GetValue<Resistance>(N_CableOffset, new Resistance(0, Resistance.Units.mOhm));
-                        m_CableOffset[1] = cfgFile.GetValue<Resistance>(N_CableOffset1, new Resistance(0, Resistance.Units.mOhm));                        
+                        m_CableOffset[0] = cfgFile.GetValue<Resistance>(N_CableOffset, new Resistance(0, Resistance.Units.milliohms));
+                        m_CableOffset[1] = cfgFile.GetValue<Resistance>(N_CableOffset1, new Resistance(0, Resistance.Units.milliohms));                        
                         rc = true;
                     }
                     else

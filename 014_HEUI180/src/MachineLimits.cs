@@ -199,46 +199,46 @@ namespace HEUI180
                         }
                         
                         //Speed(inj speed) limits
-                        SpeedLimits = new SIBounds<EventRate>(FCfg.GetValue<EventRate>(XPathMaxTag(N_InjSpeed), new EventRate(1300, EventRate.Units.RPM)), FCfg.GetValue<EventRate>(XPathMinTag(N_InjSpeed), new EventRate(120, EventRate.Units.RPM)));
+                        SpeedLimits = new SIBounds<EventRate>(FCfg.GetValue<EventRate>(XPathMaxTag(N_InjSpeed), new EventRate(1300, EventRate.Units.ipm)), FCfg.GetValue<EventRate>(XPathMinTag(N_InjSpeed), new EventRate(120, EventRate.Units.ipm)));
 
                         //Pulse width limits
-                        PulseWidthLimits = new SIBounds<Time>(FCfg.GetValue<Time>(XPathMaxTag(N_PulseWidth), new Time(4000, Time.Units.us)), FCfg.GetValue<Time>(XPathMinTag(N_PulseWidth), new Time(100, Time.Units.us)));
+                        PulseWidthLimits = new SIBounds<Time>(FCfg.GetValue<Time>(XPathMaxTag(N_PulseWidth), new Time(4000, Time.Units.MicroSeconds)), FCfg.GetValue<Time>(XPathMinTag(N_PulseWidth), new Time(100, Time.Units.MicroSeconds)));
 
                         //Duration Limits
-                        DurationLimits = new SIBounds<Time>(FCfg.GetValue<Time>(XPathMaxTag(N_Duration), new Time(99999, Time.Units.ms)), FCfg.GetValue<Time>(XPathMinTag(N_Duration), new Time(0, Time.Units.ms)));
+                        DurationLimits = new SIBounds<Time>(FCfg.GetValue<Time>(XPathMaxTag(N_Duration), new Time(99999, Time.Units.Milliseconds)), FCfg.GetValue<Time>(XPathMinTag(N_Duration), new Time(0, Time.Units.Milliseconds)));
 
                         //Resistance Limits
                         ResistanceLimits = new SIBounds<Resistance>(FCfg.GetValue<Resistance>(XPathMaxTag(N_Resistance), new Resistance(5, Resistance.Units.ohms)), FCfg.GetValue<Resistance>(XPathMinTag(N_Resistance), new Resistance(0, Resistance.Units.ohms)));
 
                         //Inductance Limits
-                        InductanceLimits = new SIBounds<Inductance>(FCfg.GetValue<Inductance>(XPathMaxTag(N_Inductance), new Inductance(50, Inductance.Units.mH)), FCfg.GetValue<Inductance>(XPathMinTag(N_Inductance), new Inductance(0, Inductance.Units.mH)));
+                        InductanceLimits = new SIBounds<Inductance>(FCfg.GetValue<Inductance>(XPathMaxTag(N_Inductance), new Inductance(50, Inductance.Units.milliHenry)), FCfg.GetValue<Inductance>(XPathMinTag(N_Inductance), new Inductance(0, Inductance.Units.milliHenry)));
 
                         //Capacitance Limits
-                        CapacitanceLimits = new SIBounds<Capacitance>(FCfg.GetValue<Capacitance>(XPathMaxTag(N_Capacitance), new Capacitance(1000, Capacitance.Units.uF)), FCfg.GetValue<Capacitance>(XPathMinTag(N_Capacitance), new Capacitance(0, Capacitance.Units.uF)));
+                        CapacitanceLimits = new SIBounds<Capacitance>(FCfg.GetValue<Capacitance>(XPathMaxTag(N_Capacitance), new Capacitance(1000, Capacitance.Units.microFarad)), FCfg.GetValue<Capacitance>(XPathMinTag(N_Capacitance), new Capacitance(0, Capacitance.Units.microFarad)));
 
                         //Pressure Limits
                         PressureLimits = new SIBounds<Pressure>(FCfg.GetValue<Pressure>(XPathMaxTag(N_Pressure), new Pressure(2000, Pressure.Units.bar)), FCfg.GetValue<Pressure>(XPathMinTag(N_Pressure), new Pressure(0, Pressure.Units.bar)));
 
                         //Response Limits
-                        ResponseLimits = new SIBounds<Time>(FCfg.GetValue<Time>(XPathMaxTag(N_Response), new Time(99999, Time.Units.us)), FCfg.GetValue<Time>(XPathMinTag(N_Response), new Time(0, Time.Units.us)));
+                        ResponseLimits = new SIBounds<Time>(FCfg.GetValue<Time>(XPathMaxTag(N_Response), new Time(99999, Time.Units.MicroSeconds)), FCfg.GetValue<Time>(XPathMinTag(N_Response), new Time(0, Time.Units.MicroSeconds)));
 
                         //Quantity Limits
-                        QuantityLimits = new SIBounds<Delivery>(FCfg.GetValue<Delivery>(XPathMaxTag(N_Quantity), new Delivery(400, 0, Delivery.Units.mm3)), FCfg.GetValue<Delivery>(XPathMinTag(N_Quantity), new Delivery(0, 0, Delivery.Units.mm3)));
+                        QuantityLimits = new SIBounds<Delivery>(FCfg.GetValue<Delivery>(XPathMaxTag(N_Quantity), new Delivery(400, 0, Delivery.Units.mm3perst)), FCfg.GetValue<Delivery>(XPathMinTag(N_Quantity), new Delivery(0, 0, Delivery.Units.mm3perst)));
 
                         //B/K Leak Flow Limits
-                        BKLeakFlowLimits = new SIBounds<Flow>(FCfg.GetValue<Flow>(XPathMaxTag(N_BKLeakFlow), new Flow(150, 0, Flow.Units.ccpm)), FCfg.GetValue<Flow>(XPathMinTag(N_BKLeakFlow), new Flow(0, 0, Flow.Units.ccpm)));
+                        BKLeakFlowLimits = new SIBounds<Flow>(FCfg.GetValue<Flow>(XPathMaxTag(N_BKLeakFlow), new Flow(150, 0, Flow.Units.ccperMin)), FCfg.GetValue<Flow>(XPathMinTag(N_BKLeakFlow), new Flow(0, 0, Flow.Units.ccperMin)));
 
                         //Tank Limits
-                        TankLimits = new SIBounds<Volume>(FCfg.GetValue<Volume>(XPathMaxTag(N_TankLevel), new Volume(9.5, Volume.Units.L)), FCfg.GetValue<Volume>(XPathMinTag(N_TankLevel), new Volume(5, Volume.Units.L)));
+                        TankLimits = new SIBounds<Volume>(FCfg.GetValue<Volume>(XPathMaxTag(N_TankLevel), new Volume(9.5, Volume.Units.Litre)), FCfg.GetValue<Volume>(XPathMinTag(N_TankLevel), new Volume(5, Volume.Units.Litre)));
                         
                         //B/K Leak Flow Calibration limits
-                        BKLeakFlowCalLimits = new SIBounds<Pressure>(FCfg.GetValue<Pressure>(XPathMaxTag(N_BKLeakFlowCal), new Pressure(25.020, Pressure.Units.mBar)), FCfg.GetValue<Pressure>(XPathMinTag(N_BKLeakFlowCal), new Pressure(0, Pressure.Units.mBar)));
+                        BKLeakFlowCalLimits = new SIBounds<Pressure>(FCfg.GetValue<Pressure>(XPathMaxTag(N_BKLeakFlowCal), new Pressure(25.020, Pressure.Units.mbar)), FCfg.GetValue<Pressure>(XPathMinTag(N_BKLeakFlowCal), new Pressure(0, Pressure.Units.mbar)));
 
                         //Rail pressure calibration limits
                         RailPressureCalLimits = new SIBounds<Pressure>(FCfg.GetValue<Pressure>(XPathMaxTag(N_RailPressureCal), new Pressure(230, Pressure.Units.bar)), FCfg.GetValue<Pressure>(XPathMinTag(N_RailPressureCal), new Pressure(60, Pressure.Units.bar)));
 
                         //DAQCount Limits
-                        DAQCountLimits = new SIBounds<Natural>(FCfg.GetValue<Natural>(XPathMaxTag(N_DAQCount), new Natural(1000, Natural.Units.TimeStamp)), FCfg.GetValue<Natural>(XPathMinTag(N_DAQCount), new Natural(1, Natural.Units.TimeStamp)));
+                        DAQCountLimits = new SIBounds<Natural>(FCfg.GetValue<Natural>(XPathMaxTag(N_DAQCount), new Natural(1000, Natural.Units.count)), FCfg.GetValue<Natural>(XPathMinTag(N_DAQCount), new Natural(1, Natural.Units.count)));
 
                         //PCV Zero Threshold Limits
                         PCVZeroThresholdLimits = new SIBounds<Current>(FCfg.GetValue<Current>(XPathMaxTag(N_PCVZeroThreshold), new Current(0.12, Current.Units.Amps)), FCfg.GetValue<Current>(XPathMinTag(N_PCVZeroThreshold), new Current(0, Current.Units.Amps)));
@@ -256,13 +256,13 @@ namespace HEUI180
                         PressureOffsetCal = new SIBounds<Pressure>(FCfg.GetValue<Pressure>(XPathMaxTag(N_PressureOffsetCal), new Pressure(1.250, Pressure.Units.bar)), FCfg.GetValue<Pressure>(XPathMinTag(N_PressureOffsetCal), new Pressure(0.750, Pressure.Units.bar)));
                         
                         //Pump Output flow Calibration limits
-                        PumpOutputFlowCal = new SIBounds<Flow>(FCfg.GetValue<Flow>(XPathMaxTag(N_PumpOutputFlowCal), new Flow(2010, 0, Flow.Units.cmm)), FCfg.GetValue<Flow>(XPathMinTag(N_PumpOutputFlowCal), new Flow(1930, 0, Flow.Units.cmm)));
+                        PumpOutputFlowCal = new SIBounds<Flow>(FCfg.GetValue<Flow>(XPathMaxTag(N_PumpOutputFlowCal), new Flow(2010, 0, Flow.Units.mm3perMin)), FCfg.GetValue<Flow>(XPathMinTag(N_PumpOutputFlowCal), new Flow(1930, 0, Flow.Units.mm3perMin)));
 
                         //Tank Gain Calibration
                         TankGainCal = new SIBounds<double>(FCfg.GetValue<double>(XPathMaxTag(N_TankGainCal), -35), FCfg.GetValue<double>(XPathMinTag(N_TankGainCal), -45));
 
                         //Tank Offset Limits
-                        TankOffsetCal = new SIBounds<Volume>(FCfg.GetValue<Volume>(XPathMaxTag(N_TankOffsetCal), new Volume(1.250, Volume.Units.L)), FCfg.GetValue<Volume>(XPathMinTag(N_TankOffsetCal), new Volume(1.0, Volume.Units.L)));
+                        TankOffsetCal = new SIBounds<Volume>(FCfg.GetValue<Volume>(XPathMaxTag(N_TankOffsetCal), new Volume(1.250, Volume.Units.Litre)), FCfg.GetValue<Volume>(XPathMinTag(N_TankOffsetCal), new Volume(1.0, Volume.Units.Litre)));
                         
                         // Set only after every property is assigned. An exception part way through
                         // leaves the earlier properties updated and the later ones unchanged, and

@@ -109,8 +109,8 @@ namespace HEUI180
 						
 						// Default ordering: motor 90% to 100%, VCV 0.55 A to 0.8 A, with the
 						// low-pressure VCV current of 0.65 A between them.
-						MotorCurrentMax		 = CfgFile.GetValue<Fraction>(N_MotorCurrentMax, new Fraction(100, Fraction.Units.Percent));
-						MotorCurrentMin		 = CfgFile.GetValue<Fraction>(N_MotorCurrentMin, new Fraction(90, Fraction.Units.Percent));
+						MotorCurrentMax		 = CfgFile.GetValue<Fraction>(N_MotorCurrentMax, new Fraction(100, Fraction.Units.percentage));
+						MotorCurrentMin		 = CfgFile.GetValue<Fraction>(N_MotorCurrentMin, new Fraction(90, Fraction.Units.percentage));
 						VCVPolarity			 = CfgFile.GetValue<uint>(N_VCVPolarity,0);
 						VCVCurrentMax	     = CfgFile.GetValue<Current>(N_VCVCurrentMax, new Current(0.8));
 						VCVCurrentMin		 = CfgFile.GetValue<Current>(N_VCVCurrentMin, new Current(0.55));

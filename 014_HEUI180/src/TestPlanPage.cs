@@ -136,11 +136,11 @@ namespace HEUI180
             dspPressureDmnd.TypeIcon = IconSets.RailPressureIcon.CmdSet;
             dspPressureDmnd.ValueChanged += new EventHandler(DemandChanged);
             dspPressureDmnd.UseNumericPad = true;
-            dspPressureDmnd.units = Pressure.UnitName(Pressure.Units.MilliMetresPerMin);
+            dspPressureDmnd.units = Pressure.UnitName(Pressure.Units.bar);
             dspPressureDmnd.DecimalPlaces = 0;
             // SIBounds takes the upper limit first and the lower limit second.
-            dspPressureDmnd.ValueLimits = new SIBounds<double>(Convert.ToDouble(MachineLimits.PressureDmndLimits.Upper.GetValueAs(Pressure.Units.MilliMetresPerMin)),
-                                                               Convert.ToDouble(MachineLimits.PressureDmndLimits.Lower.GetValueAs(Pressure.Units.MilliMetresPerMin)));
+            dspPressureDmnd.ValueLimits = new SIBounds<double>(Convert.ToDouble(MachineLimits.PressureDmndLimits.Upper.GetValueAs(Pressure.Units.bar)),
+                                                               Convert.ToDouble(MachineLimits.PressureDmndLimits.Lower.GetValueAs(Pressure.Units.bar)));
 
             #endregion
 
@@ -170,10 +170,10 @@ namespace HEUI180
             dspSpeedDmnd.TypeIcon = IconSets.InjectionRateIcon.CmdSet;
             dspSpeedDmnd.ValueChanged += new EventHandler(DemandChanged);
             dspSpeedDmnd.UseNumericPad = true;
-            dspSpeedDmnd.units = EventRate.UnitName(EventRate.Units.events_per_sec);
+            dspSpeedDmnd.units = EventRate.UnitName(EventRate.Units.ips);
             dspSpeedDmnd.DecimalPlaces = 0;
-            dspSpeedDmnd.ValueLimits = new SIBounds<double>(Convert.ToDouble(MachineLimits.SpeedLimits.Upper.GetValueAs(EventRate.Units.events_per_sec)),
-                                                               Convert.ToDouble(MachineLimits.SpeedLimits.Lower.GetValueAs(EventRate.Units.events_per_sec)));
+            dspSpeedDmnd.ValueLimits = new SIBounds<double>(Convert.ToDouble(MachineLimits.SpeedLimits.Upper.GetValueAs(EventRate.Units.ips)),
+                                                               Convert.ToDouble(MachineLimits.SpeedLimits.Lower.GetValueAs(EventRate.Units.ips)));
             #endregion
 
             #region DAQ Count
@@ -182,18 +182,18 @@ namespace HEUI180
             dspDAQCount.UseNumericPad = true;
             dspDAQCount.DecimalPlaces = 0;
             dspDAQCount.units = Localise.Translate("@count");
-            dspDAQCount.ValueLimits = new SIBounds<double>(Convert.ToDouble(MachineLimits.DAQCountLimits.Upper.GetValueAs(Natural.Units.Count)),
-                                                               Convert.ToDouble(MachineLimits.DAQCountLimits.Lower.GetValueAs(Natural.Units.Count)));
+            dspDAQCount.ValueLimits = new SIBounds<double>(Convert.ToDouble(MachineLimits.DAQCountLimits.Upper.GetValueAs(Natural.Units.count)),
+                                                               Convert.ToDouble(MachineLimits.DAQCountLimits.Lower.GetValueAs(Natural.Units.count)));
             #endregion
 
 
             // These values override the designer's two decimal places: pressure is shown whole,
             // temperature to one place.
-            dspPressure.units = Pressure.UnitName(Pressure.Units.MilliMetresPerMin);
+            dspPressure.units = Pressure.UnitName(Pressure.Units.bar);
             dspPressure.DecimalPlaces = 0;
 			
 			
-            dspTankTemp.units = Temperature.UnitName(Temperature.Units.C);
+            dspTankTemp.units = Temperature.UnitName(Temperature.Units.degC);
             dspTankTemp.DecimalPlaces = 1;
 
             #endregion
@@ -386,7 +386,7 @@ namespace HEUI180
                 {
                     // The display holds the value in the units set for it at start-up, and it is
                     // converted back to a Pressure in those same units.
-                    m_TestStep.PressureDemand = new Pressure(Convert.ToDouble(dspPressureDmnd.Value), Pressure.Units.MilliMetresPerMin);
+                    m_TestStep.PressureDemand = new Pressure(Convert.ToDouble(dspPressureDmnd.Value), Pressure.Units.bar);
                 }
 
                 if (m_TestStep.PulseWidthDmndAllowEdit == true)
@@ -396,7 +396,7 @@ namespace HEUI180
 
                 if (m_TestStep.m_SpeedDmndAllowEdit == true)
                 {
-                    m_TestStep.SpeedDemand = new EventRate(Convert.ToDouble(dspSpeedDmnd.Value), EventRate.Units.events_per_sec);
+                    m_TestStep.SpeedDemand = new EventRate(Convert.ToDouble(dspSpeedDmnd.Value), EventRate.Units.ips);
                 }
 
                 if (m_TestStep.DelayDmndAllowEdit == true)
@@ -406,7 +406,7 @@ namespace HEUI180
 
                 if (m_TestStep.DAQDmndAllowEdit == true)
                 {
-                    m_TestStep.DAQCount = new Natural(dspDAQCount.Value, Natural.Units.Count);
+                    m_TestStep.DAQCount = new Natural(dspDAQCount.Value, Natural.Units.count);
                 }
 
                 AppDat.TPEdited = true;
@@ -521,9 +521,9 @@ namespace HEUI180
                 // while a step is active they follow the step on every refresh.
                 if (m_UpdateDemands || AppDat.TestSession.StepActive)
                 {
-                    dspPressureDmnd.Value = m_TestStep.PressureDemand.GetValueAs(Pressure.Units.MilliMetresPerMin);
+                    dspPressureDmnd.Value = m_TestStep.PressureDemand.GetValueAs(Pressure.Units.bar);
                     dspPulseWidthDmnd.Value = m_TestStep.PulseWidthDemand.GetValueAs(Time.Units.MicroSeconds);
-                    dspSpeedDmnd.Value = m_TestStep.SpeedDemand.GetValueAs(EventRate.Units.events_per_sec);
+                    dspSpeedDmnd.Value = m_TestStep.SpeedDemand.GetValueAs(EventRate.Units.ips);
                     dspDurationDmnd.Value = m_TestStep.DurationDemand.GetValueAs(Time.Units.Seconds);
 
                     // The check ignores case. When the step's DAQ text holds "COUNT", the count is
@@ -533,7 +533,7 @@ namespace HEUI180
                     {
                         dspDAQCount.units = m_TestStep.DAQCount.Unit.ToString();
                         dspDAQCount.TypeIcon = IconSets.DAQIcon.CmdSet;
-                        dspDAQCount.Value = m_TestStep.DAQCount.GetValueAs(Natural.Units.Count);
+                        dspDAQCount.Value = m_TestStep.DAQCount.GetValueAs(Natural.Units.count);
                     }
                     else
                     {
@@ -576,9 +576,9 @@ namespace HEUI180
                     dpcSub.Show(m_TestStep.DataPane, AppDat.TestSession.StepActive);
                 }
 
-                dspTankTemp.Value = m_Daq.TankTemp.GetValueAs(Temperature.Units.C);
+                dspTankTemp.Value = m_Daq.TankTemp.GetValueAs(Temperature.Units.degC);
 
-                double pressure = m_Daq.AvRailPressure.GetValueAs(Pressure.Units.MilliMetresPerMin);
+                double pressure = m_Daq.AvRailPressure.GetValueAs(Pressure.Units.bar);
                 // A negative averaged rail pressure is shown as 0, e.g. -3.2 shows 0.
                 dspPressure.Value = (pressure > 0) ? pressure : 0;
 

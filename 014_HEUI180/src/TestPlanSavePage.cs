@@ -74,11 +74,11 @@ namespace HEUI180
 				// if particular to this page make sure the correct icons are set correctly 
 				IconFnKeys.UndefineAll();
 
-				IconFnKeys.DefineKey(Btn_Previous, BackIcon.CmdSet, IconFnKeys.State.Available, new ActionFn(PrevScreenAction));
+				IconFnKeys.DefineKey(Btn_Previous, BackIcon.CmdSet, IconFnKeys.State.Enabled, new ActionFn(PrevScreenAction));
 				// The delete key is defined hidden, and SetPageState only ever changes the save
 				// key.
 				IconFnKeys.DefineKey(Btn_DeleteTestPlan, DeleteIcon.CmdSet, IconFnKeys.State.Hidden, DeleteTPAction);
-				IconFnKeys.DefineKey(Btn_SaveTestplan, SaveIcon.CmdSet, IconFnKeys.State.Available, SaveTestPlanAction);
+				IconFnKeys.DefineKey(Btn_SaveTestplan, SaveIcon.CmdSet, IconFnKeys.State.Enabled, SaveTestPlanAction);
 
 				//save the testplan as the the one that is open with the new name
 				if (AppDat.TPName != null)
@@ -237,7 +237,7 @@ namespace HEUI180
 			}
 			else
 			{
-				IconFnKeys.SetKeyState(Btn_SaveTestplan, IconFnKeys.State.Available);
+				IconFnKeys.SetKeyState(Btn_SaveTestplan, IconFnKeys.State.Enabled);
 			}
 		}
 

@@ -207,7 +207,7 @@ namespace HEUI180
                 IconFnKeys.DefineKey(
                     Btn_StartEndurance,
                     ContinuousRunIcon.CmdSet,
-                    IconFnKeys.State.Blank,
+                    IconFnKeys.State.Hidden,
                     new ActionFn(this.StartEnduranceTest));
 
                 // The endurance key is defined blank; SetPageState/SetEnduranceKey give it its
@@ -779,7 +779,7 @@ namespace HEUI180
             }
             else
             {
-                IconFnKeys.SetKeyState(Btn_StartEndurance, IconFnKeys.State.Blank);
+                IconFnKeys.SetKeyState(Btn_StartEndurance, IconFnKeys.State.Hidden);
             }
         }
 
@@ -1300,7 +1300,7 @@ namespace HEUI180
             // The message key is the enum value's name with "@" in front, so each LicenceMsgType
             // needs a matching translation entry.
             string MsgText = Localise.Translate("@" + Lmt.ToString());
-            if (LicenceMsgType.LICENCE_NOT_PERMITTED == Lmt)
+            if (LicenceMsgType.NotAuthorised == Lmt)
             {
                 MsgText += "\n" + Localise.Translate("@NoActivationUpgrade");
             }

@@ -64,9 +64,9 @@ namespace HEUI180
                 // The function keys are defined afresh each time the page is enabled. Save starts
                 // off, and only SetPageState turns it on.
                 IconFnKeys.UndefineAll();
-                IconFnKeys.DefineKey(Btn_Back, IconSets.BackIcon.CmdSet, IconFnKeys.State.NormalOn, PrevScreenAction);
-                IconFnKeys.DefineKey(Btn_Home, IconSets.HomeIcon.CmdSet, IconFnKeys.State.NormalOn, HomeAction);
-                IconFnKeys.DefineKey(Btn_Save, IconSets.SaveIcon.CmdSet, IconFnKeys.State.NormalOff, SaveAction);
+                IconFnKeys.DefineKey(Btn_Back, IconSets.BackIcon.CmdSet, IconFnKeys.State.Enabled, PrevScreenAction);
+                IconFnKeys.DefineKey(Btn_Home, IconSets.HomeIcon.CmdSet, IconFnKeys.State.Enabled, HomeAction);
+                IconFnKeys.DefineKey(Btn_Save, IconSets.SaveIcon.CmdSet, IconFnKeys.State.Disabled, SaveAction);
 
                 // Clearing the grid stops a second enable from appending another five rows.
                 WSDetails.Rows.Clear();
@@ -246,11 +246,11 @@ namespace HEUI180
             // The Save key is lit only while there are unsaved edits.
             if (m_DisplayEdited)
             {
-                IconFnKeys.SetKeyState(Btn_Save, IconFnKeys.State.NormalOn);
+                IconFnKeys.SetKeyState(Btn_Save, IconFnKeys.State.Enabled);
             }
             else
             {
-                IconFnKeys.SetKeyState(Btn_Save, IconFnKeys.State.NormalOff);
+                IconFnKeys.SetKeyState(Btn_Save, IconFnKeys.State.Disabled);
             }
         }
 

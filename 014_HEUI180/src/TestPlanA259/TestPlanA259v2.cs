@@ -66,7 +66,7 @@ namespace HEUI180.TestPlanA259
                 ITestStep v1step = srcPlan.GetStepAt(i);
                 // Steps with exactly zero duration are dropped, so the v2 step count can be lower
                 // than the source count.
-                if ((v1step as v1.BaseStep).DurationDemand != new Time(0, Time.Units.nS))
+                if ((v1step as v1.BaseStep).DurationDemand != new Time(0, Time.Units.Seconds))
                 {
                     ITestStep newstep = CreateStepFrom_v1(v1step);
                     if (newstep != null)

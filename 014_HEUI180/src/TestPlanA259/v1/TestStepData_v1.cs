@@ -342,7 +342,7 @@ namespace HEUI180.TestPlanA259.v1
             {
                 // The v1 tolerance number is taken as a percentage. For example, 5.0 becomes a
                 // Fraction of 5 %.
-                return new StepLimit<T>(m_valueID) { Tolerance = new Fraction(m_tolerance, Fraction.Units.Percent), Limits = m_bounds };
+                return new StepLimit<T>(m_valueID) { Tolerance = new Fraction(m_tolerance, Fraction.Units.percentage), Limits = m_bounds };
             }
 
             public bool Store(XmlDatFile xfile, string segAddr)

@@ -82,13 +82,13 @@ namespace HEUI180.TestPlanA259.v2
         /// <summary>
         /// number of injector set to have been measured so far
         /// </summary>
-        protected Natural m_CurrentDaqCount = new Natural(0.0, Natural.Units.NoUnits);
+        protected Natural m_CurrentDaqCount = new Natural(0.0, Natural.Units.count);
 
 
         /// <summary>
         /// approximation of the test duration time remaining
         /// </summary>
-        protected Time m_SampleTimeRemaining = new Time(0.0, Time.Units.MilliSecond);
+        protected Time m_SampleTimeRemaining = new Time(0.0, Time.Units.Milliseconds);
 
 
         /// <summary>
@@ -605,7 +605,7 @@ namespace HEUI180.TestPlanA259.v2
             this.StepID = 0;
             // A fixed count of one injector set and a step ID of 0 replace whatever this instance
             // held.
-            this.DAQCount = new Natural(1.0, Natural.Units.NoUnits) ;
+            this.DAQCount = new Natural(1.0, Natural.Units.count) ;
             this.m_StepName.Value = aStep.StepName ;
 
             return true;

@@ -58,9 +58,9 @@ namespace HEUI180.TestPlanA259.v2
         {
             // The count is in timer ticks, not readings. A count of N gives N ticks of readings
             // and ends on tick N+1. Each reading overwrites the previous one.
-            if (m_data.SampleCountRemaining > new Natural(0d, Natural.Units.none))
+            if (m_data.SampleCountRemaining > new Natural(0d, Natural.Units.count))
             {
-                m_data.SampleCountRemaining -= new Natural(1d, Natural.Units.none);
+                m_data.SampleCountRemaining -= new Natural(1d, Natural.Units.count);
             }
             else
             {

@@ -63,7 +63,7 @@ namespace HEUI180.TestPlanA259.v2
                 {
                     m_ProcessInOperation = true;
                     m_data.daq.SendTStepSettings(m_data.NumOfShotst, m_data.SpeedDemand, m_data.PressureDemand, m_data.PulseWidthDemand);
-                    m_data.daq.SetVCVCurrent(new Current(1.0, Current.Units.milliampere));
+                    m_data.daq.SetVCVCurrent(new Current(1.0, Current.Units.milliAmps));
 
                     return new CoilStabilisationState(m_data);
                 }
@@ -84,19 +84,19 @@ namespace HEUI180.TestPlanA259.v2
             if (!m_ProcessInOperation)
             {
                 // The delay counts down one second per tick, and only while it is positive.
-                if (m_data.DelayTimeRemaining > new Time(0d, Time.Units.second))
+                if (m_data.DelayTimeRemaining > new Time(0d, Time.Units.Seconds))
                 {
-                    m_data.DelayTimeRemaining = m_data.DelayTimeRemaining - new Time(1d, Time.Units.second);
+                    m_data.DelayTimeRemaining = m_data.DelayTimeRemaining - new Time(1d, Time.Units.Seconds);
                 }
                 // Moves on without the voltage check after the timeout, or once less than 5 s of
                 // delay remains. For example, with an 8 s delay the fourth tick leaves 4 s and
                 // moves on. The shortened delay carries into stabilisation.
                 if (m_TimeOutCount-- <= 0 ||
-                    m_data.DelayTimeRemaining < new Time(5d, Time.Units.second))
+                    m_data.DelayTimeRemaining < new Time(5d, Time.Units.Seconds))
                 {
                     m_ProcessInOperation = true;
                     m_data.daq.SendTStepSettings(m_data.NumOfShotst, m_data.SpeedDemand, m_data.PressureDemand, m_data.PulseWidthDemand);
-                    m_data.daq.SetVCVCurrent(new Current(1.0, Current.Units.milliampere));
+                    m_data.daq.SetVCVCurrent(new Current(1.0, Current.Units.milliAmps));
 
                     return new CoilStabilisationState(m_data);
                 }

@@ -60,9 +60,9 @@ namespace HEUI180.TestPlanA259.v2
             
             // Continues the countdown left by setup. For example, with 4 s left, four ticks count
             // down to zero and the fifth tick starts acquisition.
-            if (m_data.DelayTimeRemaining > new Time(0d, Time.Units.second))
+            if (m_data.DelayTimeRemaining > new Time(0d, Time.Units.Seconds))
             {
-                m_data.DelayTimeRemaining -= new Time(1d, Time.Units.second);
+                m_data.DelayTimeRemaining -= new Time(1d, Time.Units.Seconds);
             }
             else
             {

@@ -117,7 +117,7 @@ namespace HEUI180.TestPlanA259.v2
         /// <summary>
         /// The number of shots is fixed at 10. It is neither loaded nor stored.
         /// </summary>
-        Natural m_NumOfShotst = new Natural(10, Natural.Units.NoUnits);
+        Natural m_NumOfShotst = new Natural(10, Natural.Units.count);
 
         public Results[] ResultSet
         {
@@ -201,18 +201,18 @@ namespace HEUI180.TestPlanA259.v2
             }
 
             // no pressure etc but inherit sort of standard settings for now
-            PulseWidthDemand = new Time(3000, Time.Units.mSec);
+            PulseWidthDemand = new Time(3000, Time.Units.Milliseconds);
             // These demands are forced after base.Load, so whatever the file held is replaced,
             // including the already capped pressure. The forced values are 3000 ms pulse width, 0
             // bar and 2000 per second.
-            PressureDemand = new Pressure(0, Pressure.Units.Bar);
+            PressureDemand = new Pressure(0, Pressure.Units.bar);
             // Duration is raised to at least the machine's electrical duration. A longer stored
             // duration is kept.
             if (DurationDemand < Machineinfo.ElectricalDuration)
             {
                 DurationDemand = Machineinfo.ElectricalDuration;
             }
-            SpeedDemand = new EventRate(2000, EventRate.Units._1_per_Sec);
+            SpeedDemand = new EventRate(2000, EventRate.Units.ips);
 
             // ui settings
             m_DAQDmndAllowEdit = false;

@@ -70,10 +70,10 @@ namespace HEUI180.TestPlanA259.v2
 
                 // count the number of deliveries to determine
                 // we have the correct number of samples.
-                m_data.SampleCountRemaining = m_data.SampleCountRemaining - new Natural(1d,Natural.Units.none);
+                m_data.SampleCountRemaining = m_data.SampleCountRemaining - new Natural(1d,Natural.Units.count);
                 // Counts delivery readings, not timer ticks. For example, a SampleCount of 5 ends
                 // on the fifth delivery reading.
-                if (m_data.SampleCountRemaining <= new Natural(0d, Natural.Units.none))
+                if (m_data.SampleCountRemaining <= new Natural(0d, Natural.Units.count))
                 {
                     m_StateComplete = true;
                     return new DeliveryStepEndState(m_data);

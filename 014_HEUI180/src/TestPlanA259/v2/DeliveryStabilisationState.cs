@@ -85,7 +85,7 @@ namespace HEUI180.TestPlanA259.v2
             if (!m_PressureOK)
             {
                 m_data.daq.ResetBkLeakRollingAv();
-                m_data.ResultData.MeasuredBackleakFlow.Value = new Flow(0.0, 0.0, Flow.Units.litre_per_hour);
+                m_data.ResultData.MeasuredBackleakFlow.Value = new Flow(0.0, 0.0, Flow.Units.LperHr);
             }
             else
             {
@@ -101,8 +101,8 @@ namespace HEUI180.TestPlanA259.v2
             // Decremented on every tick without a floor. For example, a 10 s delay starts
             // acquisition on the tenth tick. Acquisition starts even if pressure never reached the
             // band.
-            m_data.DelayTimeRemaining = m_data.DelayTimeRemaining - new Time(1d, Time.Units.second);
-            if (m_data.DelayTimeRemaining <= new Time(0d, Time.Units.second))
+            m_data.DelayTimeRemaining = m_data.DelayTimeRemaining - new Time(1d, Time.Units.Seconds);
+            if (m_data.DelayTimeRemaining <= new Time(0d, Time.Units.Seconds))
             {
                 return new DeliveryAquireValuesState(m_data);
             }

@@ -216,7 +216,7 @@ namespace HEUI180.TestPlanA259.v2
             // The value is rebuilt in millibar and written back into the live result, so after
             // StoreResults the in-memory pressure reads in millibar whatever unit it was measured
             // in.
-            m_ResultSet.MeasuredPressure.Value = new Pressure(m_ResultSet.MeasuredPressure.Value.GetValueAs(Pressure.Units.MilliBar, 0), Pressure.Units.MilliBar);
+            m_ResultSet.MeasuredPressure.Value = new Pressure(m_ResultSet.MeasuredPressure.Value.GetValueAs(Pressure.Units.mbar, 0), Pressure.Units.mbar);
 
             // Once ok is false, the remaining stores are skipped, but the unit rewrites below
             // still change the in-memory results.
@@ -224,16 +224,16 @@ namespace HEUI180.TestPlanA259.v2
 
             // The response time is rewritten in microseconds in place, in the same way as the
             // pressure.
-            m_ResultSet.MeasuredResponseTime.Value = new Time(m_ResultSet.MeasuredResponseTime.Value.GetValueAs(Time.Units.uSec, 0), Time.Units.uSec);
+            m_ResultSet.MeasuredResponseTime.Value = new Time(m_ResultSet.MeasuredResponseTime.Value.GetValueAs(Time.Units.MicroSeconds, 0), Time.Units.MicroSeconds);
 
             ok = ok && m_ResultSet.MeasuredResponseTime.Store(xfile, segAddr);
 
-            // The back-leak flow is rewritten in uLBkOf in place before it is stored.
-            m_ResultSet.MeasuredBackleakFlow.Value = new Flow(m_ResultSet.MeasuredBackleakFlow.Value.GetValueAs( Flow.Units.uLBkOf, 0, 1), 0, Flow.Units.uLBkOf);
+            // The back-leak flow is rewritten in mm3perS in place before it is stored.
+            m_ResultSet.MeasuredBackleakFlow.Value = new Flow(m_ResultSet.MeasuredBackleakFlow.Value.GetValueAs( Flow.Units.mm3perS, 0, 1), 0, Flow.Units.mm3perS);
 
             ok = ok && m_ResultSet.MeasuredBackleakFlow.Store(xfile, segAddr);
 
-            m_ResultSet.MeasuredDelivery.Value = new Delivery(m_ResultSet.MeasuredDelivery.Value.GetValueAs(Delivery.Units.mm3, 0,2), 0, Delivery.Units.mm3);
+            m_ResultSet.MeasuredDelivery.Value = new Delivery(m_ResultSet.MeasuredDelivery.Value.GetValueAs(Delivery.Units.mm3perst, 0,2), 0, Delivery.Units.mm3perst);
 
             ok = ok && m_ResultSet.MeasuredDelivery.Store(xfile, segAddr);
 
@@ -271,8 +271,8 @@ namespace HEUI180.TestPlanA259.v2
             this.MeasuredBackleakFlow = new Flow(0, 0, this.BackleakFlowLimit.Limits.Lower.Unit);
             this.MeasuredDelivery = new Delivery(0, 0, this.QuantityLimit.Limits.Lower.Unit);
             // The temperatures have no limit to take a unit from, so they start in Celsius.
-            this.MeasuredMeteringTemperature = new Temperature(0, Temperature.Units.C);
-            this.MeasuredBKLeakTemperature = new Temperature(0, Temperature.Units.C);
+            this.MeasuredMeteringTemperature = new Temperature(0, Temperature.Units.degC);
+            this.MeasuredBKLeakTemperature = new Temperature(0, Temperature.Units.degC);
 
             this.MeasuredPressureStatus = TestResultState.NotTested;
             this.MeasuredResponseTimeStatus = TestResultState.NotTested;
@@ -384,7 +384,7 @@ namespace HEUI180.TestPlanA259.v2
         private DeliveryState _DeliveryState;
 
         // Hardwired product data
-        private Natural m_NumOfShotst = new Natural(10, Natural.Units.NoUnits);
+        private Natural m_NumOfShotst = new Natural(10, Natural.Units.count);
         /// <summary>
         /// Each event handler replaces the current state with whatever the state returns. A state
         /// ignores an event by returning itself.
@@ -439,7 +439,7 @@ namespace HEUI180.TestPlanA259.v2
             m_ResultSet.MeasuredMeteringTemperature = new StepResult<Temperature>(N_MeteringTemperature);
 
             // The results
-            m_ResultSet.MeasuredVCVCurrent = new Current(0, Current.Units.mA);
+            m_ResultSet.MeasuredVCVCurrent = new Current(0, Current.Units.milliAmps);
 
             // Init FMS control data
             _workingDataSet = new DeliveryDataSet();

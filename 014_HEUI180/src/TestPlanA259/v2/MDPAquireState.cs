@@ -79,8 +79,8 @@ namespace HEUI180.TestPlanA259.v2
 
             // The decision comes on the SampleCount-th delivery sample, e.g. SampleCount 10 gives
             // ten samples; a count of zero decides on the first.
-            m_data.SampleCountRemaining -= new Natural(1, Natural.Units.Whole);
-            if (m_data.SampleCountRemaining <= new Natural(0, Natural.Units.Whole))
+            m_data.SampleCountRemaining -= new Natural(1, Natural.Units.count);
+            if (m_data.SampleCountRemaining <= new Natural(0, Natural.Units.count))
             {
                 // Spread above QuantityVariance fails, e.g. max 10.4 and min 10.0 give 0.4; a
                 // spread equal to the limit passes.

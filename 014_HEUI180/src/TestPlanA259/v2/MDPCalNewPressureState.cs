@@ -98,7 +98,7 @@ namespace HEUI180.TestPlanA259.v2
             if (m_ResultPoint.Quantity <= new Delivery(0.2))
             {
                 //Check min points are met
-                if (m_data.ResultSet.Count >= m_data.MinNumberOfPoints.GetValueAs(Natural.Units.Whole))
+                if (m_data.ResultSet.Count >= m_data.MinNumberOfPoints.GetValueAs(Natural.Units.count))
                 {
                     myExit = new MDPStepEndState (m_data);
                     return;
@@ -130,16 +130,16 @@ namespace HEUI180.TestPlanA259.v2
             }
             // The gradient compares the last point with the first point, ResultSet[0], not with
             // the previous one.
-            double DeltaPW      = m_data.ResultSet[m_data.ResultSet.Count-1].PulseWidthdmnd.GetValueAs(Time.Units.MilliSeconds);
-            double PrevDeltaPW  = m_data.ResultSet[0].PulseWidthdmnd.GetValueAs(Time.Units.MilliSeconds);
-            double DeltaDel     = m_data.ResultSet[m_data.ResultSet.Count-1].Quantity.GetValueAs(Delivery.Units.cu_mm_pump);
-            double PrevDeltaDel = m_data.ResultSet[0].Quantity.GetValueAs(Delivery.Units.cu_mm_pump);
+            double DeltaPW      = m_data.ResultSet[m_data.ResultSet.Count-1].PulseWidthdmnd.GetValueAs(Time.Units.Milliseconds);
+            double PrevDeltaPW  = m_data.ResultSet[0].PulseWidthdmnd.GetValueAs(Time.Units.Milliseconds);
+            double DeltaDel     = m_data.ResultSet[m_data.ResultSet.Count-1].Quantity.GetValueAs(Delivery.Units.mm3perst);
+            double PrevDeltaDel = m_data.ResultSet[0].Quantity.GetValueAs(Delivery.Units.mm3perst);
             //Calc gradient
             double grad         = (DeltaPW - PrevDeltaPW) / (DeltaDel - PrevDeltaDel);
             // Example: first point 2.0 ms at 50, last 1.5 ms at 30 gives grad 0.025 ms per unit;
             // with an adjustment of 0.5, DelTarget is 15 and the decrement 0.375 ms.
-            double DelTarget    = DeltaDel - (DeltaDel * m_data.DelTargetAdjustment.GetValueAs(Fraction.Units.Unit));
-            Time newDecrement   = new Time(DelTarget * grad, Time.Units.MilliSeconds);
+            double DelTarget    = DeltaDel - (DeltaDel * m_data.DelTargetAdjustment.GetValueAs(Fraction.Units.scalar));
+            Time newDecrement   = new Time(DelTarget * grad, Time.Units.Milliseconds);
             m_data.LogStepData.Write(string.Format ("{0} {1} {2} {3} {4} {5} {6}", DeltaPW, PrevDeltaPW, DeltaDel, PrevDeltaDel, grad, DelTarget, newDecrement.ToString ()));
             // Clamped to MaxDecrement first and MinDecrement second, so MinDecrement wins if it is
             // the larger.

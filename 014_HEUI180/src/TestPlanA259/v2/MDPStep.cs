@@ -36,10 +36,10 @@ namespace HEUI180.TestPlanA259.v2
         /// </summary>
         public class ResultPoint
         {
-            public Time PulseWidthdmnd = new Time(0.0, Time.Units.uSec);
-            public Delivery Quantity = new Delivery(0.0, 0.0, Delivery.Units.uLperFiveHun);
-            public Delivery MaxQuantity = new Delivery(0.0, 0.0, Delivery.Units.uLperFiveHun);
-            public Delivery MinQuantity = new Delivery(0.0, 0.0, Delivery.Units.uLperFiveHun);
+            public Time PulseWidthdmnd = new Time(0.0, Time.Units.MicroSeconds);
+            public Delivery Quantity = new Delivery(0.0, 0.0, Delivery.Units.mm3perst);
+            public Delivery MaxQuantity = new Delivery(0.0, 0.0, Delivery.Units.mm3perst);
+            public Delivery MinQuantity = new Delivery(0.0, 0.0, Delivery.Units.mm3perst);
         }
 
         List<ResultPoint> m_ResultSet;
@@ -167,8 +167,8 @@ namespace HEUI180.TestPlanA259.v2
             {
                 addr = BlockAddr.Indexed(resAddr, N_DataPoint, i + 1);
                 ResultPoint res = new ResultPoint();
-                res.PulseWidthdmnd = new Time(0.0, Time.Units.uSec);
-                res.Quantity = new Delivery(0.0, 0.0, Delivery.Units.uLperFiveHun);
+                res.PulseWidthdmnd = new Time(0.0, Time.Units.MicroSeconds);
+                res.Quantity = new Delivery(0.0, 0.0, Delivery.Units.mm3perst);
                 res.PulseWidthdmnd = xfile.GetValue<Time>(addr + N_PulseWidth);
                 res.Quantity = xfile.GetValue<Delivery>(addr + N_Quantity);
                 m_ResultSet.Add(res);
@@ -191,14 +191,14 @@ namespace HEUI180.TestPlanA259.v2
             {
                 string addr = BlockAddr.Indexed(resAddr, N_DataPoint, i + 1);
                 // The pulse width is rebuilt from its uSec value, so it is always stored in uSec
-                // whatever unit it held. The quantity is stored in uLperFiveHun rounded with 2,
+                // whatever unit it held. The quantity is stored in mm3perst rounded with 2,
                 // with a zero second value.
-                xfile.SetValue(addr + N_PulseWidth, SIGeneric.ToStringTagId(new Time(m_ResultSet[i].PulseWidthdmnd.GetValueAs(Time.Units.uSec), Time.Units.uSec)));
-                xfile.SetValue(addr + N_Quantity, SIGeneric.ToStringTagId(new Delivery(m_ResultSet[i].Quantity.GetValueAs(Delivery.Units.uLperFiveHun, 2), 0.0, Delivery.Units.uLperFiveHun)));
+                xfile.SetValue(addr + N_PulseWidth, SIGeneric.ToStringTagId(new Time(m_ResultSet[i].PulseWidthdmnd.GetValueAs(Time.Units.MicroSeconds), Time.Units.MicroSeconds)));
+                xfile.SetValue(addr + N_Quantity, SIGeneric.ToStringTagId(new Delivery(m_ResultSet[i].Quantity.GetValueAs(Delivery.Units.mm3perst, 2), 0.0, Delivery.Units.mm3perst)));
             }
             // The measured values are rounded in place before storing, so the in-memory results
             // change as well. Storing twice writes the same values.
-            Time roundedTime = new Time(m_MDPPulseWidthMeasured.Value.GetValueAs(Time.Units.uSec), Time.Units.uSec);
+            Time roundedTime = new Time(m_MDPPulseWidthMeasured.Value.GetValueAs(Time.Units.MicroSeconds), Time.Units.MicroSeconds);
             m_MDPPulseWidthMeasured.Value = roundedTime;
             retVal = retVal && m_MDPPulseWidthMeasured.Store(xfile, segAddr);
             m_MDPQuantityMeasured.Value = m_MDPQuantityMeasured.Value.RoundedTo(2);
@@ -214,13 +214,13 @@ namespace HEUI180.TestPlanA259.v2
         /// These defaults apply until Load overwrites them. Prepare_MDP copies them into the
         /// working set on every run, so a change between runs takes effect at the next Execute.
         /// </summary>
-        Time m_MaxDecrement = new Time(200, Time.Units.uSec);
-        Time m_MinDecrement = new Time(50, Time.Units.uSec);
-        Time m_MinPulseWidthDmnd = new Time(100, Time.Units.uSec);
-        Pressure m_PressureTol = new Pressure(5.0, Pressure.Units.BarG);
+        Time m_MaxDecrement = new Time(200, Time.Units.MicroSeconds);
+        Time m_MinDecrement = new Time(50, Time.Units.MicroSeconds);
+        Time m_MinPulseWidthDmnd = new Time(100, Time.Units.MicroSeconds);
+        Pressure m_PressureTol = new Pressure(5.0, Pressure.Units.bar);
         Natural m_MinPoints = new Natural(5);
-        Delivery m_DelVariance = new Delivery(0.5, 0.0, Delivery.Units.uLperFiveHun);
-        Fraction m_DelIntervalTarget = new Fraction(50.0, Fraction.Units.Percent);
+        Delivery m_DelVariance = new Delivery(0.5, 0.0, Delivery.Units.mm3perst);
+        Fraction m_DelIntervalTarget = new Fraction(50.0, Fraction.Units.percentage);
         /// <summary>
         /// This value is never loaded or stored. It only reaches the working set in
         /// Construct_MDPTest.

@@ -239,7 +239,7 @@ namespace HEUI180.TestPlanA259.v2
             this.ResponseMin = mdV1.ResponseMin;
             this.ResponseSD = mdV1.ResponseSD;
             this.ResponseThreshold = mdV1.ResponseThreshold;
-            this.IntensifierRatio = new Fraction(1, Fraction.Units.NoUnits);
+            this.IntensifierRatio = new Fraction(1, Fraction.Units.scalar);
             return true;
         }
 

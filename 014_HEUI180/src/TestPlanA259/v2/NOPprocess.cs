@@ -34,7 +34,7 @@ namespace HEUI180.TestPlanA259.v2
         {
             // Recorded rail pressure is the averaged DAQ pressure times the intensifier ratio. For
             // example, 100 bar with ratio 7 is stored as 700.
-            m_ResultPoint.RailPressure = m_data.daq.AvRailPressure * m_data.ManDataSet.IntensifierRatio.GetValueAs(H.Fraction.Units.Fraction);
+            m_ResultPoint.RailPressure = m_data.daq.AvRailPressure * m_data.ManDataSet.IntensifierRatio.GetValueAs(H.Fraction.Units.scalar);
             return this;
         }
 
@@ -51,9 +51,9 @@ namespace HEUI180.TestPlanA259.v2
         {
             // Each call removes 1 ms from the remaining delay. The stability check runs only once
             // the remaining delay reaches zero or goes below it.
-            m_data.DelayTimeRemaining -= new H.Time(1.0, H.Time.Units.mSec);
+            m_data.DelayTimeRemaining -= new H.Time(1.0, H.Time.Units.Milliseconds);
             
-            if (m_data.DelayTimeRemaining > new H.Time(0.0, H.Time.Units.mSec))
+            if (m_data.DelayTimeRemaining > new H.Time(0.0, H.Time.Units.Milliseconds))
                 return this;
 
             // The averaged DAQ pressure is checked unscaled against limits built from the demand.
@@ -122,7 +122,7 @@ namespace HEUI180.TestPlanA259.v2
         {
             // Rail pressure is overwritten on every delivery update, so the point keeps the
             // pressure at the last sample.
-            m_ResultPoint.RailPressure = m_data.daq.AvRailPressure * m_data.ManDataSet.IntensifierRatio.GetValueAs(H.Fraction.Units.Fraction);
+            m_ResultPoint.RailPressure = m_data.daq.AvRailPressure * m_data.ManDataSet.IntensifierRatio.GetValueAs(H.Fraction.Units.scalar);
             
             if (m_FirstDelValue)
             {
@@ -252,9 +252,9 @@ namespace HEUI180.TestPlanA259.v2
             }
             // A quantity of 0.2 mm3 or less counts as no delivery and ends the search. It is an
             // error only when fewer than MinNumberOfPoints points have been collected.
-            if (m_ResultPoint.Quantity <= new H.Delivery(0.2, +0.0, H.Delivery.Units.mm3))
+            if (m_ResultPoint.Quantity <= new H.Delivery(0.2, +0.0, H.Delivery.Units.mm3perst))
             {
-               if (m_data.ResultSet.Count >= m_data.MinNumberOfPoints.GetValueAs(H.Natural.Units.Natural))
+               if (m_data.ResultSet.Count >= m_data.MinNumberOfPoints.GetValueAs(H.Natural.Units.count))
                {
                     m_data.daq.SetToDefault();
                     myExit = new NOPEndState(m_data);
@@ -298,8 +298,8 @@ namespace HEUI180.TestPlanA259.v2
             double aPressure2 =  m_data.ResultSet[m_data.ResultSet.Count - 1].RailPressure.GetValueAs(H.Pressure.Units.bar);   //actual rail Pressure
             double aPressure1 = m_data.ResultSet[0].RailPressure.GetValueAs(H.Pressure.Units.bar);                              //first rail Pressure
 
-            double aEdelivery2 = m_data.ResultSet[m_data.ResultSet.Count - 1].Quantity.GetValueAs(H.Delivery.Units.mm3);        //actual delivery
-            double aEdelivery1 = m_data.ResultSet[0].Quantity.GetValueAs(H.Delivery.Units.mm3);                                 //first delivery
+            double aEdelivery2 = m_data.ResultSet[m_data.ResultSet.Count - 1].Quantity.GetValueAs(H.Delivery.Units.mm3perst);        //actual delivery
+            double aEdelivery1 = m_data.ResultSet[0].Quantity.GetValueAs(H.Delivery.Units.mm3perst);                                 //first delivery
 
             // Gradient in bar per mm3 between the first point and the latest one, not the previous
             // one. Example: 700 bar at 20 mm3 and 560 bar at 12 mm3 give (560-700)/(12-20) = 17.5
@@ -308,11 +308,11 @@ namespace HEUI180.TestPlanA259.v2
             // RailPressure values were multiplied by the intensifier ratio when recorded, while
             // PressureDmnd is compared with the unscaled DAQ pressure. Dividing brings the
             // gradient back to demand units. With ratio 7, 17.5 becomes 2.5 bar per mm3.
-            aGradient /= m_data.ManDataSet.IntensifierRatio.GetValueAs(H.Fraction.Units.Fraction);
+            aGradient /= m_data.ManDataSet.IntensifierRatio.GetValueAs(H.Fraction.Units.scalar);
 
             // Target delivery is the latest delivery reduced by DelTargetAdjustment. With 50 % and
             // 12 mm3 it is 6 mm3, which at 2.5 bar per mm3 gives a change of 15 bar.
-            double aEdeliveryLim = aEdelivery2 - aEdelivery2 * (m_data.DelTargetAdjustment.GetValueAs(H.Fraction.Units.Fraction));
+            double aEdeliveryLim = aEdelivery2 - aEdelivery2 * (m_data.DelTargetAdjustment.GetValueAs(H.Fraction.Units.scalar));
 
 
             H.Pressure aPressureChange =  new H.Pressure(aEdeliveryLim * aGradient,H.Pressure.Units.bar);
@@ -442,12 +442,12 @@ namespace HEUI180.TestPlanA259.v2
         private H.Pressure m_MinPressureDmnd = new H.Pressure(50, H.Pressure.Units.bar);     
         private H.Pressure m_PressureTol = new H.Pressure(5.0, H.Pressure.Units.bar);
         private H.Natural m_MinPoints = new H.Natural(5.0);
-        private H.Delivery m_DelVariance = new H.Delivery(0.5, +0.0, H.Delivery.Units.mm3);
-        private H.Fraction m_DelIntervalTarget = new H.Fraction(50.0, H.Fraction.Units.Percent);
+        private H.Delivery m_DelVariance = new H.Delivery(0.5, +0.0, H.Delivery.Units.mm3perst);
+        private H.Fraction m_DelIntervalTarget = new H.Fraction(50.0, H.Fraction.Units.percentage);
         /// <summary>
         /// Neither Load nor Store handles this value, so every run sends 50 shots.
         /// </summary>
-        private H.Natural m_NumOfShotst = new H.Natural(50.0, H.Natural.Units.Natural);
+        private H.Natural m_NumOfShotst = new H.Natural(50.0, H.Natural.Units.count);
 
         /// <summary>
         /// The demand is written to both the working data set and the base step, so the next
@@ -618,7 +618,7 @@ namespace HEUI180.TestPlanA259.v2
                 xfile.SetValue(indexedaddr + N_Pressure,
                                new H.Pressure(m_ResultSet[i].RailPressure.GetValueAs(H.Pressure.Units.bar,0)).ToStringTagId());
                 xfile.SetValue(indexedaddr + N_Quantity,
-                               new H.Delivery(m_ResultSet[i].Quantity.GetValueAs(H.Delivery.Units.mm3,2)).ToStringTagId());
+                               new H.Delivery(m_ResultSet[i].Quantity.GetValueAs(H.Delivery.Units.mm3perst,2)).ToStringTagId());
              }
 
 

@@ -101,7 +101,7 @@ namespace HEUI180.TestPlanA259.v2
         {
             // The rail pressure is scaled by the intensifier ratio. For example, 150 bar with a
             // ratio of 2 is recorded as 300 bar, and a ratio of 1 leaves it unchanged.
-            m_ResultPoint.RailPressure = m_data.daq.AvRailPressure * m_data.ManDataSet.IntensifierRatio.GetValueAs(Fraction.Units.NoUnits);
+            m_ResultPoint.RailPressure = m_data.daq.AvRailPressure * m_data.ManDataSet.IntensifierRatio.GetValueAs(Fraction.Units.scalar);
 
             // m_StateComplete lets this instance hand over to the next state only once.
             if (m_data.daq.PowerSupplyATCorrectVoltage(m_data.ManDataSet.SupplyVoltage) && !m_StateComplete)
@@ -179,11 +179,11 @@ namespace HEUI180.TestPlanA259.v2
         }
         public override NOPstate NewDAQData()
         {
-             m_ResultPoint.RailPressure = m_data.daq.AvRailPressure*m_data.ManDataSet.IntensifierRatio.GetValueAs(Fraction.Units.NoUnits);
+             m_ResultPoint.RailPressure = m_data.daq.AvRailPressure*m_data.ManDataSet.IntensifierRatio.GetValueAs(Fraction.Units.scalar);
 
             // The limits are checked against the unscaled average rail pressure. A demand at or
             // below zero skips the check.
-            if (m_PressureLimits.InRange(m_data.daq.AvRailPressure) || m_data.PressureDmnd <= new Pressure(0,Pressure.Units.MilliBar))
+            if (m_PressureLimits.InRange(m_data.daq.AvRailPressure) || m_data.PressureDmnd <= new Pressure(0,Pressure.Units.mbar))
             {
                 return new NOPWaitStabState(m_data);
             }
@@ -233,7 +233,7 @@ namespace HEUI180.TestPlanA259.v2
         /// <summary>
         /// These zero bounds are overwritten in ConstructState.
         /// </summary>
-        private SIBounds<Pressure> m_PressureLimits = new SIBounds<Pressure>(new Pressure(0, Pressure.Units.MilliBar), new Pressure(0, Pressure.Units.MilliBar));
+        private SIBounds<Pressure> m_PressureLimits = new SIBounds<Pressure>(new Pressure(0, Pressure.Units.mbar), new Pressure(0, Pressure.Units.mbar));
         private int m_TimeOutCount = 20;
     }
 }
