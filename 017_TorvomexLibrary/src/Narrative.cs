@@ -48,6 +48,7 @@ namespace Torvomex.Library
             m_ClearBtn = null;
             m_MsgBox.Text = "";
             m_DoCallback = null;
+            m_MsgBox.TextChanged += new EventHandler(m_MsgBox_TextChanged);
          }
 
         public static void NotifyUI(Label box, Button clrbtn)  // Route display a message using a Label associated with a clear button
