@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using Torvomex.Library;
+using Torvomex.Library.Crypto;
+using Xunit;
+
+public class LibraryDataTests : IDisposable
+{
+	private readonly string m_dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+	public LibraryDataTests() { Directory.CreateDirectory(m_dir); }
+
+	public void Dispose() { Directory.Delete(m_dir, true); }
+
+	private string F(string name) { return Path.Combine(m_dir, name); }
+
+	[Fact]
+	public void XmlFilesKeepValuesUnderASignedHeader()
+	{
+		XmlCfgFile cfg = new XmlCfgFile(F("Machine.dat"));
+		cfg.CreateNewDocument("MachineSettings");
+		XmlHeader hdr = new XmlHeader { PartCode = "A259A600", Category = "Settings File", Version = "2.00" };
+		Assert.True(hdr.Store(cfg));
+		string step = BlockAddr.Single("Steps/", "Step");
+		cfg.SetValue(BlockAddr.ItemRef(step + "Rail", "Max"), new Pressure(1500, Pressure.Units.bar).ToStringRaw());
+		cfg.SetValue("NetPort", "10001");
+
+		XmlCfgFile back = new XmlCfgFile(F("Machine.dat"));
+		XmlHeader read = new XmlHeader();
+		Assert.True(read.Load(back));
+		Assert.True(read.SignatureOK("A259A600", "Settings File"));
+		Assert.Equal("2.00", read.Version);
+		Assert.Equal("Steps/Step[1]/Rail/Max", BlockAddr.ItemRef(step + "Rail", "Max"));
+		Assert.Equal(new Pressure(1500, Pressure.Units.bar), back.GetValue(BlockAddr.ItemRef(step + "Rail", "Max"), new Pressure()));
+		Assert.Equal(10001, back.GetValue("NetPort", 0));
+		Assert.Equal("192.168.0.1", back.GetValue("IPAddress", "192.168.0.1"));
+		Assert.True(back.DefaultUsed);
+
+		XmlDatFile dat = new XmlDatFile(F("Machine.dat"));
+		Assert.Equal(10001, dat.GetValue<int>("NetPort"));
+		Assert.Throws<NullReferenceException>(() => dat.GetValue<int>("Missing"));
+		Assert.Equal(5, dat.GetOptionalValue("Missing", 5));
+
+		XmlDatCryptEx enc = new XmlDatCryptEx(F("plan.enc"), "pw");
+		enc.SetValue("Plan/Name", "P1");
+		enc.Commit();
+		Assert.DoesNotContain("P1", File.ReadAllText(F("plan.enc")));
+		Assert.Equal("P1", new XmlDatCryptEx(F("plan.enc"), "pw").GetValue<string>("Name"));
+	}
+
+	[Fact]
+	public void CalibrationIsStoredLoadedAndApplied()
+	{
+		CalibData<Pressure> cal = new CalibData<Pressure>(F("rail.cal"));
+		cal.SetCalibTo(0.5, 4.0, 2.5, 20.0, Pressure.Units.bar);
+		CalibData<Pressure> two = new CalibData<Pressure>(F("rail.cal"));
+		Assert.Equal(CalibMethod.CalibOffsetSlope, two.Method);
+		Assert.Equal(8.0, two.Slope, 9);
+		Assert.Equal(0.0, two.Offset, 9);
+		Assert.Equal(12.0, two.FromRawValue<Pressure>(1.5).GetValueAs(Pressure.Units.bar), 9);
+		Assert.True(CalibID.IsCalibFile(F("rail.cal")));
+
+		cal.SetCalibTo(new double[] { 0, 4, 8 }, new double[] { 10, 30, 38 }, Pressure.Units.bar);
+		CalibData<Pressure> table = new CalibData<Pressure>(F("rail.cal"));
+		Assert.Equal(CalibMethod.CalibRawVsCal, table.Method);
+		Assert.Equal(15.0, table.FromRawValue<Pressure>(1).GetValueAs(Pressure.Units.bar), 9);
+		Assert.Equal(34.0, table.FromRawValue<Pressure>(6).GetValueAs(Pressure.Units.bar), 9);
+		Assert.Throws<IOException>(() => new CalibData<Current>(F("rail.cal")));
+
+		BinStore store = new BinStore(F("h.bin"), 42);
+		BinHeader hdr = new BinHeader { PartCode = "A259", Category = "Cal data", Version = "1.50" };
+		Assert.True(hdr.Store(store));
+		store.Write(-7);
+		store.Close();
+		BinLoad load = new BinLoad(F("h.bin"), 42);
+		BinHeader back = new BinHeader();
+		Assert.True(back.Load(load));
+		Assert.True(back.SignatureOK("A259", "Cal data"));
+		Assert.Equal("1.50", back.Version);
+		Assert.Equal(-7, load.ReadInt32());
+		load.Close();
+		Assert.Throws<InvalidDataException>(() => new BinLoad(F("h.bin"), 43));
+	}
+}
