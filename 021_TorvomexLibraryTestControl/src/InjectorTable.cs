@@ -206,11 +206,11 @@ namespace Torvomex.Library.TestControl
                 }
             else if (m_injlist[index].m_customer) //if it is a customer file use the secret folder
                 {
-                fl += "\\Customer\\";
+                fl = Path.Combine(fl, "Customer") + Path.DirectorySeparatorChar;
                 }
             else
                 {
-                fl += "\\";
+                fl += Path.DirectorySeparatorChar;
                 }
             fl += m_injlist[index].m_tpname;
             // Lookup-file entries get "_HART.xml" unless the name already ends with it, ignoring

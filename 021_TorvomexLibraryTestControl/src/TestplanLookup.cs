@@ -137,21 +137,12 @@ namespace Torvomex.Library.TestControl
 
 		    // Check whether the Main test-plan Folder sitution or the Manufacturers folder is presented
 
-            if (m_rootFolder.EndsWith("Testplans") || m_rootFolder.EndsWith("Testplans\\"))
+            if (m_rootFolder.EndsWith("Testplans") || m_rootFolder.EndsWith("Testplans" + Path.DirectorySeparatorChar))
                 {
-                m_docsFolder = string.Empty;
                 // The docs folder is a sibling of the last path element, e.g. "C:\Data\Testplans"
-                // gives "C:\Data\Docs\". A trailing backslash leaves an empty last element, so
+                // gives "C:\Data\Docs\". A trailing delimiter leaves an empty last element, so
                 // "C:\Data\Testplans\" gives "C:\Data\Testplans\Docs\".
-                string[] sl = m_rootFolder.Split('\\'); // extract folder name string
-                for (int i = 0; i < sl.Length - 1; i++)
-                    {
-                    m_docsFolder += sl[i];  // ignore last element
-                    m_docsFolder += '\\';   // add back the delimiter
-                    }
-                m_docsFolder += "Docs"; // Complete the Manuals/Docs folder name
-                m_docsFolder += '\\';
-
+                m_docsFolder = Path.Combine(Path.GetDirectoryName(m_rootFolder), "Docs") + Path.DirectorySeparatorChar;
                 m_injectorList = fl;
 
                 m_Match.FolderName = m_rootFolder;
