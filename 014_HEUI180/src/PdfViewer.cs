@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Torvomex.Library;
 using Torvomex.Library.ThunderUI;
+using IconSets = Torvomex.Library.ThunderUI.IconSets;
 using System.ComponentModel;
 using System.Drawing;
 

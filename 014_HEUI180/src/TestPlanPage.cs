@@ -1,5 +1,6 @@
 using Torvomex.Library;
 using Torvomex.Library.ThunderUI;
+using IconSets = Torvomex.Library.ThunderUI.IconSets;
 using System;
 using System.Windows.Forms;
 using Torvomex.Library.TestControl;

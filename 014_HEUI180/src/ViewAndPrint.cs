@@ -10,6 +10,7 @@ using System.Linq;
 using Automation = System.Windows.Automation;
 
 using Torvomex.Library;
+using ThunderUI = Torvomex.Library.ThunderUI;
 using Torvomex.Diagnostics;
 
 namespace HEUI180

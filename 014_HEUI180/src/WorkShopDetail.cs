@@ -5,6 +5,7 @@ using System.Linq;
 using System.IO.Ports;
 using Torvomex.Library;
 using Torvomex.Library.ThunderUI;
+using IconSets = Torvomex.Library.ThunderUI.IconSets;
 namespace HEUI180
 {
     /// <summary>
