@@ -23,7 +23,6 @@ namespace Torvomex.Library.ThunderUI
 			FolderPath = string.Empty;
 			FileExtension = string.Empty;
 			FileExistsMessage = string.Empty;
-			AllowDot = true;
 
 			Font = new Font("Arial", 14F);
 			ClientSize = new Size(520, 220);
