@@ -15,9 +15,9 @@ namespace Torvomex.Library.ThunderUI.IconSets
 		/// <summary>Hidden is clear; Disabled, Enabled and Selected are grey, white and blue keys.</summary>
 		internal static Image[] NewCmdSet()
 		{
-			Image[] set = new Image[Enum.GetNames(typeof(IconFnKeys.State)).Length];
-			for (int i = 0; i < set.Length; i++)
-				set[i] = Blank(m_Side, m_Side, Color.Transparent);
+			// Selected is the last distinct state; the other names are aliases of these four.
+			Image[] set = new Image[(int)IconFnKeys.State.Selected + 1];
+			set[(int)IconFnKeys.State.Hidden] = Blank(m_Side, m_Side, Color.Transparent);
 			set[(int)IconFnKeys.State.Disabled] = Box(m_Side, m_Side, Color.Gainsboro, Color.DarkGray);
 			set[(int)IconFnKeys.State.Enabled] = Box(m_Side, m_Side, Color.White, Color.SteelBlue);
 			set[(int)IconFnKeys.State.Selected] = Box(m_Side, m_Side, Color.SteelBlue, Color.White);
