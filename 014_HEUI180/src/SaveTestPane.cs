@@ -17,15 +17,12 @@ namespace HEUI180
 			InitializeComponent();
 		}
 
-		/// <summary>Regular update</summary>
+		/// <summary>Regular update, while the pane is shown</summary>
 		public void RefreshData()
 		{
-			if (Visible)
-			{
-				// Back on the TestPlan page the step's own pane is shown again.
-				((TestPlanPage)Parent.Parent).AllowChangePane = true;
-				BasePage.SetActivePage("SaveTestPlan");
-			}
+			// Back on the TestPlan page the step's own pane is shown again.
+			((TestPlanPage)Parent.Parent).AllowChangePane = true;
+			BasePage.SetActivePage("SaveTestPlan");
 		}
 
 		#region Designer
