@@ -477,7 +477,7 @@ namespace HEUI180
 
         void SaveResultsAction()
         {
-            this.IconFnKeys.SetKeyState(Btn_SaveResults, IconFnKeys.State.Busy);
+            IconFnKeys.SetKeyState(Btn_SaveResults, IconFnKeys.State.Busy);
             
             if (dpcSub.ActivePane != "SaveResultsPane")
             {
@@ -492,7 +492,7 @@ namespace HEUI180
 
         void SaveTestPlanFileAction()
         {
-            this.IconFnKeys.SetKeyState(Btn_SaveTPFile, IconFnKeys.State.Busy);
+            IconFnKeys.SetKeyState(Btn_SaveTPFile, IconFnKeys.State.Busy);
             
             if (dpcSub.ActivePane != "SaveTestPane")
             {
@@ -505,7 +505,7 @@ namespace HEUI180
 
         void ResultsAction()
         {
-            this.IconFnKeys.SetKeyState(Btn_Results, IconFnKeys.State.Busy);
+            IconFnKeys.SetKeyState(Btn_Results, IconFnKeys.State.Busy);
             BasePage.SetActivePage("ViewAndPrint");
         }
 

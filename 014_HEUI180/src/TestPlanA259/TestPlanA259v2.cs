@@ -6,6 +6,7 @@ using Torvomex.Library.TestControl;
 
 namespace HEUI180.TestPlanA259
 {
+    using TestControl = Torvomex.Library.TestControl;
         public class TestPlanA259v2 : TestPlan
         {
         const string C_AppPartCode = "A259A600";

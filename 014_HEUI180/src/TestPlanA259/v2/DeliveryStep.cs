@@ -4,7 +4,6 @@ using System;
 using Torvomex.Library;
 using Torvomex.Library.TestControl;
 using Torvomex.Library.TestControl.Configuration;
-using Torvomex.Library.AppControl;
 using System.Linq;
 
 using HEUI180.TestPlatformA259v1;
@@ -479,7 +478,7 @@ namespace HEUI180.TestPlanA259.v2
             _workingDataSet.ManDataSet = this.ManDataSet;
 
             // A log is opened for each run and closed in Teardown_Delivery.
-            _workingDataSet.LogStepData = new TimeStampLog(ProgEnviron.LogFilesPath + "\\Delivery.log");
+            _workingDataSet.LogStepData = new TimeStampLog(System.IO.Path.Combine(ProgEnviron.LogFilesPath, "Delivery.log"));
 
             // Each subscription here must be matched by one removal in Teardown_Delivery. If a run
             // starts again without teardown, every event reaches the handlers twice and steps the

@@ -5,6 +5,7 @@ using Torvomex.Library;
 
 namespace HEUI180.TestPlanA259.v2
 {
+    using TestControl = Torvomex.Library.TestControl;
     /// <summary>
     /// Runs the MDP step by handing control to a state machine (MDPstate). This class feeds it
     /// timer ticks, DAQ updates and system errors, and turns its finished data set into step
@@ -412,7 +413,7 @@ namespace HEUI180.TestPlanA259.v2
             MDPPulseWidthMeasuredStatus = TestResultState.NotYetEvaluated;
             if (_workingDataSet.LogStepData == null)
             {
-                _workingDataSet.LogStepData = new TimeStampLog(ProgEnviron.LogFilesPath + "\\MDP.log");
+                _workingDataSet.LogStepData = new TimeStampLog(System.IO.Path.Combine(ProgEnviron.LogFilesPath, "MDP.log"));
             }
             _workingDataSet.ManDataSet = ManDataSet;
             _workingDataSet.ResultSet = m_ResultSet;

@@ -765,7 +765,7 @@ namespace HEUI180.TestPlanA259.v2
 
             if (_workingDataSet.LogStepData == null)
             {
-                _workingDataSet.LogStepData = new H.TimeStampLog(ProgEnviron.LogFilesPath + "\\NOP.log");
+                _workingDataSet.LogStepData = new H.TimeStampLog(System.IO.Path.Combine(ProgEnviron.LogFilesPath, "NOP.log"));
             }
             _workingDataSet.ResultSet = m_ResultSet; 
             _workingDataSet.ManDataSet = ManDataSet;

@@ -1,3 +1,5 @@
+using Torvomex.Library;
+
 namespace HEUI180.TestPlanA259.v2
 {
     // The state machine for NOP test, abstract base

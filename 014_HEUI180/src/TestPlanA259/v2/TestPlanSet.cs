@@ -84,7 +84,7 @@ namespace HEUI180.TestPlanA259.v2
                         // This is the last segment of the technology folder path. Its dots become
                         // underscores and it prefixes the file name, so folder "A.B" with
                         // "plan.xml" gives Customer\A_B_plan.xml.
-                        string localCustomer = tech.Substring(tech.LastIndexOf('\\') + 1);
+                        string localCustomer = System.IO.Path.GetFileName(tech);
                         ManFilename = System.IO.Path.Combine(folderName, m_ManFileName);
                         // Create also non-HArt test plans in another folder, such that we can do executions.
                         customerPlansFolder = System.IO.Path.Combine(cust, m_customerFolder);
