@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using HEUI180;
+using Torvomex.Library;
+using Xunit;
+
+namespace System.Runtime.CompilerServices
+{
+	[AttributeUsage(AttributeTargets.Method, Inherited = false)]
+	internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
+/// <summary>
+/// Before any test runs: HEUI180's data files (copied beside the tests by the project reference)
+/// go to a temporary folder, and an Environ file makes it the ConfigRoot that ProgEnviron uses.
+/// </summary>
+static class TestEnviron
+{
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void Init()
+	{
+		string root = Path.Combine(Path.GetTempPath(), "HEUI180Tests_" + Path.GetRandomFileName());
+		foreach (string folder in new[] { "Config", "Calibration", "Languages", "TestPlans", "Results", "Logs", "Docs" })
+		{
+			string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+			Directory.CreateDirectory(Path.Combine(root, folder));
+			if (Directory.Exists(from))
+				foreach (string file in Directory.GetFiles(from))
+					File.Copy(file, Path.Combine(root, folder, Path.GetFileName(file)));
+		}
+		string environ = Path.Combine(root, "HEUI180.dat");
+		File.WriteAllText(environ, "<Environ><ConfigRoot>" + root + "</ConfigRoot></Environ>");
+		Environ.SetAlternate(environ);
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(root, true); } catch (IOException) { } };
+	}
+}
+
+public class HEUI180StartTests
+{
+	class Sink : ILicenceMsgInterface
+	{
+		public List<LicenceMsgType> Reasons = new List<LicenceMsgType>();
+		public void LibraryErrorMsg() { throw new InvalidOperationException("library error"); }
+		public void LicenceErrorMsg(int ErrCode, string ErrText) { }
+		public void LicenceWarningMsg(string FeatureName, LicenceMsgType Lmt) { Reasons.Add(Lmt); }
+		public void LicenceExpiryDueMsg(string FeatureName, int DaysLeft) { }
+		public bool LicenceGetAgreement(string FeatureName, int FeatureNumber) { return true; }
+	}
+
+	[Fact]
+	public void LicenceCheckRefusesAndTellsWhyWithoutALicenceFile()
+	{
+		// As MainForm_Load: library check, then the core, maintenance and feature licences.
+		Assert.True(LicenceSet.CheckLibraryDLL());
+		Sink sink = new Sink();
+		Assert.False(new LicenceCore(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.MagmahCore, sink).IsPermitted);
+		Assert.False(new LicenceMaintenance(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.Maintain, sink).IsPermitted);
+		Assert.False(new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, sink).IsPermitted);
+		Assert.Equal(new[] { LicenceMsgType.NoLicenceFile, LicenceMsgType.NoLicenceFile, LicenceMsgType.NoLicenceFile }, sink.Reasons.ToArray());
+	}
+
+	[Fact]
+	public void ServiceTimerAlarmsPastItsPeriodAndKeepsItsTotalAcrossARestart()
+	{
+		ServiceTimer.Instance().Enable = false;
+		File.Delete(ProgEnviron.ServicePeriod);
+		Time period = Machineinfo.ServicePeriod;
+		FieldInfo instance = typeof(ServiceTimer).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+		MethodInfo exit = typeof(ServiceTimer).GetMethod("SaveOnApplicationExit", BindingFlags.NonPublic | BindingFlags.Instance);
+		try
+		{
+			Machineinfo.ServicePeriod = new Time(1, Time.Units.Seconds);
+			instance.SetValue(null, null);
+			ServiceTimer timer = ServiceTimer.Instance();
+			Assert.False(timer.Alarm);
+			timer.Enable = true;
+			Thread.Sleep(2600);
+			Assert.True(timer.Alarm);
+
+			// Restart: the program stores the total at exit and the next run reads it back.
+			exit.Invoke(timer, new object[] { null, EventArgs.Empty });
+			instance.SetValue(null, null);
+			Assert.True(ServiceTimer.Instance().Alarm);
+		}
+		finally
+		{
+			Machineinfo.ServicePeriod = period;
+			instance.SetValue(null, null);
+		}
+	}
+
+	[Fact]
+	public void CommsMonitorLogsTheBoardTraffic()
+	{
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
+		string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		Directory.CreateDirectory(dir);
+		string log = Path.Combine(dir, "ACB3.log");
+		try
+		{
+			Machineinfo.IPAddress = "127.0.0.1";
+			Machineinfo.NetPort = board.Port;
+			for (int i = 0; i < 3 && !COMs.Connected; i++)
+				COMs.MaintainComms();
+			Assert.True(COMs.Connected);
+
+			CommsMonitor.ClearOldLogs(log, ProgEnviron.CommsMonFile);
+			CommsMonitor monitor = new CommsMonitor(COMs.ACB, log, ProgEnviron.CommsMonFile);
+			monitor.Show();
+			Application.DoEvents();
+			COMs.ACBImageFeedback();
+			Application.DoEvents();
+			monitor.Close();
+
+			string text = File.ReadAllText(log);
+			Assert.Contains(",TX,", text);
+			Assert.Contains(",RX,", text);
+		}
+		finally
+		{
+			COMs.Close();
+			board.Stop();
+			Directory.Delete(dir, true);
+		}
+	}
+}
