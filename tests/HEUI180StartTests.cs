@@ -26,7 +26,7 @@ static class TestEnviron
 		string root = Path.Combine(Path.GetTempPath(), "HEUI180Tests_" + Path.GetRandomFileName());
 		foreach (string folder in new[] { "Config", "Calibration", "Languages", "TestPlans", "Results", "Logs", "Docs" })
 		{
-			string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+			string from = Path.Combine(Path.GetDirectoryName(typeof(TestEnviron).Assembly.Location), folder);
 			Directory.CreateDirectory(Path.Combine(root, folder));
 			if (Directory.Exists(from))
 				foreach (string file in Directory.GetFiles(from))
@@ -105,15 +105,14 @@ public class HEUI180StartTests
 		{
 			Machineinfo.IPAddress = "127.0.0.1";
 			Machineinfo.NetPort = board.Port;
-			for (int i = 0; i < 3 && !COMs.Connected; i++)
-				COMs.MaintainComms();
-			Assert.True(COMs.Connected);
+			COMs.MaintainComms();
+			Assert.NotNull(COMs.ACB);
 
 			CommsMonitor.ClearOldLogs(log, ProgEnviron.CommsMonFile);
 			CommsMonitor monitor = new CommsMonitor(COMs.ACB, log, ProgEnviron.CommsMonFile);
 			monitor.Show();
 			Application.DoEvents();
-			COMs.ACBImageFeedback();
+			Assert.True(COMs.ACB.ReadFeedbackImage());
 			Application.DoEvents();
 			monitor.Close();
 
