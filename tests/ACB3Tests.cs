@@ -47,6 +47,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ClosedBoardReportsLinkLost()
+		{
+			ACB3Board.Board board = new ACB3Board.Board(0);
+			board.Start();
+			ACB3_A259 acb = Connect(board.Port);
+			bool lost = false;
+			acb.OnComTimeout += (s) => lost = true;
+			acb.OnComError += (s, e) => lost = true;
+			Assert.True(acb.ReadFeedbackImage());
+			board.Stop();
+			Assert.False(acb.ReadFeedbackImage());
+			Assert.True(lost);
+		}
+
+		[Fact]
 		public void BadChecksumRaisesErrorCheckSum()
 		{
 			// A board whose replies carry a wrong CRC.
