@@ -154,8 +154,8 @@ namespace Torvomex.Library
             m_IOport.OnTimeout += LinkTimeout;  // bind to the device timeout event
             m_IOport.OnDeviceError += DeviceError;
 
-            m_IOport.RxTimeout = m_RxTimeOut;
-            m_IOport.TxTimeout = m_TxTimeOut;
+            m_IOport.RxTimeout = m_RxTimeOut * 1000;                    // the port counts milliseconds
+            m_IOport.TxTimeout = m_TxTimeOut * 1000;
 
             m_IOport.RxFrameStart = m_RxStartFrameChar;
             m_IOport.TxFrameStart = m_TxStartFrameChar;
@@ -1797,8 +1797,7 @@ namespace Torvomex.Library
                 if (m_acb1.TalkToDevice(11, "Rail Pressure value", "", out RxFrame) == true)    // read back the rail pressure feedback level
                 {
                     string RxPayload = System.Text.Encoding.ASCII.GetString(RxFrame);       // get the controller response
-                    // The whole payload is parsed as one number, with no trimming of commas.
-                    if (double.TryParse(RxPayload, out Amps) == true)                       // convert returned text to a metric value compatable with the FW
+                    if (double.TryParse(RxPayload.TrimEnd(','), out Amps) == true)                       // convert returned text to a metric value compatable with the FW
                     {
                         // A new Pressure object is created, so references to the old RailPress
                         // value keep the old reading.
@@ -3774,8 +3773,7 @@ namespace Torvomex.Library
                     int Status = 0;
                     int Temp = 0;
 
-                    // Each char is weighted by 16 raised to its own index, so the second char is
-                    // the high nibble. "2A" gives 'A'=10 shifted 4 plus '2'=2, which is 162.
+                    // The first char is the high nibble: "2A" gives 0x2A.
                     for (int charIdx = HexString.Length - 1; charIdx >= 0; charIdx--)
                     {
                         Temp = "0123456789ABCDEF".IndexOf(Char.ToUpper(HexString[charIdx]));
@@ -3786,12 +3784,12 @@ namespace Torvomex.Library
                         {
                             Temp = 0;
                         }
-                        Status += Temp << (int)(4 * charIdx);
+                        Status += Temp << (int)(4 * (HexString.Length - 1 - charIdx));
                     }  
 
                     // Bit 0 is the supply type change, bit 1 the supply voltage, bit 2 the rail
                     // pressure, bit 3 VCV, bit 4 PCV, bit 5 the motor, bit 6 spare and bit 7 reset
-                    // complete. 162 (0xA2) sets bits 1, 5 and 7.
+                    // complete. 0x2A sets bits 1, 3 and 5.
                     m_InjTypeChanged    = Convert.ToBoolean(Status&(1<<0));             // injector ps 12v/24v supply has changed
                     m_InjVoltError      = Convert.ToBoolean(Status&(1<<1));             // injector supply voltage out of bounds
                     m_RailPressFBError  = Convert.ToBoolean(Status&(1<<2));             // rail pressure feedback outside bounds

@@ -1,0 +1,117 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using Torvomex.Library;
+using Xunit;
+
+public class LibraryDriversTests
+{
+	// the board's side: frames start with '\', end with '\r' and two CRC bytes over '\'..'\r'
+	private class Board
+	{
+		public NetTcpSrvr Srvr = new NetTcpSrvr { RxFrameStart = 92, RxFrameEnd = 13, PostAmbleSize = 2, TxFrameStart = 92, TxFrameEnd = 0 };
+		public string Received = "";
+		public bool CrcOk, BadCrc;
+		public int IdShift;
+		public NetTcpDev Link = new NetTcpDev();
+
+		public Board(Func<int, string> answer)
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			Srvr.OnDeviceError += (s, e) => { };
+			Srvr.OnFrameArrivalRaw += (s, f) =>
+			{
+				Received = Encoding.ASCII.GetString(f, 0, f.Length - 2);
+				CrcOk = Crc(f.Take(f.Length - 2)) == (f[f.Length - 2] << 8) + f[f.Length - 1];
+				int cmd = (f[0] - '0') * 10 + f[1] - '0';
+				byte[] body = Encoding.ASCII.GetBytes((cmd + IdShift).ToString("00") + ";" + answer(cmd) + ",\r");
+				ushort crc = (ushort)(Crc(body) ^ (BadCrc ? 1 : 0));
+				byte[] reply = body.Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();
+				Srvr.Send(reply, reply.Length);
+			};
+			Assert.True(Srvr.Open(port, "127.0.0.1"));
+			Assert.True(Link.Open(port, "127.0.0.1"));
+		}
+
+		private static ushort Crc(System.Collections.Generic.IEnumerable<byte> data)
+		{
+			return CRC16.Calculate(new byte[] { 92 }.Concat(data).ToArray());
+		}
+
+		public void Close() { Link.Close(); Srvr.Close(); }
+	}
+
+	// both drivers: a bad CRC and a reply to another command throw once the tries run out
+	private static void ErrorPaths(Board board, Func<bool> read)
+	{
+		board.BadCrc = true;
+		Assert.Contains("checksum", Assert.Throws<ArgumentOutOfRangeException>(() => read()).Message);
+		board.BadCrc = false;
+		board.IdShift = 1;
+		Assert.Contains("Synch mismatch", Assert.Throws<ArgumentOutOfRangeException>(() => read()).Message);
+		board.IdShift = 0;
+	}
+
+	[Fact]
+	public void Acb1FramesCommandsAndParsesReplies()
+	{
+		Board board = new Board(cmd => cmd == 1
+			? "ACB1,1.03,2A,Ready,1,0,0,0,0,0,0,0,0,1,24.1,1.5,12,0.8,40.5,1500.5,11.9,0.9,1.1,3,31,31.5,32,32.5,250,1234,1.25"
+			: cmd == 11 ? "1480.5" : "OK");
+		try
+		{
+			ACB1 acb1 = new ACB1(board.Link);
+			Assert.True(acb1.ReadFeedbackImage());
+			Assert.Equal("1.03", acb1.Board.FirmwareVersion);
+			Assert.True(acb1.Status.VCVOverCurrent && acb1.Status.MotorOverCurrent && !acb1.Status.ResetComplete);
+			Assert.True(acb1.IO.DigitalIn[0] && !acb1.IO.DigitalIn[1]);
+			Assert.Equal(1500.5, acb1.Rail.RailPress.GetValueAs(Pressure.Units.bar), 6);
+			Assert.Equal(31.5, acb1.Injector.resistance[1].GetValueAs(Resistance.Units.ohms), 6);
+			Assert.Equal((uint)3, acb1.Cable.ID);
+			Assert.Equal((uint)1234, acb1.Injector.CycleCount);
+
+			acb1.Rail.Demand = new Pressure(1500.0, Pressure.Units.bar);
+			Assert.Equal("67,Rail pressure demand;1500,\r", board.Received);
+			Assert.True(board.CrcOk);
+			Assert.True(acb1.Rail.RdRailPressure());
+			Assert.Equal(1480.5, acb1.Rail.RailPress.GetValueAs(Pressure.Units.bar), 6);
+			ErrorPaths(board, acb1.Rail.RdRailPressure);
+		}
+		finally { board.Close(); }
+	}
+
+	[Fact]
+	public void Acb2FramesCommandsAndParsesReplies()
+	{
+		Board board = new Board(cmd => cmd == 1
+			? "ACB2,V1.20,8021,Ready,1,0,0,0,0,0,0,0,0,0,24.1,1.5,12,0.8,2.5,40.5,1500.5,11.9,0.9,1.1,5,6,0.2,0.3,7.5,2,3,4,31,31.5,32,32.5,250,251,252,253,1234,1.25,1.5,1200,5.5,6.5"
+			: cmd == 12 ? "1480.5" : "OK");
+		try
+		{
+			ACB2 acb2 = new ACB2(board.Link) { Parameters = new ACB2_Parameters_101() };
+			Assert.True(acb2.ReadFeedbackImage());
+			Assert.True(acb2.Status.ResetComplete && acb2.Status.InjTypeChanged);
+			Assert.True(acb2.IO.DigitalIn[9] && !acb2.IO.DigitalIn[0]);
+			Assert.Equal(1500.5, acb2.Rail.RailPress.GetValueAs(Pressure.Units.bar), 6);
+			// firmware above 1.1 reads 0.15 ohm low
+			Assert.Equal(31.35, acb2.Injector.resistance[1].GetValueAs(Resistance.Units.ohms), 6);
+			Assert.Equal(251, acb2.Injector.Response[1].GetValueAs(Time.Units.MicroSeconds), 6);
+			Assert.Equal(6.5, acb2.PCV.Resistance.GetValueAs(Resistance.Units.ohms), 6);
+
+			acb2.Rail.Demand = new Pressure(1500.0, Pressure.Units.bar);
+			Assert.Equal("67,Rail pressure demand;1500\r", board.Received);
+			Assert.True(board.CrcOk);
+			acb2.Rail.Demand = new Pressure(2500.0, Pressure.Units.bar);
+			Assert.Equal(1500, acb2.Rail.Demand.GetValueAs(Pressure.Units.bar));
+			Assert.True(acb2.Rail.RdRailPressure);
+			Assert.Equal(1480.5, acb2.Rail.RailPress.GetValueAs(Pressure.Units.bar), 6);
+			ErrorPaths(board, () => acb2.Rail.RdRailPressure);
+		}
+		finally { board.Close(); }
+	}
+}
