@@ -198,7 +198,7 @@ namespace Torvomex.Library
         {
             if (m_DatumInj > 0)
             {
-                m_Datum[m_DatumInj - 1] = false;
+                SetDatumInjector(0);
                 DrawAllInjectors();
             }
         }
@@ -403,8 +403,8 @@ namespace Torvomex.Library
                 {
                     int ix = injector - 1;
                     m_Datum[ix] = true;
-                    m_DatumInj = injector;
                 }
+                m_DatumInj = injector;
             }
         }
 
