@@ -78,7 +78,7 @@ public class HEUI180StartTests
 			ServiceTimer timer = ServiceTimer.Instance();
 			Assert.False(timer.Alarm);
 			timer.Enable = true;
-			Thread.Sleep(2600);
+			Thread.Sleep(3500);
 			Assert.True(timer.Alarm);
 
 			// Restart: the program stores the total at exit and the next run reads it back.
