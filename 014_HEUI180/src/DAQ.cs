@@ -228,7 +228,7 @@ namespace HEUI180
         /// Set all parameters that control the running of the machine.
         /// </summary>
         /// <returns>false if any elements of the setting failed.</returns>
-        private bool SetAllControlParameters()
+        public bool SetAllControlParameters()
         {
             //	Set the Rail Control mode, PCV,VCV or both
             m_acb.Rail.PumpControlMode = PressureControlData.PumpControlMode;
