@@ -119,6 +119,15 @@ public class LibraryWidgetsTests
 			injectors.MaxUsableInjector = 4;
 			Assert.False(injectors.Controls.Find("Inj5", true)[0].Visible);
 		}
+		using (SplashPanel splash = new SplashPanel { TotalStages = 2 })
+		{
+			splash.Show();
+			Application.DoEvents();
+			splash.NextStage();
+			Assert.True(splash.Visible);
+			splash.NextStage();
+			Assert.False(splash.Visible);
+		}
 	}
 
 	[Fact]
