@@ -25,7 +25,7 @@ public class ConvertAllTests
 	}
 
 	/// <summary>A version-1 folder: customer Cust with technologies Coil and Dual_Coil, one _hart plan.</summary>
-	internal static string MakeV1Folder()
+	static string MakeV1Folder()
 	{
 		string root = Path.Combine(Path.GetTempPath(), "ConvertAll_" + Path.GetRandomFileName(), "Plans");
 		string plan = "<TestPlan><FileHeader><Version>1.00</Version><Signature>A259A600 Test Plan File</Signature>"
@@ -77,6 +77,7 @@ public class ConvertAllTests
 		MachineLimits.LoadData();
 		TestPlanA259v2 v2 = AppDat.TestPlan = new TestPlanA259v2(Path.Combine(cust, "Customer", "Dual_Coil_plan.xml"));
 		Assert.True(v2.Load());
+		AppDat.TestPlan = null;
 		Assert.Equal(new[] { "Coil", "Delivery", "Delivery", "Delivery", "Delivery" }, Enumerable.Range(1, v2.Length).Select(i => v2.GetStepAt(i).StepTypeID));
 		Assert.Equal("Dual_Coil", v2.TestHeader.Technology);
 		var coil = (HEUI180.TestPlanA259.v2.CoilStep)v2.GetStepAt(1);
