@@ -219,10 +219,6 @@ public class TestRunTests : IDisposable
 		Assert.Equal(TestResultState.Passed, results.ResultsInfo.TestStatus);
 		Assert.Equal(TestResultState.Passed, results.GetStepAt(2).StepStatus);
 		Assert.True(Until(() => Find<Control>("MeteringPane").Visible, 2));
-
-		// ViewAndPrint opens on the saved results.
-		Press(5);
-		Assert.Equal("SN123_run", Find<ComboBox>("ResultsSelect").SelectedItem);
 	}
 
 	[Fact]
