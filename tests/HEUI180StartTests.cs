@@ -26,7 +26,7 @@ static class TestEnviron
 		string root = Path.Combine(Path.GetTempPath(), "HEUI180Tests_" + Path.GetRandomFileName());
 		foreach (string folder in new[] { "Config", "Calibration", "Languages", "TestPlans", "Results", "Logs", "Docs" })
 		{
-			string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+			string from = Path.Combine(Path.GetDirectoryName(typeof(TestEnviron).Assembly.Location), folder);
 			Directory.CreateDirectory(Path.Combine(root, folder));
 			if (Directory.Exists(from))
 				foreach (string file in Directory.GetFiles(from))

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using HEUI180;
+using HEUI180.TestPlanA259;
+using Torvomex.Library;
+using Torvomex.Library.ThunderUI;
+using Xunit;
+
+/// <summary>
+/// HEUI180's background work (HouseKeeping's tasks, MainForm's 500 ms tick) against the board
+/// stand-in, and the TestPlan page's own jobs, behind the licence check.
+/// </summary>
+public class BackgroundTests
+{
+	const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+
+	/// <summary>The operator: answers each alert (Yes/OK, or closes it) and each number pad.</summary>
+	sealed class Operator : IDisposable
+	{
+		readonly System.Windows.Forms.Timer m_Timer = new System.Windows.Forms.Timer();
+		public readonly List<string> Alerts = new List<string>();
+		public bool Yes = true;
+		public double Entry;
+
+		public Operator()
+		{
+			m_Timer.Interval = 50;
+			m_Timer.Tick += delegate
+			{
+				foreach (ThAlertMessage box in Application.OpenForms.OfType<ThAlertMessage>().Where(b => b.Visible).ToList())
+				{
+					Alerts.Add(box.Text + ": " + box.Controls["lblMessage"].Text);
+					if (Yes)
+						((Button)box.Controls["btnYes"]).PerformClick();
+					else
+						box.Close();
+				}
+				FloatPad pad = Application.OpenForms.OfType<FloatPad>().FirstOrDefault(p => p.Visible);
+				if (pad != null)
+				{
+					pad.Number = Entry;
+					pad.DialogResult = DialogResult.OK;
+				}
+			};
+			m_Timer.Start();
+		}
+
+		public void Dispose() { m_Timer.Dispose(); }
+	}
+
+	/// <summary>Connects COMs to the board as HouseKeeping's 1 s task does, with the settings loaded.</summary>
+	internal static void Connect(ACB3Board.Board board)
+	{
+		MachineLimits.LoadData();
+		PressureControlData.LoadData();
+		Machineinfo.IPAddress = "127.0.0.1";
+		Machineinfo.NetPort = board.Port;
+		for (int i = 0; i < 10 && !COMs.Connected; i++)
+			COMs.MaintainComms();
+		Assert.True(COMs.Connected);
+	}
+
+	/// <summary>The board goes away: the next feedback read fails and COMs drops the link.</summary>
+	internal static void Lose(ACB3Board.Board board)
+	{
+		board.Stop();
+		COMs.ACBImageFeedback();
+		COMs.MaintainComms();
+	}
+
+	/// <summary>MainForm as MainForm_Load builds it after a granted licence, with a plan of one delivery step.</summary>
+	static MainForm Pages()
+	{
+		MachineLimits.LoadData();
+		PressureControlData.LoadData();
+		LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, null);
+		AppDat.TestPlan = new TestPlanA259v2(Path.Combine(ProgEnviron.TestPlanPath, "Plan.xml"));
+		AppDat.TestPlan.AppendStep(HEUI180.TestPlanA259.v2.StepDefn.Factory.Create("Delivery"));
+		MainForm form = new MainForm();
+		foreach (string step in new[] { "LoadLanguage", "AttachCmdButtons", "ConstructMainPages" })
+			typeof(MainForm).GetMethod(step, Any).Invoke(form, null);
+		typeof(MainForm).GetField("m_daq", Any).SetValue(form, DAQ.Instance());
+		typeof(MainForm).GetField("m_errHandler", Any).SetValue(null, ErrorHandler.Instance());
+		form.Show();
+		Application.DoEvents();
+		return form;
+	}
+
+	static T Part<T>(Control form, string name) where T : Control
+	{
+		return (T)form.Controls.Find(name, true)[0];
+	}
+
+	static void Tick(MainForm form)
+	{
+		typeof(MainForm).GetMethod("tmrDataRefresh_Tick", Any).Invoke(form, new object[] { null, EventArgs.Empty });
+		Application.DoEvents();
+	}
+
+	/// <summary>The TestPlan page, reached from TestPlanSelect as StartTestAction does.</summary>
+	static void ToTestPlan()
+	{
+		AppDat.TestSession.Register(AppDat.TestPlan);
+		AppDat.TestSession.First();
+		BasePage.SetActivePage("TestPlanSelect");
+		BasePage.SetActivePage("TestPlan");
+		Application.DoEvents();
+	}
+
+	[Fact]
+	public void CommsConnectsReportsALostLinkAndReconnects()
+	{
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
+		bool opened = false, closed = false;
+		COMs.CommsOpenEvent open = () => opened = true;
+		COMs.CommsClosedEvent close = () => closed = true;
+		COMs.OnCommsOpen += open;
+		COMs.OnCommsClosed += close;
+		try
+		{
+			Connect(board);
+			Assert.True(opened && DAQ.Instance().InitialiseComplete);
+			Lose(board);
+			Assert.True(closed);
+			Assert.False(COMs.Connected);
+			board = new ACB3Board.Board(board.Port);
+			board.Start();
+			Connect(board);
+		}
+		finally
+		{
+			COMs.OnCommsOpen -= open;
+			COMs.OnCommsClosed -= close;
+			Lose(board);
+		}
+	}
+
+	[Fact]
+	public void HouseKeepingReadsTheBoardEveryHalfSecondAndRailPressureFollowsDemand()
+	{
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
+		Connect(board);
+		HouseKeeping tasks = new HouseKeeping();
+		try
+		{
+			DAQ daq = DAQ.Instance();
+			Assert.True(daq.SetRailPressure(new Pressure(150, Pressure.Units.bar)));
+			for (int i = 0; i < 50 && daq.RailPressure.GetValueAs(Pressure.Units.bar) < 145; i++)
+				Thread.Sleep(100);
+			Assert.InRange(daq.RailPressure.GetValueAs(Pressure.Units.bar), 145, 150);
+			Assert.True(COMs.ImageUpdate && ServiceTimer.Instance().Enable);
+		}
+		finally
+		{
+			tasks.DisableTasks();
+			ServiceTimer.Instance().Enable = false;
+			Lose(board);
+		}
+	}
+
+	[Fact]
+	public void HeaderShowsAnErrorWithoutTheBoardAndNoneWithIt()
+	{
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
+		Machineinfo.LogACB3Coms = false;
+		using (MainForm form = Pages())
+		{
+			Control header = Part<Control>(form, "Header");
+			Tick(form);
+			Assert.Equal(Color.DarkRed.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
+			Connect(board);
+			Tick(form);
+			Assert.Equal(Color.Navy.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
+			Lose(board);
+		}
+	}
+}
