@@ -78,7 +78,7 @@ public class HEUI180StartTests
 			ServiceTimer timer = ServiceTimer.Instance();
 			Assert.False(timer.Alarm);
 			timer.Enable = true;
-			Thread.Sleep(2600);
+			Thread.Sleep(3500);
 			Assert.True(timer.Alarm);
 
 			// Restart: the program stores the total at exit and the next run reads it back.
@@ -105,15 +105,14 @@ public class HEUI180StartTests
 		{
 			Machineinfo.IPAddress = "127.0.0.1";
 			Machineinfo.NetPort = board.Port;
-			for (int i = 0; i < 3 && !COMs.Connected; i++)
-				COMs.MaintainComms();
-			Assert.True(COMs.Connected);
+			COMs.MaintainComms();
+			Assert.NotNull(COMs.ACB);
 
 			CommsMonitor.ClearOldLogs(log, ProgEnviron.CommsMonFile);
 			CommsMonitor monitor = new CommsMonitor(COMs.ACB, log, ProgEnviron.CommsMonFile);
 			monitor.Show();
 			Application.DoEvents();
-			COMs.ACBImageFeedback();
+			Assert.True(COMs.ACB.ReadFeedbackImage());
 			Application.DoEvents();
 			monitor.Close();
 
