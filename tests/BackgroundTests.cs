@@ -77,7 +77,7 @@ public class BackgroundTests
 		COMs.MaintainComms();
 	}
 
-	/// <summary>MainForm as MainForm_Load builds it after a granted licence, with a plan of one delivery step.</summary>
+	/// <summary>MainForm as MainForm_Load builds it after a granted licence (Load, whose licence check refuses, unhooked), with a plan of one delivery step.</summary>
 	static MainForm Pages()
 	{
 		MachineLimits.LoadData();
@@ -86,6 +86,7 @@ public class BackgroundTests
 		AppDat.TestPlan = new TestPlanA259v2(Path.Combine(ProgEnviron.TestPlanPath, "Plan.xml"));
 		AppDat.TestPlan.AppendStep(HEUI180.TestPlanA259.v2.StepDefn.Factory.Create("Delivery"));
 		MainForm form = new MainForm();
+		form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "MainForm_Load");
 		foreach (string step in new[] { "LoadLanguage", "AttachCmdButtons", "ConstructMainPages" })
 			typeof(MainForm).GetMethod(step, Any).Invoke(form, null);
 		typeof(MainForm).GetField("m_daq", Any).SetValue(form, DAQ.Instance());
@@ -176,14 +177,144 @@ public class BackgroundTests
 		board.Start();
 		Machineinfo.LogACB3Coms = false;
 		using (MainForm form = Pages())
+		using (Operator op = new Operator())
 		{
 			Control header = Part<Control>(form, "Header");
 			Tick(form);
 			Assert.Equal(Color.DarkRed.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
+			// A calibrated bench, with the plan's cable fitted.
+			BKLeakCalibration.MaxSpillFlowValue = new Flow(1980, 0, Flow.Units.mm3perMin);
+			AppDat.TestPlan.ManDataDefault.CableID = 1;
 			Connect(board);
 			Tick(form);
 			Assert.Equal(Color.Navy.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
 			Lose(board);
+			Assert.Empty(op.Alerts);
+		}
+	}
+
+	[Fact]
+	public void FirmwareOtherThanA259A902IsReportedOnceOnTestPlanSelect()
+	{
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.FirmwareRef = "A259A901";
+		board.Start();
+		Machineinfo.LogACB3Coms = false;
+		using (MainForm form = Pages())
+		using (Operator op = new Operator())
+		{
+			Connect(board);
+			BasePage.SetActivePage("TestPlanSelect");
+			op.Yes = false;
+			Tick(form);
+			Tick(form);
+			Assert.Single(op.Alerts, a => a.Contains("A259A901"));
+			Lose(board);
+		}
+	}
+
+	[Fact]
+	public void BoardTrafficIsLoggedWhenMachineDatAsksForIt()
+	{
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
+		using (MainForm form = Pages())
+		{
+			Connect(board);
+			Machineinfo.LogACB3Coms = false;
+			Tick(form);
+			Assert.Empty(Application.OpenForms.OfType<CommsMonitor>());
+			Machineinfo.LoadData();
+			Tick(form);
+			COMs.ACBImageFeedback();
+			Application.DoEvents();
+			ACB3Monitor.Instance(form).stopLogging();
+			Application.DoEvents();
+			Assert.Contains(",RX,", File.ReadAllText(ProgEnviron.ACB3LogFile));
+			Lose(board);
+		}
+	}
+
+	[Fact]
+	public void BadChecksumFromTheBoardRaisesTheProtocolErrorAlert()
+	{
+		// A board whose replies carry a wrong CRC.
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		Thread fake = new Thread(() =>
+		{
+			try
+			{
+				NetworkStream ns = listener.AcceptTcpClient().GetStream();
+				byte[] reply = Encoding.ASCII.GetBytes("\\03;00000400,\r\0\0");
+				int b, after = -1;
+				while ((b = ns.ReadByte()) >= 0)
+				{
+					if (after >= 0 && ++after == 2)
+					{
+						ns.Write(reply, 0, reply.Length);
+						after = -1;
+					}
+					else if (after < 0 && b == '\r')
+						after = 0;
+				}
+			}
+			catch (Exception) { }
+		});
+		fake.IsBackground = true;
+		fake.Start();
+		using (Operator op = new Operator())
+		{
+			MachineLimits.LoadData();
+			Machineinfo.IPAddress = "127.0.0.1";
+			Machineinfo.NetPort = ((IPEndPoint)listener.LocalEndpoint).Port;
+			COMs.MaintainComms();
+			listener.Stop();
+			Assert.False(COMs.Connected);
+			Assert.Contains(op.Alerts, a => a.StartsWith(Localise.Translate("@ProtocalError")) && a.Contains(Localise.Translate("@ErrorCheckSum")));
+		}
+	}
+
+	[Fact]
+	public void EditingAStepDemandWithinItsLimitsMarksThePlanEdited()
+	{
+		using (MainForm form = Pages())
+		using (Operator op = new Operator())
+		{
+			ToTestPlan();
+			ThDemand pressure = Part<ThDemand>(form, "dspPressureDmnd");
+			op.Entry = 200;
+			typeof(Control).GetMethod("OnClick", Any).Invoke(pressure, new object[] { EventArgs.Empty });
+			Assert.Equal(200, ((HEUI180.TestPlanA259.v2.BaseStep)AppDat.TestPlan.GetStepAt(1)).PressureDemand.GetValueAs(Pressure.Units.bar));
+			Assert.True(AppDat.TPEdited);
+		}
+	}
+
+	[Fact]
+	public void ReferenceInjectorKeyTogglesTheMode()
+	{
+		using (MainForm form = Pages())
+		{
+			ToTestPlan();
+			Part<Button>(form, "CmdBtn3").PerformClick();
+			Assert.True(TestPlanPage.RefInjTest);
+			Part<Button>(form, "CmdBtn3").PerformClick();
+			Assert.False(TestPlanPage.RefInjTest);
+		}
+	}
+
+	[Fact]
+	public void LeavingTheTestPageAsksAboutEditsThenReturnsToTestPlanSelect()
+	{
+		using (MainForm form = Pages())
+		using (Operator op = new Operator())
+		{
+			ToTestPlan();
+			AppDat.TPEdited = true;
+			Part<Button>(form, "CmdBtn1").PerformClick();
+			Assert.Single(op.Alerts, a => a.Contains(Localise.Translate("@AbortTestAndLoseTheTestPlanChanges")));
+			Assert.Equal("TestPlanSelect", BasePage.GetActivePage().PageName);
+			Assert.False(AppDat.TPEdited);
 		}
 	}
 }

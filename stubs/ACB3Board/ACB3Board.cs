@@ -16,7 +16,8 @@ namespace ACB3Board
 {
 	public class Board
 	{
-		const string FirmwareRef = "A259A902";
+		/// <summary>The firmware the board reports; a test may set another.</summary>
+		public string FirmwareRef = "A259A902";
 		const string FirmwareVersion = "2.0";
 		const uint ResetComplete = 32768, HydraulicSysReady = 1024, InjectorResultValid = 512;
 		/// <summary>Commands that only write a set point; the board keeps the payload.</summary>
@@ -47,7 +48,7 @@ namespace ACB3Board
 		{
 			Board board = new Board(args.Length > 0 ? int.Parse(args[0]) : 10001);
 			board.Start();
-			Console.WriteLine("ACB3 stand-in " + FirmwareRef + " " + FirmwareVersion + " listening on 127.0.0.1:" + board.Port);
+			Console.WriteLine("ACB3 stand-in " + board.FirmwareRef + " " + FirmwareVersion + " listening on 127.0.0.1:" + board.Port);
 			Thread.Sleep(Timeout.Infinite);
 		}
 
