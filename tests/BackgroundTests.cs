@@ -77,14 +77,23 @@ public class BackgroundTests
 		COMs.MaintainComms();
 	}
 
-	/// <summary>MainForm as MainForm_Load builds it after a granted licence (Load, whose licence check refuses, unhooked), with a plan of one delivery step.</summary>
+	/// <summary>
+	/// MainForm as MainForm_Load builds it after a granted licence (Load, whose licence check refuses,
+	/// unhooked); the last plan used is Maker/TP_1.xml, one delivery step for the cable fitted.
+	/// </summary>
 	static MainForm Pages()
 	{
 		MachineLimits.LoadData();
 		PressureControlData.LoadData();
 		LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, null);
-		AppDat.TestPlan = new TestPlanA259v2(Path.Combine(ProgEnviron.TestPlanPath, "Plan.xml"));
+		string maker = Path.Combine(ProgEnviron.TestPlanPath, "Maker");
+		Directory.CreateDirectory(Path.Combine(maker, "Customer"));
+		AppDat.TestPlan = new TestPlanA259v2(Path.Combine(maker, "TP_1.xml"));
 		AppDat.TestPlan.AppendStep(HEUI180.TestPlanA259.v2.StepDefn.Factory.Create("Delivery"));
+		AppDat.TestPlan.ManDataDefault.CableID = 1;
+		AppDat.TestPlan.Store();
+		UserSettings.LastTestPlan = AppDat.TestPlan.Filename;
+		UserSettings.ManufIndex = Array.IndexOf(Directory.GetDirectories(ProgEnviron.TestPlanPath), maker);
 		MainForm form = new MainForm();
 		form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "MainForm_Load");
 		foreach (string step in new[] { "LoadLanguage", "AttachCmdButtons", "ConstructMainPages" })
@@ -182,9 +191,8 @@ public class BackgroundTests
 			Control header = Part<Control>(form, "Header");
 			Tick(form);
 			Assert.Equal(Color.DarkRed.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
-			// A calibrated bench, with the plan's cable fitted.
+			// A calibrated bench.
 			BKLeakCalibration.MaxSpillFlowValue = new Flow(1980, 0, Flow.Units.mm3perMin);
-			AppDat.TestPlan.ManDataDefault.CableID = 1;
 			Connect(board);
 			Tick(form);
 			Assert.Equal(Color.Navy.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
