@@ -79,7 +79,7 @@ public class BackgroundTests
 
 	/// <summary>
 	/// MainForm as MainForm_Load builds it after a granted licence (Load, whose licence check refuses,
-	/// unhooked); the last plan used is Maker/TP_1.xml, one delivery step for the cable fitted.
+	/// unhooked); the last plan used is Maker/TP_1.xml, two delivery steps for the cable fitted.
 	/// </summary>
 	static MainForm Pages()
 	{
@@ -89,7 +89,8 @@ public class BackgroundTests
 		string maker = Path.Combine(ProgEnviron.TestPlanPath, "Maker");
 		Directory.CreateDirectory(Path.Combine(maker, "Customer"));
 		AppDat.TestPlan = new TestPlanA259v2(Path.Combine(maker, "TP_1.xml"));
-		AppDat.TestPlan.AppendStep(HEUI180.TestPlanA259.v2.StepDefn.Factory.Create("Delivery"));
+		for (int i = 0; i < 2; i++)
+			AppDat.TestPlan.AppendStep(HEUI180.TestPlanA259.v2.StepDefn.Factory.Create("Delivery"));
 		AppDat.TestPlan.ManDataDefault.CableID = 1;
 		AppDat.TestPlan.Store();
 		UserSettings.LastTestPlan = AppDat.TestPlan.Filename;
@@ -120,6 +121,7 @@ public class BackgroundTests
 	static void ToTestPlan()
 	{
 		AppDat.TestSession.Register(AppDat.TestPlan);
+		AppDat.TestSession.Last();
 		AppDat.TestSession.First();
 		BasePage.SetActivePage("TestPlanSelect");
 		BasePage.SetActivePage("TestPlan");
@@ -276,7 +278,8 @@ public class BackgroundTests
 			MachineLimits.LoadData();
 			Machineinfo.IPAddress = "127.0.0.1";
 			Machineinfo.NetPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-			COMs.MaintainComms();
+			for (int i = 0; i < 6 && op.Alerts.Count == 0; i++)
+				COMs.MaintainComms();
 			listener.Stop();
 			Assert.False(COMs.Connected);
 			Assert.Contains(op.Alerts, a => a.StartsWith(Localise.Translate("@ProtocalError")) && a.Contains(Localise.Translate("@ErrorCheckSum")));
@@ -289,11 +292,12 @@ public class BackgroundTests
 		using (MainForm form = Pages())
 		using (Operator op = new Operator())
 		{
+			HEUI180.TestPlanA259.v2.BaseStep step = (HEUI180.TestPlanA259.v2.BaseStep)AppDat.TestPlan.GetStepAt(1);
 			ToTestPlan();
 			ThDemand pressure = Part<ThDemand>(form, "dspPressureDmnd");
 			op.Entry = 200;
 			typeof(Control).GetMethod("OnClick", Any).Invoke(pressure, new object[] { EventArgs.Empty });
-			Assert.Equal(200, ((HEUI180.TestPlanA259.v2.BaseStep)AppDat.TestPlan.GetStepAt(1)).PressureDemand.GetValueAs(Pressure.Units.bar));
+			Assert.Equal(200, step.PressureDemand.GetValueAs(Pressure.Units.bar));
 			Assert.True(AppDat.TPEdited);
 		}
 	}
@@ -314,15 +318,19 @@ public class BackgroundTests
 	[Fact]
 	public void LeavingTheTestPageAsksAboutEditsThenReturnsToTestPlanSelect()
 	{
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
 		using (MainForm form = Pages())
 		using (Operator op = new Operator())
 		{
+			Connect(board);
 			ToTestPlan();
 			AppDat.TPEdited = true;
 			Part<Button>(form, "CmdBtn1").PerformClick();
 			Assert.Single(op.Alerts, a => a.Contains(Localise.Translate("@AbortTestAndLoseTheTestPlanChanges")));
 			Assert.Equal("TestPlanSelect", BasePage.GetActivePage().PageName);
 			Assert.False(AppDat.TPEdited);
+			Lose(board);
 		}
 	}
 }

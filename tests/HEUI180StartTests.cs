@@ -103,10 +103,7 @@ public class HEUI180StartTests
 		string log = Path.Combine(dir, "ACB3.log");
 		try
 		{
-			Machineinfo.IPAddress = "127.0.0.1";
-			Machineinfo.NetPort = board.Port;
-			COMs.MaintainComms();
-			Assert.NotNull(COMs.ACB);
+			BackgroundTests.Connect(board);
 
 			CommsMonitor.ClearOldLogs(log, ProgEnviron.CommsMonFile);
 			CommsMonitor monitor = new CommsMonitor(COMs.ACB, log, ProgEnviron.CommsMonFile);
@@ -122,8 +119,7 @@ public class HEUI180StartTests
 		}
 		finally
 		{
-			COMs.Close();
-			board.Stop();
+			BackgroundTests.Lose(board);
 			Directory.Delete(dir, true);
 		}
 	}
