@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using HEUI180;
+using HEUI180.TestPlanA259;
+using Torvomex.Library;
+using Torvomex.Library.ThunderUI;
+using Xunit;
+
+/// <summary>HEUI180's screens, driven behind the licence through their keys and controls.</summary>
+public class ScreensTests
+{
+	/// <summary>
+	/// TestPlans/Bosch (ranges HA and HB, plans HA100 and HA200 on TP_A, HB300 on TP_B, customer plan
+	/// HA_Mine) and an empty TestPlans/Delphi; the page starts on Bosch, all ranges, TP_A loaded.
+	/// </summary>
+	static string MakePlans()
+	{
+		AppPages.Licences();
+		foreach (string old in Directory.GetDirectories(ProgEnviron.TestPlanPath))
+			Directory.Delete(old, true);
+		string bosch = Path.Combine(ProgEnviron.TestPlanPath, "Bosch");
+		Directory.CreateDirectory(Path.Combine(bosch, "Customer"));
+		Directory.CreateDirectory(Path.Combine(ProgEnviron.TestPlanPath, "Delphi"));
+		File.WriteAllLines(Path.Combine(bosch, "_RangeLookup.dat"), new[] { "Range,Prefix", "HEUI A,HA", "HEUI B,HB" });
+		File.WriteAllLines(Path.Combine(bosch, "_TestplanLookup.dat"), new[] { "2024-01-01", "HA100,TP_A,TB_A", "HA200,TP_A,", "HB300,TP_B," });
+		TestPlanA259v2 a = new TestPlanA259v2(Path.Combine(bosch, "TP_A_HART.xml"));
+		a.ManDataDefault.SupplyVoltage = new Voltage(48, Voltage.Units.Volts);
+		a.Store();
+		new TestPlanA259v2(Path.Combine(bosch, "TP_B_HART.xml")).Store();
+		new TestPlanA259v2(Path.Combine(bosch, "Customer", "HA_Mine.xml")).Store();
+		UserSettings.ManufIndex = UserSettings.PrefixIndex = UserSettings.TPlanIndex = 0;
+		UserSettings.Pattern = UserSettings.InjRef = "";
+		UserSettings.IsManufacturer = UserSettings.IsCustomer = true;
+		UserSettings.LastTestPlan = Path.Combine(bosch, "TP_A_HART.xml");
+		return bosch;
+	}
+
+	static string[] Items(ThButtonList list)
+	{
+		return list.Controls.OfType<Button>().Reverse().Select(b => b.Text).ToArray();
+	}
+
+	static void Click(ThButtonList list, string item)
+	{
+		list.Controls.OfType<Button>().First(b => b.Text == item).PerformClick();
+		Application.DoEvents();
+	}
+
+	/// <summary>The select page as the first timer tick after the front page leaves it.</summary>
+	static TestPlanSelectPage SelectPage()
+	{
+		BasePage.SetActivePage("TestPlanSelect");
+		TestPlanSelectPage page = (TestPlanSelectPage)BasePage.GetActivePage();
+		page.RefreshData();
+		Application.DoEvents();
+		return page;
+	}
+
+	[Fact]
+	public void FrontPageFirstClickLeavesForTestPlanSelect()
+	{
+		MakePlans();
+		using (MainForm form = AppPages.Build())
+		{
+			IMessageFilter front = (IMessageFilter)BasePage.GetActivePage();
+			Assert.Equal("FrontPage", BasePage.GetActivePage().PageName);
+			Message click = Message.Create(form.Handle, 0x0201, IntPtr.Zero, IntPtr.Zero);
+			Assert.True(front.PreFilterMessage(ref click));
+			Assert.Equal("TestPlanSelect", BasePage.GetActivePage().PageName);
+		}
+	}
+
+	[Fact]
+	public void SelectPageListsFiltersAndLoadsAPlanIntoTheBoard()
+	{
+		string bosch = MakePlans();
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
+		try
+		{
+			using (MainForm form = AppPages.Build(board))
+			{
+				TestPlanSelectPage page = SelectPage();
+				ThButtonList manuf = (ThButtonList)AppPages.Get(page, "dspManuType");
+				ThButtonList ranges = (ThButtonList)AppPages.Get(page, "dspSelectType");
+				ThButtonList plans = (ThButtonList)AppPages.Get(page, "dspTestplan");
+				Assert.Equal(new[] { "Bosch", "Delphi" }, Items(manuf).OrderBy(m => m));
+				Click(manuf, "Bosch");
+				Assert.Equal(new[] { "@All", "HEUI A", "HEUI B" }, Items(ranges));
+				Assert.Equal(new[] { "HA_Mine", "HA100", "HA200", "HB300" }, Items(plans));
+
+				Click(ranges, "HEUI B");
+				Assert.Equal(new[] { "HB300" }, Items(plans));
+				Click(ranges, "HEUI A");
+				AppPages.Touch((Control)AppPages.Get(page, "dspCustomer"));
+				Assert.Equal(new[] { "HA100", "HA200" }, Items(plans));
+				using (AppPages.Answer<AlphaNumKeys>(pad => { pad.TextEntry = "200"; pad.DialogResult = DialogResult.OK; }))
+					AppPages.Touch((Control)AppPages.Get(page, "txtSearchEntry"));
+				Assert.Equal(new[] { "HA200" }, Items(plans));
+
+				Click(plans, "HA200");
+				Assert.Equal(Path.Combine(bosch, "TP_A_HART.xml"), AppDat.TPName);
+				Assert.Equal("HA200", AppDat.TestPlanOrPartNumber);
+				Assert.Equal(48, COMs.ACB.Injector.PowerSupplyDmnd.GetValueAs(Voltage.Units.Volts));
+			}
+		}
+		finally
+		{
+			COMs.Close();
+			board.Stop();
+		}
+	}
+}
