@@ -30,7 +30,8 @@ public class ScreensTests
 		a.Store();
 		new TestPlanA259v2(Path.Combine(bosch, "TP_B_HART.xml")).Store();
 		new TestPlanA259v2(Path.Combine(bosch, "Customer", "HA_Mine.xml")).Store();
-		UserSettings.ManufIndex = UserSettings.PrefixIndex = UserSettings.TPlanIndex = 0;
+		UserSettings.PrefixIndex = UserSettings.TPlanIndex = 0;
+		UserSettings.ManufIndex = Array.IndexOf(Directory.GetDirectories(ProgEnviron.TestPlanPath), bosch);
 		UserSettings.Pattern = UserSettings.InjRef = "";
 		UserSettings.IsManufacturer = UserSettings.IsCustomer = true;
 		UserSettings.LastTestPlan = Path.Combine(bosch, "TP_A_HART.xml");
@@ -44,8 +45,7 @@ public class ScreensTests
 
 	static void Click(ThButtonList list, string item)
 	{
-		list.Controls.OfType<Button>().First(b => b.Text == item).PerformClick();
-		Application.DoEvents();
+		AppPages.Touch(list.Controls.OfType<Button>().First(b => b.Text == item));
 	}
 
 	/// <summary>The select page as the first timer tick after the front page leaves it.</summary>
@@ -80,14 +80,13 @@ public class ScreensTests
 		board.Start();
 		try
 		{
-			using (MainForm form = AppPages.Build(board))
+			MainForm form = AppPages.Build(board);
 			{
 				TestPlanSelectPage page = SelectPage();
 				ThButtonList manuf = (ThButtonList)AppPages.Get(page, "dspManuType");
 				ThButtonList ranges = (ThButtonList)AppPages.Get(page, "dspSelectType");
 				ThButtonList plans = (ThButtonList)AppPages.Get(page, "dspTestplan");
 				Assert.Equal(new[] { "Bosch", "Delphi" }, Items(manuf).OrderBy(m => m));
-				Click(manuf, "Bosch");
 				Assert.Equal(new[] { "@All", "HEUI A", "HEUI B" }, Items(ranges));
 				Assert.Equal(new[] { "HA_Mine", "HA100", "HA200", "HB300" }, Items(plans));
 
@@ -108,8 +107,34 @@ public class ScreensTests
 		}
 		finally
 		{
-			COMs.Close();
-			board.Stop();
+			AppPages.Close(board);
+		}
+	}
+
+	[Fact]
+	public void ShutDownAfterYesLeavesTheBenchSafeWritesTheSettingsAndClosesThePorts()
+	{
+		MakePlans();
+		ACB3Board.Board board = new ACB3Board.Board(0);
+		board.Start();
+		try
+		{
+			MainForm form = AppPages.Build(board);
+			Torvomex.ACB3A259.ACB3_A259 acb = COMs.ACB;
+			Assert.True(DAQ.Instance().SetRailPressure(new Pressure(300, Pressure.Units.bar)));
+			File.Delete(ProgEnviron.OwnerInfoFile);
+			File.Delete(ProgEnviron.ElectricalCalFile);
+			using (AppPages.Answer<ThAlertMessage>(box => ((Button)box.Controls["btnYes"]).PerformClick()))
+				AppPages.Touch((Control)AppPages.Get(form, "ShutDown"));
+
+			Assert.Equal(0, acb.Rail.Demand.GetValueAs(Pressure.Units.bar));
+			Assert.False(COMs.Connected || form.Visible);
+			AppPages.RunEnds();
+			Assert.True(File.Exists(ProgEnviron.OwnerInfoFile) && File.Exists(ProgEnviron.ElectricalCalFile));
+		}
+		finally
+		{
+			AppPages.Close(board);
 		}
 	}
 }
