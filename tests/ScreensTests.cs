@@ -43,6 +43,16 @@ public class ScreensTests
 		return list.Controls.OfType<Button>().Reverse().Select(b => b.Text).ToArray();
 	}
 
+	static ThButtonList Plans(TestPlanSelectPage page)
+	{
+		return (ThButtonList)AppPages.Get(page, "dspTestplan");
+	}
+
+	static Timer AnswerYes()
+	{
+		return AppPages.Answer<ThAlertMessage>(box => ((Button)box.Controls["btnYes"]).PerformClick());
+	}
+
 	static void Click(ThButtonList list, string item)
 	{
 		AppPages.Touch(list.Controls.OfType<Button>().First(b => b.Text == item));
@@ -114,7 +124,6 @@ public class ScreensTests
 	[Fact]
 	public void ShutDownAfterYesLeavesTheBenchSafeWritesTheSettingsAndClosesThePorts()
 	{
-		MakePlans();
 		ACB3Board.Board board = new ACB3Board.Board(0);
 		board.Start();
 		try
@@ -124,7 +133,7 @@ public class ScreensTests
 			Assert.True(DAQ.Instance().SetRailPressure(new Pressure(300, Pressure.Units.bar)));
 			File.Delete(ProgEnviron.OwnerInfoFile);
 			File.Delete(ProgEnviron.ElectricalCalFile);
-			using (AppPages.Answer<ThAlertMessage>(box => ((Button)box.Controls["btnYes"]).PerformClick()))
+			using (AnswerYes())
 				AppPages.Touch((Control)AppPages.Get(form, "ShutDown"));
 
 			Assert.Equal(0, acb.Rail.Demand.GetValueAs(Pressure.Units.bar));
@@ -135,6 +144,107 @@ public class ScreensTests
 		finally
 		{
 			AppPages.Close(board);
+		}
+	}
+
+	[Fact]
+	public void F3SavesACopyOfThePlanInCustomerAndSelectsIt()
+	{
+		string bosch = MakePlans();
+		using (MainForm form = AppPages.Build())
+		{
+			ThButtonList plans = Plans(SelectPage());
+			Click(plans, "HA100");
+			using (AppPages.Answer<ThFileSaveAsDlg>(dlg => { dlg.InitialName = "HA_Copy"; ((Button)dlg.Controls["btnOK"]).PerformClick(); }))
+				AppPages.Key(3);
+			Assert.True(new TestPlanA259v2(Path.Combine(bosch, "Customer", "HA_Copy.xml")).Load());
+			Assert.Equal("HA_Copy", plans.SelectedText);
+		}
+	}
+
+	[Fact]
+	public void F4DeletesACustomerPlanAfterYesButNotAManufacturerPlan()
+	{
+		string bosch = MakePlans();
+		using (MainForm form = AppPages.Build())
+		{
+			ThButtonList plans = Plans(SelectPage());
+			Click(plans, "HA100");
+			Assert.Equal(IconFnKeys.State.Disabled, IconFnKeys.GetState(4));
+			Click(plans, "HA_Mine");
+			using (AnswerYes())
+				AppPages.Key(4);
+			Assert.False(File.Exists(Path.Combine(bosch, "Customer", "HA_Mine.xml")));
+			Assert.Equal(new[] { "HA100", "HA200", "HB300" }, Items(plans));
+		}
+	}
+
+	[Fact]
+	public void TestModeReachesUserSettingsAndOwnerInfoAtExit()
+	{
+		MakePlans();
+		UserSettings.AutoTest = UserSettings.AbortOnFailure = UserSettings.EnduranceTest = false;
+		UserSettings.AllowEndurance = true;
+		using (MainForm form = AppPages.Build())
+		{
+			TestPlanSelectPage page = SelectPage();
+			Click(Plans(page), "HA100");
+			typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(AppPages.Get(page, "dspAutoManual"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+			AppPages.Touch((Control)AppPages.Get(page, "chkAbortOnFailure"));
+			AppPages.Key(7);
+			AppPages.RunEnds();
+		}
+		UserSettings.AutoTest = UserSettings.AbortOnFailure = UserSettings.EnduranceTest = false;
+		Assert.True(UserSettings.LoadData());
+		Assert.True(UserSettings.AutoTest && UserSettings.AbortOnFailure && UserSettings.EnduranceTest);
+	}
+
+	[Fact]
+	public void WorkshopDetailsEditedInTheGridAreSavedToOwnerInfo()
+	{
+		using (MainForm form = AppPages.Build())
+		{
+			BasePage.SetActivePage("WorkShopDetail");
+			DataGridView grid = (DataGridView)AppPages.Get(BasePage.GetActivePage(), "WSDetails");
+			grid.Rows[0].Cells[1].Value = "Acme Diesel";
+			typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 0) });
+			using (AnswerYes())
+				AppPages.Key(7);
+		}
+		UserSettings.OwnersName = "";
+		Assert.True(UserSettings.LoadData());
+		Assert.Equal("Acme Diesel", UserSettings.OwnersName);
+	}
+
+	[Fact]
+	public void LanguagesAreListedAndTheChoiceIsUsedAtTheNextStart()
+	{
+		string de = Path.Combine(ProgEnviron.LangPath, "DE.xml");
+		File.WriteAllText(de, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<StringTable Language=\"Deutsch\" EnglishName=\"German\" Culture=\"de-DE\">\n"
+			+ "<section name=\"__Main__\"><string id=\"@Language\"><text>Sprache</text></string></section>\n</StringTable>");
+		try
+		{
+			using (MainForm form = AppPages.Build())
+			{
+				BasePage.SetActivePage("WorkShopDetail");
+				ComboBox languages = (ComboBox)AppPages.Get(BasePage.GetActivePage(), "dspLanguage");
+				Assert.Equal(new[] { "Deutsch", "English" }, languages.Items.Cast<string>().OrderBy(l => l));
+				languages.SelectedItem = "Deutsch";
+				using (AnswerYes())
+					AppPages.Key(7);
+				AppPages.RunEnds();
+			}
+			Assert.True(UserSettings.LoadData());
+			using (MainForm form = AppPages.Build())
+				Assert.Equal("Sprache", Localise.Translate("@Language"));
+		}
+		finally
+		{
+			File.Delete(de);
+			UserSettings.Language = "EN";
+			Localise.Initialise(ProgEnviron.LangPath, "EN");
 		}
 	}
 }

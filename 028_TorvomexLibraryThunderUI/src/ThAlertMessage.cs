@@ -6,7 +6,7 @@ namespace Torvomex.Library.ThunderUI
 {
 	/// <summary>
 	/// Touch-screen message box. The result is the form's DialogResult; an optional callback
-	/// receives the box and the result when it closes. The affirming button of a YesNo or OkCancel
+	/// receives the box and the result when a button is pressed. The affirming button of a YesNo or OkCancel
 	/// box gives DialogResult.Yes, so callers of either mode test for Yes.
 	/// </summary>
 	public class ThAlertMessage : Form
@@ -72,16 +72,20 @@ namespace Torvomex.Library.ThunderUI
 			btn.Name = name;
 			btn.Text = text;
 			btn.SetBounds(left, 170, 120, 54);
-			// A modal box closes on the DialogResult; a box opened with Show() is closed here.
-			btn.Click += delegate { DialogResult = result; if (!Modal) Close(); };
+			// A modal box closes on the DialogResult; a box opened with Show() is closed here. The
+			// callback runs first, while the screen behind is as the operator answered it: Mono
+			// re-enables the form behind as the result is set, and its pages reload on EnabledChanged.
+			btn.Click += delegate
+			{
+				if (m_ClosedCallback != null)
+					m_ClosedCallback(this, result);
+				if (IsDisposed)
+					return;
+				DialogResult = result;
+				if (!Modal)
+					Close();
+			};
 			Controls.Add(btn);
-		}
-
-		protected override void OnFormClosed(FormClosedEventArgs e)
-		{
-			base.OnFormClosed(e);
-			if (m_ClosedCallback != null)
-				m_ClosedCallback(this, DialogResult);
 		}
 	}
 }
