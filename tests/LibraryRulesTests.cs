@@ -21,8 +21,8 @@ public class LibraryRulesTests
 	public void RenderGivesAnSiValueItsDecimalPlaces()
 	{
 		Pressure p = new Pressure(12.345, Pressure.Units.bar);
-		Assert.Equal((12.35).ToString("F2") + " @bar", p.ToString(2));
-		Assert.Equal("12 @bar", p.ToString(0));
+		Assert.Equal((12.35).ToString("F2") + " " + Localise.Translate("@bar"), p.ToString(2));
+		Assert.Equal("12 " + Localise.Translate("@bar"), p.ToString(0));
 	}
 
 	[Fact]

@@ -16,7 +16,7 @@ public class LibrarySITests
 		Assert.Equal(250.0, new Current(0.25, Current.Units.Amps).GetValueAs(Current.Units.milliAmps), 9);
 		Assert.Equal(1500.0, new Resistance(1.5, Resistance.Units.kiloohms).GetValueAs(Resistance.Units.ohms), 9);
 
-		Assert.Equal(14.5.ToString("F1") + " @psi", new Pressure(1, Pressure.Units.bar).ToStringAs(Pressure.Units.psi));
+		Assert.Equal(14.5.ToString("F1") + " " + Localise.Translate("@psi"), new Pressure(1, Pressure.Units.bar).ToStringAs(Pressure.Units.psi));
 		Assert.Equal("2 @Secs", SIGeneric.ToStringTagId(new Time(2, Time.Units.Seconds)));
 		Assert.Equal(new Time(2, Time.Units.Seconds), SIGeneric.ParseType("2 Seconds", new Time()));
 
