@@ -24,9 +24,9 @@ static class TestEnviron
 	internal static void Init()
 	{
 		string root = Path.Combine(Path.GetTempPath(), "HEUI180Tests_" + Path.GetRandomFileName());
-		foreach (string folder in new[] { "Config", "Calibration", "Languages", "TestPlans", "Results", "Logs", "Docs" })
+		foreach (string folder in new[] { "Config", "Calibration", "Languages", "TestPlans", "Results", "Logs", "Docs", "Stylesheets" })
 		{
-			string from = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
+			string from = Path.Combine(Path.GetDirectoryName(typeof(TestEnviron).Assembly.Location), folder);
 			Directory.CreateDirectory(Path.Combine(root, folder));
 			if (Directory.Exists(from))
 				foreach (string file in Directory.GetFiles(from))

@@ -1,0 +1,116 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using HEUI180;
+using HEUI180.TestPlanA259;
+using Torvomex.Library;
+using Torvomex.Library.ThunderUI;
+using Xunit;
+
+public class ViewResultsTests
+{
+	/// <summary>The main form with its pages, built as MainForm_Load builds them after a granted licence.</summary>
+	public static MainForm OpenPages()
+	{
+		MainForm form = new MainForm();
+		form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "MainForm_Load");
+		LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, null);
+		MachineLimits.LoadData();
+		PressureControlData.LoadData();
+		foreach (string step in new[] { "LoadLanguage", "AttachCmdButtons", "ConstructMainPages" })
+			typeof(MainForm).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+		form.Show();
+		Application.DoEvents();
+		return form;
+	}
+
+	static string SaveResults(string name, string serial)
+	{
+		AppDat.ResFileAndDateName = Path.Combine(ProgEnviron.ResultsPath, name + ".xml");
+		TestPlanA259v2 plan = new TestPlanA259v2(AppDat.ResFileAndDateName);
+		plan.AppendStep(HEUI180.TestPlanA259.v2.StepDefn.Factory.Create("Coil"));
+		plan.AppendStep(HEUI180.TestPlanA259.v2.StepDefn.Factory.Create("Delivery"));
+		plan.ResultsInfo.InjectorSerial = serial;
+		plan.TestHeader.ResultsPresent = true;
+		Assert.True(plan.StoreAs(AppDat.ResFileAndDateName));
+		return Path.ChangeExtension(AppDat.ResFileAndDateName, ".pdf");
+	}
+
+	static void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 600 && !done(); i++)
+		{
+			Application.DoEvents();
+			Thread.Sleep(100);
+		}
+	}
+
+	[Fact]
+	public void ViewingSavedResultsMakesTheirPdfFromTheShippedStyleSheet()
+	{
+		using (MainForm form = OpenPages())
+		{
+			string pdf = SaveResults("Run_SN4711", "SN-4711");
+			BasePage.SetActivePage("ViewAndPrint");
+			WaitFor(() => File.Exists(pdf) && !File.Exists(Path.Combine(ProgEnviron.ResultsPath, "Temp.html")));
+			Process text = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+			Assert.Contains("SN-4711", text.StandardOutput.ReadToEnd());
+			// No default print queue on this machine: Print stays disabled though the PDF exists.
+			BasePage.GetActivePage().RefreshData();
+			Assert.Equal(IconFnKeys.State.Disabled, IconFnKeys.GetState(3));
+		}
+	}
+
+	[Fact]
+	public void AResultsFileThatIsNotXmlShowsTheConversionError()
+	{
+		string bad = Path.Combine(ProgEnviron.ResultsPath, "Broken.xml");
+		File.WriteAllText(bad, "not a results file");
+		ThAlertMessage alert = null;
+		try
+		{
+			PdfConversion conversion = PdfConversion.Instance();
+			conversion.SourcePath = ProgEnviron.ResultsPath;
+			conversion.StyleSheetsPath = ProgEnviron.StylesheetPath;
+			conversion.createPDFFiles();
+			WaitFor(() => (alert = Application.OpenForms.OfType<ThAlertMessage>().FirstOrDefault()) != null);
+			Assert.NotNull(alert);
+			alert.Invoke((MethodInvoker)alert.Close);
+			Assert.False(File.Exists(Path.ChangeExtension(bad, ".pdf")));
+		}
+		finally
+		{
+			File.Delete(bad);
+		}
+	}
+
+	[Fact]
+	public void PdfViewerPagesThroughTheHelpDocument()
+	{
+		File.WriteAllText(Path.Combine(ProgEnviron.DocFilesPath, "TB251_1.pdf"), "%PDF-1.4\n1 0 obj <</Type /Pages /Count 3>> endobj\n"
+			+ "2 0 obj <</Type /Page>> endobj\n3 0 obj <</Type /Page>> endobj\n4 0 obj <</Type /Page>> endobj\n%%EOF\n");
+		using (MainForm form = OpenPages())
+		{
+			BasePage.SetActivePage("TestPlanSelect");
+			IconFnKeys.ButtonFor(2).PerformClick();
+			BasePage viewer = BasePage.GetActivePage();
+			Assert.Equal("PdfViewer", viewer.PageName);
+			AxXpdfViewer.AxXpdfViewer pdf = viewer.Controls.OfType<AxXpdfViewer.AxXpdfViewer>().Single();
+			Assert.Equal(new[] { 1, 3 }, new[] { pdf.currentPage, pdf.numPages });
+			IconFnKeys.ButtonFor(6).PerformClick();
+			Assert.Equal(2, pdf.currentPage);
+			IconFnKeys.ButtonFor(7).PerformClick();
+			Assert.Equal(3, pdf.currentPage);
+			Assert.Equal(IconFnKeys.State.Disabled, IconFnKeys.GetState(6));
+			IconFnKeys.ButtonFor(5).PerformClick();
+			IconFnKeys.ButtonFor(4).PerformClick();
+			Assert.Equal(1, pdf.currentPage);
+			IconFnKeys.ButtonFor(1).PerformClick();
+			Assert.Equal("TestPlanSelect", BasePage.GetActivePage().PageName);
+		}
+	}
+}
