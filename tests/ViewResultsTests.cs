@@ -13,9 +13,21 @@ using Xunit;
 
 public class ViewResultsTests
 {
+	/// <summary>The alerts the pages show modally (also on worker threads) are closed and kept here.</summary>
+	static string Alerts = "";
+	static readonly System.Threading.Timer AlertCloser = new System.Threading.Timer(delegate
+	{
+		foreach (ThAlertMessage alert in Application.OpenForms.OfType<ThAlertMessage>().Where(a => a.IsHandleCreated).ToArray())
+		{
+			Alerts += alert.Text + ": " + alert.Controls["lblMessage"].Text + "\n";
+			alert.BeginInvoke((MethodInvoker)alert.Close);
+		}
+	}, null, 300, 300);
+
 	/// <summary>The main form with its pages, built as MainForm_Load builds them after a granted licence.</summary>
 	public static MainForm OpenPages()
 	{
+		Alerts = "";
 		MainForm form = new MainForm();
 		form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "MainForm_Load");
 		LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, null);
@@ -70,16 +82,15 @@ public class ViewResultsTests
 	{
 		string bad = Path.Combine(ProgEnviron.ResultsPath, "Broken.xml");
 		File.WriteAllText(bad, "not a results file");
-		ThAlertMessage alert = null;
 		try
 		{
 			PdfConversion conversion = PdfConversion.Instance();
 			conversion.SourcePath = ProgEnviron.ResultsPath;
 			conversion.StyleSheetsPath = ProgEnviron.StylesheetPath;
+			Alerts = "";
 			conversion.createPDFFiles();
-			WaitFor(() => (alert = Application.OpenForms.OfType<ThAlertMessage>().FirstOrDefault()) != null);
-			Assert.NotNull(alert);
-			alert.Invoke((MethodInvoker)alert.Close);
+			WaitFor(() => Alerts.Contains("Temp.html"));
+			Assert.Contains(Localise.Translate("@ResultsFileError"), Alerts);
 			Assert.False(File.Exists(Path.ChangeExtension(bad, ".pdf")));
 		}
 		finally
@@ -89,12 +100,32 @@ public class ViewResultsTests
 	}
 
 	[Fact]
+	public void APrintRunsAgainAfterAnAbort()
+	{
+		RunProcess print = new RunProcess();
+		Alerts = "";
+		for (int run = 0; run < 2; run++)
+		{
+			print.Start("/bin/sleep", "30");
+			WaitFor(() => print.InProcess);
+			Thread.Sleep(300);
+			print.AbortPrinting = true;
+			WaitFor(() => !print.InProcess);
+		}
+		Assert.Equal("", Alerts);
+	}
+
+	[Fact]
 	public void PdfViewerPagesThroughTheHelpDocument()
 	{
 		File.WriteAllText(Path.Combine(ProgEnviron.DocFilesPath, "TB251_1.pdf"), "%PDF-1.4\n1 0 obj <</Type /Pages /Count 3>> endobj\n"
 			+ "2 0 obj <</Type /Page>> endobj\n3 0 obj <</Type /Page>> endobj\n4 0 obj <</Type /Page>> endobj\n%%EOF\n");
 		using (MainForm form = OpenPages())
 		{
+			// A last plan that loads: a failed load alerts on each enable, and Mono's modal re-enables the page.
+			UserSettings.LastTestPlan = Path.Combine(ProgEnviron.TestPlanPath, "Maker", "TP_1.xml");
+			Directory.CreateDirectory(Path.GetDirectoryName(UserSettings.LastTestPlan));
+			new TestPlanA259v2(UserSettings.LastTestPlan).StoreAs(UserSettings.LastTestPlan);
 			BasePage.SetActivePage("TestPlanSelect");
 			IconFnKeys.ButtonFor(2).PerformClick();
 			BasePage viewer = BasePage.GetActivePage();

@@ -70,6 +70,9 @@ namespace HEUI180
          try
          {
             m_InProcess = true;
+            // A killed process is disposed, so each run starts a new one and clears an earlier abort.
+            PrintProcess = new Process();
+            m_AbortPrinting = false;
 
             PrintProcess.StartInfo.FileName = m_ProcessAndPath;
             PrintProcess.StartInfo.UseShellExecute = false;
