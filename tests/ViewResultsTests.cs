@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using HEUI180;
@@ -23,22 +22,6 @@ public class ViewResultsTests
 			alert.BeginInvoke((MethodInvoker)alert.Close);
 		}
 	}, null, 300, 300);
-
-	/// <summary>The main form with its pages, built as MainForm_Load builds them after a granted licence.</summary>
-	public static MainForm OpenPages()
-	{
-		Alerts = "";
-		MainForm form = new MainForm();
-		form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "MainForm_Load");
-		LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, null);
-		MachineLimits.LoadData();
-		PressureControlData.LoadData();
-		foreach (string step in new[] { "LoadLanguage", "AttachCmdButtons", "ConstructMainPages" })
-			typeof(MainForm).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
-		form.Show();
-		Application.DoEvents();
-		return form;
-	}
 
 	static string SaveResults(string name, string serial)
 	{
@@ -64,7 +47,7 @@ public class ViewResultsTests
 	[Fact]
 	public void ViewingSavedResultsMakesTheirPdfFromTheShippedStyleSheet()
 	{
-		using (MainForm form = OpenPages())
+		using (MainForm form = AppPages.Build())
 		{
 			string pdf = SaveResults("Run_SN4711", "SN-4711");
 			BasePage.SetActivePage("ViewAndPrint");
@@ -120,27 +103,27 @@ public class ViewResultsTests
 	{
 		File.WriteAllText(Path.Combine(ProgEnviron.DocFilesPath, "TB251_1.pdf"), "%PDF-1.4\n1 0 obj <</Type /Pages /Count 3>> endobj\n"
 			+ "2 0 obj <</Type /Page>> endobj\n3 0 obj <</Type /Page>> endobj\n4 0 obj <</Type /Page>> endobj\n%%EOF\n");
-		using (MainForm form = OpenPages())
+		using (MainForm form = AppPages.Build())
 		{
 			// A last plan that loads: a failed load alerts on each enable, and Mono's modal re-enables the page.
 			UserSettings.LastTestPlan = Path.Combine(ProgEnviron.TestPlanPath, "Maker", "TP_1.xml");
 			Directory.CreateDirectory(Path.GetDirectoryName(UserSettings.LastTestPlan));
 			new TestPlanA259v2(UserSettings.LastTestPlan).StoreAs(UserSettings.LastTestPlan);
 			BasePage.SetActivePage("TestPlanSelect");
-			IconFnKeys.ButtonFor(2).PerformClick();
+			AppPages.Key(2);
 			BasePage viewer = BasePage.GetActivePage();
 			Assert.Equal("PdfViewer", viewer.PageName);
 			AxXpdfViewer.AxXpdfViewer pdf = viewer.Controls.OfType<AxXpdfViewer.AxXpdfViewer>().Single();
 			Assert.Equal(new[] { 1, 3 }, new[] { pdf.currentPage, pdf.numPages });
-			IconFnKeys.ButtonFor(6).PerformClick();
+			AppPages.Key(6);
 			Assert.Equal(2, pdf.currentPage);
-			IconFnKeys.ButtonFor(7).PerformClick();
+			AppPages.Key(7);
 			Assert.Equal(3, pdf.currentPage);
 			Assert.Equal(IconFnKeys.State.Disabled, IconFnKeys.GetState(6));
-			IconFnKeys.ButtonFor(5).PerformClick();
-			IconFnKeys.ButtonFor(4).PerformClick();
+			AppPages.Key(5);
+			AppPages.Key(4);
 			Assert.Equal(1, pdf.currentPage);
-			IconFnKeys.ButtonFor(1).PerformClick();
+			AppPages.Key(1);
 			Assert.Equal("TestPlanSelect", BasePage.GetActivePage().PageName);
 		}
 	}
