@@ -12,16 +12,20 @@ using Xunit;
 
 public class ViewResultsTests
 {
-	/// <summary>The alerts the pages show modally (also on worker threads) are closed and kept here.</summary>
-	static string Alerts = "";
-	static readonly System.Threading.Timer AlertCloser = new System.Threading.Timer(delegate
+	/// <summary>While the timer lives, the alerts shown modally (also on worker threads) are closed and kept in Alerts.</summary>
+	static string Alerts;
+	static IDisposable CloseAlerts()
 	{
-		foreach (ThAlertMessage alert in Application.OpenForms.OfType<ThAlertMessage>().Where(a => a.IsHandleCreated).ToArray())
+		Alerts = "";
+		return new System.Threading.Timer(delegate
 		{
-			Alerts += alert.Text + ": " + alert.Controls["lblMessage"].Text + "\n";
-			alert.BeginInvoke((MethodInvoker)alert.Close);
-		}
-	}, null, 300, 300);
+			foreach (ThAlertMessage alert in Application.OpenForms.OfType<ThAlertMessage>().Where(a => a.IsHandleCreated).ToArray())
+			{
+				Alerts += alert.Text + ": " + alert.Controls["lblMessage"].Text + "\n";
+				alert.BeginInvoke((MethodInvoker)alert.Close);
+			}
+		}, null, 300, 300);
+	}
 
 	static string SaveResults(string name, string serial)
 	{
@@ -65,28 +69,24 @@ public class ViewResultsTests
 	{
 		string bad = Path.Combine(ProgEnviron.ResultsPath, "Broken.xml");
 		File.WriteAllText(bad, "not a results file");
-		try
+		using (CloseAlerts())
 		{
 			PdfConversion conversion = PdfConversion.Instance();
 			conversion.SourcePath = ProgEnviron.ResultsPath;
 			conversion.StyleSheetsPath = ProgEnviron.StylesheetPath;
-			Alerts = "";
 			conversion.createPDFFiles();
 			WaitFor(() => Alerts.Contains("Temp.html"));
-			Assert.Contains(Localise.Translate("@ResultsFileError"), Alerts);
-			Assert.False(File.Exists(Path.ChangeExtension(bad, ".pdf")));
 		}
-		finally
-		{
-			File.Delete(bad);
-		}
+		File.Delete(bad);
+		Assert.Contains(Localise.Translate("@ResultsFileError"), Alerts);
+		Assert.False(File.Exists(Path.ChangeExtension(bad, ".pdf")));
 	}
 
 	[Fact]
 	public void APrintRunsAgainAfterAnAbort()
 	{
 		RunProcess print = new RunProcess();
-		Alerts = "";
+		using (CloseAlerts())
 		for (int run = 0; run < 2; run++)
 		{
 			print.Start("/bin/sleep", "30");
