@@ -83,6 +83,21 @@ public class ScreensTests
 	}
 
 	[Fact]
+	public void AMissingLastPlanIsReportedOnceNotAgainAfterItsAlertCloses()
+	{
+		UserSettings.LastTestPlan = Path.Combine(ProgEnviron.TestPlanPath, "Gone.xml");
+		int alerts = 0;
+		using (MainForm form = AppPages.Build())
+		using (Timer ok = AppPages.Answer<ThAlertMessage>(box => { alerts++; ((Button)box.Controls["btnYes"]).PerformClick(); }))
+		{
+			BasePage.SetActivePage("TestPlanSelect");
+			for (DateTime end = DateTime.Now.AddSeconds(2); DateTime.Now < end && alerts < 3; )
+				Application.DoEvents();
+		}
+		Assert.Equal(1, alerts);
+	}
+
+	[Fact]
 	public void SelectPageListsFiltersAndLoadsAPlanIntoTheBoard()
 	{
 		string bosch = MakePlans();

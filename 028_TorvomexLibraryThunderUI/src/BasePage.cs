@@ -118,5 +118,14 @@ namespace Torvomex.Library
 		public virtual void RefreshData()
 		{
 		}
+
+		/// <summary>
+		/// A page's EnabledChanged means the page itself was switched. The window behind a modal
+		/// dialog is disabled and enabled again as a whole (under Mono through Enabled), which must not
+		/// set the active page up again.
+		/// </summary>
+		protected override void OnParentEnabledChanged(EventArgs e)
+		{
+		}
 	}
 }
