@@ -54,9 +54,9 @@ public class TestRunTests : IDisposable
 			Call("AttachMessageBoxes");
 			Call("ConstructMainPages");
 			s_Form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), s_Form, "MainForm_Load");
-			s_Form.Show();
-			Application.DoEvents();
 		}
+		s_Form.Show();
+		Application.DoEvents();
 		// Other tests hand IconFnKeys, BasePage and COMs their own. IconFnKeys adds its click
 		// handler on each hand-over, so the one from before goes first.
 		EventHandler click = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), typeof(IconFnKeys), "ButtonClickHandler");
@@ -88,6 +88,12 @@ public class TestRunTests : IDisposable
 	{
 		if (AppDat.TestSession.StepActive) AppDat.TestSession.Stop();
 		m_HouseKeeping.DisableTasks();
+		// The next tests find no board and the settings as they were.
+		COMs.Close();
+		FieldInfo state = typeof(COMs).GetField("m_linkState", BindingFlags.NonPublic | BindingFlags.Static);
+		state.SetValue(null, Enum.Parse(state.FieldType, "Connecting"));
+		UserSettings.AutoTest = UserSettings.AbortOnFailure = AppDat.ResultsAvailable = AppDat.TPEdited = false;
+		s_Form.Hide();
 	}
 
 	/// <summary>Refreshes the page as the form's timer does, at least once and until the condition holds.</summary>
