@@ -193,8 +193,8 @@ public class BackgroundTests
 			Control header = Part<Control>(form, "Header");
 			Tick(form);
 			Assert.Equal(Color.DarkRed.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
-			// A calibrated bench.
-			BKLeakCalibration.MaxSpillFlowValue = new Flow(1980, 0, Flow.Units.mm3perMin);
+			// A calibrated bench: the shipped back-leak calibration.
+			BKLeakCalibration.LoadData();
 			Connect(board);
 			Tick(form);
 			Assert.Equal(Color.Navy.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());

@@ -46,8 +46,6 @@ public class TestRunTests : IDisposable
 			Machineinfo.LoadData();
 			ElectricalCal.LoadData();
 			BKLeakCalibration.LoadData();
-			// A bench whose back-leak calibration lies within the machine limits
-			BKLeakCalibration.MaxSpillFlowValue = new Flow(1950, 0, Flow.Units.mm3perMin);
 			LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, new Sink());
 			MachineLimits.LoadData();
 			PressureControlData.LoadData();

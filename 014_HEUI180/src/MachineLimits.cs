@@ -256,7 +256,7 @@ namespace HEUI180
                         PressureOffsetCal = new SIBounds<Pressure>(FCfg.GetValue<Pressure>(XPathMaxTag(N_PressureOffsetCal), new Pressure(1.250, Pressure.Units.bar)), FCfg.GetValue<Pressure>(XPathMinTag(N_PressureOffsetCal), new Pressure(0.750, Pressure.Units.bar)));
                         
                         //Pump Output flow Calibration limits
-                        PumpOutputFlowCal = new SIBounds<Flow>(FCfg.GetValue<Flow>(XPathMaxTag(N_PumpOutputFlowCal), new Flow(2010, 0, Flow.Units.mm3perMin)), FCfg.GetValue<Flow>(XPathMinTag(N_PumpOutputFlowCal), new Flow(1930, 0, Flow.Units.mm3perMin)));
+                        PumpOutputFlowCal = new SIBounds<Flow>(FCfg.GetValue<Flow>(XPathMaxTag(N_PumpOutputFlowCal), new Flow(2010, 0, Flow.Units.mm3perS)), FCfg.GetValue<Flow>(XPathMinTag(N_PumpOutputFlowCal), new Flow(1930, 0, Flow.Units.mm3perS)));
 
                         //Tank Gain Calibration
                         TankGainCal = new SIBounds<double>(FCfg.GetValue<double>(XPathMaxTag(N_TankGainCal), -35), FCfg.GetValue<double>(XPathMinTag(N_TankGainCal), -45));
