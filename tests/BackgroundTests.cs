@@ -62,30 +62,24 @@ public class BackgroundTests
 	{
 		MachineLimits.LoadData();
 		PressureControlData.LoadData();
-		Machineinfo.IPAddress = "127.0.0.1";
-		Machineinfo.NetPort = board.Port;
-		for (int i = 0; i < 10 && !COMs.Connected; i++)
-			COMs.MaintainComms();
+		AppPages.Connect(board);
 		Assert.True(COMs.Connected);
 	}
 
-	/// <summary>The board goes away: the next feedback read fails and COMs drops the link.</summary>
+	/// <summary>The board goes away: the next feedback read fails and COMs drops the link; windows close.</summary>
 	internal static void Lose(ACB3Board.Board board)
 	{
 		board.Stop();
 		COMs.ACBImageFeedback();
 		COMs.MaintainComms();
+		AppPages.Close(board);
 	}
 
 	/// <summary>
-	/// MainForm as MainForm_Load builds it after a granted licence (Load, whose licence check refuses,
-	/// unhooked); the last plan used is Maker/TP_1.xml, two delivery steps for the cable fitted.
+	/// MainForm as AppPages builds it; the last plan used is Maker/TP_1.xml, two delivery steps for the cable fitted.
 	/// </summary>
 	static MainForm Pages()
 	{
-		MachineLimits.LoadData();
-		PressureControlData.LoadData();
-		LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, null);
 		string maker = Path.Combine(ProgEnviron.TestPlanPath, "Maker");
 		Directory.CreateDirectory(Path.Combine(maker, "Customer"));
 		AppDat.TestPlan = new TestPlanA259v2(Path.Combine(maker, "TP_1.xml"));
@@ -95,15 +89,7 @@ public class BackgroundTests
 		AppDat.TestPlan.Store();
 		UserSettings.LastTestPlan = AppDat.TestPlan.Filename;
 		UserSettings.ManufIndex = Array.IndexOf(Directory.GetDirectories(ProgEnviron.TestPlanPath), maker);
-		MainForm form = new MainForm();
-		form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "MainForm_Load");
-		foreach (string step in new[] { "LoadLanguage", "AttachCmdButtons", "ConstructMainPages" })
-			typeof(MainForm).GetMethod(step, Any).Invoke(form, null);
-		typeof(MainForm).GetField("m_daq", Any).SetValue(form, DAQ.Instance());
-		typeof(MainForm).GetField("m_errHandler", Any).SetValue(null, ErrorHandler.Instance());
-		form.Show();
-		Application.DoEvents();
-		return form;
+		return AppPages.Build();
 	}
 
 	static T Part<T>(Control form, string name) where T : Control
@@ -176,6 +162,8 @@ public class BackgroundTests
 		finally
 		{
 			tasks.DisableTasks();
+			// a tick already under way ends before the link closes
+			Thread.Sleep(300);
 			ServiceTimer.Instance().Enable = false;
 			Lose(board);
 		}
@@ -186,10 +174,10 @@ public class BackgroundTests
 	{
 		ACB3Board.Board board = new ACB3Board.Board(0);
 		board.Start();
-		Machineinfo.LogACB3Coms = false;
 		using (MainForm form = Pages())
 		using (Operator op = new Operator())
 		{
+			Machineinfo.LogACB3Coms = false;
 			Control header = Part<Control>(form, "Header");
 			Tick(form);
 			Assert.Equal(Color.DarkRed.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
@@ -209,10 +197,10 @@ public class BackgroundTests
 		ACB3Board.Board board = new ACB3Board.Board(0);
 		board.FirmwareRef = "A259A901";
 		board.Start();
-		Machineinfo.LogACB3Coms = false;
 		using (MainForm form = Pages())
 		using (Operator op = new Operator())
 		{
+			Machineinfo.LogACB3Coms = false;
 			Connect(board);
 			BasePage.SetActivePage("TestPlanSelect");
 			op.Yes = false;

@@ -9,48 +9,17 @@ using Torvomex.Library;
 using Xunit;
 
 /// <summary>
-/// The Diagnostics, Options, Calibration and StoreResults pages, built as MainForm_Load builds
-/// them after a granted licence (settings loaded, function keys attached, pages handed to
-/// BasePage), opened by name as their callers open them and driven through their keys.
+/// The Diagnostics, Options, Calibration and StoreResults pages, built by AppPages, opened by name as their callers open them and driven through their keys.
 /// </summary>
-public class PagesTests
+public class PagesTests : IDisposable
 {
-	static Form s_Host;
-	static Button[] s_Keys;
+	public PagesTests() { AppPages.Build(); }
 
-	/// <summary>Refuses nothing it is asked; the licence stand-ins refuse by themselves.</summary>
-	class Sink : ILicenceMsgInterface
-	{
-		public void LibraryErrorMsg() { }
-		public void LicenceErrorMsg(int ErrCode, string ErrText) { }
-		public void LicenceWarningMsg(string FeatureName, LicenceMsgType Lmt) { }
-		public void LicenceExpiryDueMsg(string FeatureName, int DaysLeft) { }
-		public bool LicenceGetAgreement(string FeatureName, int FeatureNumber) { return false; }
-	}
+	public void Dispose() { AppPages.Close(null); }
 
 	/// <summary>The page of that PageName, made active.</summary>
 	static T Open<T>(string pageName) where T : BasePage
 	{
-		if (s_Host == null)
-		{
-			Machineinfo.LoadData();
-			ElectricalCal.LoadData();
-			LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, new Sink());
-			MachineLimits.LoadData();
-			PressureControlData.LoadData();
-			Form host = new Form { Size = new System.Drawing.Size(1280, 800) };
-			s_Keys = Enumerable.Range(1, 10).Select(i => new Button { Left = i * 60, Top = 700 }).ToArray();
-			host.Controls.AddRange(s_Keys);
-			Panel pageView = new Panel { Size = new System.Drawing.Size(1280, 550) };
-			pageView.Controls.AddRange(new Control[] { new DiagnosticsPage(), new OptionsPage(), new Calibration(), new StoreResults() });
-			host.Controls.Add(pageView);
-			host.Show();
-			s_Host = host;
-		}
-		// Other tests hand BasePage and IconFnKeys their own sets.
-		IconFnKeys.NotifyButtonSet(s_Keys);
-		BasePage.PageTitleLabel = new Label();
-		BasePage.NotifyPageSet(s_Host.Controls.OfType<Panel>().First().Controls);
 		BasePage.SetActivePage(pageName);
 		Application.DoEvents();
 		return (T)BasePage.GetActivePage();
@@ -75,34 +44,12 @@ public class PagesTests
 		return (C)page.Controls.Find(name, true)[0];
 	}
 
-	/// <summary>
-	/// Connects COMs to the board stand-in as its timer does. The settings that DAQ sends the
-	/// board are loaded by Open.
-	/// </summary>
+	/// <summary>Connects COMs to the board stand-in as its timer does, and reads the board once.</summary>
 	static void Connect(ACB3Board.Board board)
 	{
-		Machineinfo.IPAddress = "127.0.0.1";
-		Machineinfo.NetPort = board.Port;
-		ResetLink();
-		for (int i = 0; i < 3 && !COMs.Connected; i++)
-			COMs.MaintainComms();
+		AppPages.Connect(board);
 		Assert.True(COMs.Connected);
 		COMs.ACBImageFeedback();
-	}
-
-	/// <summary>Closes the link and leaves COMs to connect afresh on its next tick.</summary>
-	static void Disconnect(ACB3Board.Board board)
-	{
-		COMs.Close();
-		board.Stop();
-		ResetLink();
-	}
-
-	/// <summary>COMs.Close keeps the link state; a new connection starts from Connecting.</summary>
-	static void ResetLink()
-	{
-		FieldInfo state = typeof(COMs).GetField("m_linkState", BindingFlags.NonPublic | BindingFlags.Static);
-		state.SetValue(null, Enum.Parse(state.FieldType, "Connecting"));
 	}
 
 	[Fact]
@@ -125,7 +72,7 @@ public class PagesTests
 		}
 		finally
 		{
-			Disconnect(board);
+			AppPages.Close(board);
 		}
 	}
 
@@ -196,7 +143,7 @@ public class PagesTests
 		finally
 		{
 			AppDat.TestPlan = plan;
-			Disconnect(board);
+			AppPages.Close(board);
 		}
 	}
 
@@ -223,7 +170,7 @@ public class PagesTests
 		{
 			ElectricalCal.CableOffset(0, offset);
 			ElectricalCal.StoreData();
-			Disconnect(board);
+			AppPages.Close(board);
 		}
 	}
 

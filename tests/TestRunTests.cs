@@ -19,87 +19,38 @@ using Xunit;
 /// </summary>
 public class TestRunTests : IDisposable
 {
-	/// <summary>Takes the licence messages without showing them.</summary>
-	class Sink : ILicenceMsgInterface
-	{
-		public void LibraryErrorMsg() { }
-		public void LicenceErrorMsg(int ErrCode, string ErrText) { }
-		public void LicenceWarningMsg(string FeatureName, LicenceMsgType Lmt) { }
-		public void LicenceExpiryDueMsg(string FeatureName, int DaysLeft) { }
-		public bool LicenceGetAgreement(string FeatureName, int FeatureNumber) { return false; }
-	}
-
+	// This test's window and board, built and closed by AppPages for each test
 	static MainForm s_Form;
 	static ACB3Board.Board s_Board;
-	HouseKeeping m_HouseKeeping;
 	int m_Alerts;
 
 	public TestRunTests()
 	{
-		if (s_Form == null)
-		{
-			// As MainForm_Load, after a granted licence
-			s_Board = new ACB3Board.Board(0);
-			s_Board.Start();
-			s_Form = new MainForm();
-			Call("LoadLanguage");
-			Machineinfo.LoadData();
-			ElectricalCal.LoadData();
-			BKLeakCalibration.LoadData();
-			LicenceSet.AdvancedFn = new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, new Sink());
-			MachineLimits.LoadData();
-			PressureControlData.LoadData();
-			Call("AttachMessageBoxes");
-			Call("ConstructMainPages");
-			s_Form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), s_Form, "MainForm_Load");
-		}
-		s_Form.Show();
-		Application.DoEvents();
-		// Other tests hand IconFnKeys, BasePage and COMs their own. IconFnKeys adds its click
-		// handler on each hand-over, so the one from before goes first.
-		EventHandler click = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), typeof(IconFnKeys), "ButtonClickHandler");
-		for (int key = 1; key <= 10; key++)
-			Find<Button>("CmdBtn" + key).Click -= click;
-		Call("AttachCmdButtons");
-		BasePage.PageTitleLabel = Find<Label>("dspPageTitle");
-		BasePage.NotifyPageSet(Find<Panel>("PageView").Controls);
-		if (Machineinfo.NetPort != s_Board.Port || !COMs.Connected)
-		{
-			Machineinfo.IPAddress = "127.0.0.1";
-			Machineinfo.NetPort = s_Board.Port;
-			COMs.Close();
-			FieldInfo state = typeof(COMs).GetField("m_linkState", BindingFlags.NonPublic | BindingFlags.Static);
-			state.SetValue(null, Enum.Parse(state.FieldType, "Connecting"));
-			for (int i = 0; i < 3 && !COMs.Connected; i++)
-				COMs.MaintainComms();
-		}
-		m_HouseKeeping = new HouseKeeping();
+		s_Board = new ACB3Board.Board(0);
+		s_Board.Start();
+		s_Form = AppPages.Build(s_Board);
 		AppDat.ResultsAvailable = AppDat.TPEdited = false;
-	}
-
-	static void Call(string method)
-	{
-		typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(s_Form, null);
 	}
 
 	public void Dispose()
 	{
 		if (AppDat.TestSession.StepActive) AppDat.TestSession.Stop();
-		m_HouseKeeping.DisableTasks();
-		// The next tests find no board and the settings as they were.
-		COMs.Close();
-		FieldInfo state = typeof(COMs).GetField("m_linkState", BindingFlags.NonPublic | BindingFlags.Static);
-		state.SetValue(null, Enum.Parse(state.FieldType, "Connecting"));
+		// The next tests find no board, window or link, and the settings as they were.
 		UserSettings.AutoTest = UserSettings.AbortOnFailure = AppDat.ResultsAvailable = AppDat.TPEdited = false;
-		s_Form.Hide();
+		AppPages.Close(s_Board);
 	}
 
-	/// <summary>Refreshes the page as the form's timer does, at least once and until the condition holds.</summary>
+	/// <summary>
+	/// Reads the board as HouseKeeping's tasks do and refreshes the page as the form's timer does,
+	/// at least once and until the condition holds.
+	/// </summary>
 	static bool Until(Func<bool> done, int seconds, List<string> panesSeen = null)
 	{
 		DateTime end = DateTime.Now.AddSeconds(seconds);
 		do
 		{
+			COMs.ACBImageFeedback();
+			DAQ.Instance().UpdateDaqData();
 			BasePage.GetActivePage().RefreshData();
 			Application.DoEvents();
 			if (panesSeen != null)
