@@ -29,7 +29,8 @@ public class TestRunTests : IDisposable
 		s_Board = new ACB3Board.Board(0);
 		s_Board.Start();
 		s_Form = AppPages.Build(s_Board);
-		AppDat.ResultsAvailable = AppDat.TPEdited = false;
+		// an endurance run, left set by the settings tests, would restart each finished auto run
+		UserSettings.EnduranceTest = AppDat.ResultsAvailable = AppDat.TPEdited = false;
 	}
 
 	public void Dispose()
