@@ -80,6 +80,7 @@ public class BackgroundTests
 	/// </summary>
 	static MainForm Pages()
 	{
+		AppPages.Licences();
 		string maker = Path.Combine(ProgEnviron.TestPlanPath, "Maker");
 		Directory.CreateDirectory(Path.Combine(maker, "Customer"));
 		AppDat.TestPlan = new TestPlanA259v2(Path.Combine(maker, "TP_1.xml"));
