@@ -71,6 +71,8 @@ public class HEUI180StartTests
 		Time period = Machineinfo.ServicePeriod;
 		FieldInfo instance = typeof(ServiceTimer).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
 		MethodInfo exit = typeof(ServiceTimer).GetMethod("SaveOnApplicationExit", BindingFlags.NonPublic | BindingFlags.Instance);
+		// COMs keeps the instance it found: the tests after this one find it again
+		object kept = instance.GetValue(null);
 		try
 		{
 			Machineinfo.ServicePeriod = new Time(1, Time.Units.Seconds);
@@ -89,7 +91,7 @@ public class HEUI180StartTests
 		finally
 		{
 			Machineinfo.ServicePeriod = period;
-			instance.SetValue(null, null);
+			instance.SetValue(null, kept);
 		}
 	}
 
