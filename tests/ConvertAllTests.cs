@@ -54,6 +54,8 @@ public class ConvertAllTests
 		TextWriter was = Console.Out;
 		StringWriter sw = new StringWriter();
 		Console.SetOut(sw);
+		// a fresh process has no plan loaded (another test may have left one)
+		HEUI180.AppDat.TestPlan = null;
 		try { return (int)main.Invoke(null, new object[] { args }); }
 		finally { Console.SetOut(was); output = sw.ToString(); }
 	}

@@ -39,6 +39,14 @@ public class ViewResultsTests
 		return Path.ChangeExtension(AppDat.ResFileAndDateName, ".pdf");
 	}
 
+	static string PdfText(string pdf)
+	{
+		Process text = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+		string read = text.StandardOutput.ReadToEnd();
+		text.WaitForExit();
+		return read;
+	}
+
 	static void WaitFor(Func<bool> done)
 	{
 		for (int i = 0; i < 600 && !done(); i++)
@@ -55,9 +63,10 @@ public class ViewResultsTests
 		{
 			string pdf = SaveResults("Run_SN4711", "SN-4711");
 			BasePage.SetActivePage("ViewAndPrint");
-			WaitFor(() => File.Exists(pdf) && !File.Exists(Path.Combine(ProgEnviron.ResultsPath, "Temp.html")));
-			Process text = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-			Assert.Contains("SN-4711", text.StandardOutput.ReadToEnd());
+			// the PDF is written on a worker thread: its text is read until the conversion has finished
+			string text = "";
+			WaitFor(() => File.Exists(pdf) && (text = PdfText(pdf)).Contains("SN-4711"));
+			Assert.Contains("SN-4711", text);
 			// No default print queue on this machine: Print stays disabled though the PDF exists.
 			BasePage.GetActivePage().RefreshData();
 			Assert.Equal(IconFnKeys.State.Disabled, IconFnKeys.GetState(3));
