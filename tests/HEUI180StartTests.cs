@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -41,26 +40,22 @@ static class TestEnviron
 
 public class HEUI180StartTests
 {
-	class Sink : ILicenceMsgInterface
-	{
-		public List<LicenceMsgType> Reasons = new List<LicenceMsgType>();
-		public void LibraryErrorMsg() { throw new InvalidOperationException("library error"); }
-		public void LicenceErrorMsg(int ErrCode, string ErrText) { }
-		public void LicenceWarningMsg(string FeatureName, LicenceMsgType Lmt) { Reasons.Add(Lmt); }
-		public void LicenceExpiryDueMsg(string FeatureName, int DaysLeft) { }
-		public bool LicenceGetAgreement(string FeatureName, int FeatureNumber) { return true; }
-	}
-
 	[Fact]
-	public void LicenceCheckRefusesAndTellsWhyWithoutALicenceFile()
+	public void StartIsRefusedAtTheLicenceLibraryCheck()
 	{
-		// As MainForm_Load: library check, then the core, maintenance and feature licences.
-		Assert.True(LicenceSet.CheckLibraryDLL());
-		Sink sink = new Sink();
-		Assert.False(new LicenceCore(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.MagmahCore, sink).IsPermitted);
-		Assert.False(new LicenceMaintenance(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.Maintain, sink).IsPermitted);
-		Assert.False(new LicenceFeature(ProgEnviron.LicenseFilePath, LicenceSet.LicenseFilename.AdvancedFn, sink).IsPermitted);
-		Assert.Equal(new[] { LicenceMsgType.NoLicenceFile, LicenceMsgType.NoLicenceFile, LicenceMsgType.NoLicenceFile }, sink.Reasons.ToArray());
+		// As Program.Main: Application.Run(new MainForm()) shows the window, which raises Load.
+		// A licence dialog would mean the start went past the library check.
+		MainForm form = new MainForm();
+		int dialogs = 0;
+		using (AppPages.Answer<Form>(dialog => { dialogs++; dialog.DialogResult = DialogResult.Cancel; }))
+			form.Show();
+		Application.DoEvents();
+
+		Assert.Equal(0, dialogs);
+		Assert.False((bool)AppPages.Get(form, "IsLoadedOK"));
+		Assert.Empty(((Panel)AppPages.Get(form, "PageView")).Controls);
+		Assert.False(((System.Windows.Forms.Timer)AppPages.Get(form, "tmrDataRefresh")).Enabled);
+		Assert.False(form.Visible);
 	}
 
 	[Fact]

@@ -1,7 +1,8 @@
 // Stand-in for the hash-code pair of the maker's licence library (HashCodeC computes a content
-// ID, HashCodeH holds the codes and the IDs they must give), which can't be had. Own code,
-// written from its one caller, LicenceSet.CheckLibraryDLL: the IDs below were computed with
-// ContentID, so the check passes only while this library computes them unchanged.
+// ID, HashCodeH holds the codes and verifies the IDs they give), which can't be had. Own code,
+// written from its one caller, LicenceSet.CheckLibraryDLL. The maker's IDs can't be had either,
+// so HashCodeH holds none: VerifyID refuses every ID, and the library check always fails, as the
+// rest of the licence stand-in refuses.
 namespace Torvomex.Library
 {
 	public class HashCodeC
@@ -30,17 +31,18 @@ namespace Torvomex.Library
 								 0xBF0448FDA799C453UL, 0xC748FFB03C048FA9UL, 0xD5B8669A14D23703UL, 0x0C5F0FF3C6993E67UL };
 		public ulong[] Code2 = { 0x5D5B72C8841C53A7UL, 0x1530888FC6BC1106UL, 0x32BC2EB6E525AB78UL, 0x466ED2199182C459UL,
 								 0x23CBD679CA8F4314UL, 0x2C2B6C7B22842442UL, 0x78AC80D818AA3FC1UL, 0x94B5FE67EB74A40EUL };
-		private ulong[] m_ID = { 0xF08213491266508FUL, 0xD381734B376EBC85UL, 0x4751905EEE54FFE9UL, 0xF05ADC94E3003F1EUL,
-								 0x55AAB37415AAE4DDUL, 0x089ACF090EB2CFCBUL, 0x9A9A7DD6D3C3B72BUL, 0xCDF587B54C1AD4C0UL };
 
 		public uint MaxIndex
 		{
-			get { return (uint)m_ID.Length; }
+			get { return (uint)Code1.Length; }
 		}
 
+		/// <summary>
+		/// No ID is held to compare with: every ID is refused.
+		/// </summary>
 		public bool VerifyID(uint index, ulong hashCode)
 		{
-			return index < MaxIndex && m_ID[index] == hashCode;
+			return false;
 		}
 	}
 }
