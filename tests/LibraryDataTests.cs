@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Microsoft.Win32;
 using Torvomex.Library;
 using Torvomex.Library.Crypto;
 using Xunit;
@@ -80,5 +81,22 @@ public class LibraryDataTests : IDisposable
 		Assert.Equal(-7, load.ReadInt32());
 		load.Close();
 		Assert.Throws<InvalidDataException>(() => new BinLoad(F("h.bin"), 43));
+	}
+
+	[Fact]
+	public void RegistryDataReadsBackWhatItStored()
+	{
+		string key = @"Software\HEUI180Tests_" + Path.GetFileName(m_dir);
+		RegistryData data = new RegistryData(Registry.CurrentUser, key);
+		try
+		{
+			data.SetValue("Cycles", 42);
+			data.SetValue("Hours", 5000000000L);
+			data.SetValue("Owner", "Acme Diesel");
+			Assert.Equal(42, data.GetValue("Cycles", 0));
+			Assert.Equal(5000000000L, data.GetValue("Hours", 0L));
+			Assert.Equal("Acme Diesel", data.GetValue("Owner", ""));
+		}
+		finally { Registry.CurrentUser.DeleteSubKeyTree(key); }
 	}
 }

@@ -86,6 +86,23 @@ public class LibraryDriversTests
 	}
 
 	[Fact]
+	public void Acb1SendsDigitalSettingsAsNumbersAndAdmitsCycleCounts()
+	{
+		Board board = new Board(cmd => "OK");
+		try
+		{
+			ACB1 acb1 = new ACB1(board.Link) { Parameters = new ACB1_Parameters_103() };
+			acb1.IO.Dig2_PWMFreq = new Frequency(1000, Frequency.Units.hertz);
+			Assert.True(acb1.IO.SetDigitalOut(1, true));
+			Assert.StartsWith("55,Digital outputs ;1,1,2,1000.00,3,0,", board.Received);
+			Assert.True(acb1.IO.SetDigitalInLatchMode(0, 2));
+			Assert.Equal("59,Digital outputs ;0,2,\r", board.Received);
+			Assert.True(acb1.Injector.InjCycleLimit.InRange(1000));
+		}
+		finally { board.Close(); }
+	}
+
+	[Fact]
 	public void Acb2FramesCommandsAndParsesReplies()
 	{
 		Board board = new Board(cmd => cmd == 1

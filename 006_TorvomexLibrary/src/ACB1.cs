@@ -2650,7 +2650,7 @@ namespace Torvomex.Library
                     // its entry in m_DigitalOut is never sent.
                     if(Chan == 2) // Digital 2 is user as PWM 
                     {
-                        TxPayload += string.Format("{0},{1:0.00},", Chan, m_Dig2_PWMFreq);
+                        TxPayload += string.Format("{0},{1:0.00},", Chan, m_Dig2_PWMFreq.GetValueAs(Frequency.Units.hertz));
                     }
                     else if (m_DigitalOut[Chan - 1] == true)
                     {
@@ -2693,9 +2693,9 @@ namespace Torvomex.Library
                     // 1-based.
                     if (Chan == 0)
                     {
-                        for (Chan = 0; Chan < m_DigitalInLatchMode.Length; Chan++)
+                        for (uint Idx = 0; Idx < m_DigitalInLatchMode.Length; Idx++)
                         {
-                            m_DigitalInLatchMode[Chan] = Mode;
+                            m_DigitalInLatchMode[Idx] = Mode;
                         }
                     }
                     else

@@ -304,7 +304,7 @@ namespace Torvomex.Library
 			// Motor current may be set from 0 to 15 A. The 12.5 A default leaves 2.5 A of
 			// headroom.
 			_MaxMotorCurrent		= new SIBounds<Current>( new Current( 15.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
-			_InjCycles				= new SIBounds<uint>(Convert.ToUInt16("0"), Convert.ToUInt16("65535"));
+			_InjCycles				= new SIBounds<uint>(Convert.ToUInt16("65535"), Convert.ToUInt16("0"));
 			// Piezo charge voltage may be set from 0 to 192 V. The 160 V default is 32 V below the
 			// ceiling.
 			_PiezoMaxChargeVolts	= new SIBounds<Voltage>(new Voltage(192, Voltage.Units.Volts), new Voltage(0 , Voltage.Units.Volts));
@@ -589,7 +589,7 @@ namespace Torvomex.Library
 			_PCVITerm				= new SIBounds<double>(100.0, 0.0);
 			_PCVDTerm				= new SIBounds<double>(100.0, 0.0);
 			_MaxMotorCurrent		= new SIBounds<Current>( new Current( 15.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
-			_InjCycles				= new SIBounds<uint>(Convert.ToUInt16("0"), Convert.ToUInt16("65535"));
+			_InjCycles				= new SIBounds<uint>(Convert.ToUInt16("65535"), Convert.ToUInt16("0"));
 			_PiezoMaxChargeVolts	= new SIBounds<Voltage>(new Voltage(192, Voltage.Units.Volts), new Voltage(0 , Voltage.Units.Volts));
 			_PiezoChargeCurrent		= new SIBounds<Current>( new Current( 25.0, Current.Units.Amps),  new Current(0, Current.Units.Amps));
 			_PiezoChargeTout		= new SIBounds<Time>(new Time(500, Time.Units.Milliseconds), new Time( 40,  Time.Units.Milliseconds));
