@@ -137,6 +137,27 @@ public class ScreensTests
 	}
 
 	[Fact]
+	public void TheTouchedPlanIsLoadedAfterAFilterChangeAndATouchOffTheItemsDoesNothing()
+	{
+		string bosch = MakePlans();
+		using (MainForm form = AppPages.Build())
+		{
+			TestPlanSelectPage page = SelectPage();
+			ThButtonList plans = Plans(page);
+			// No plan touched yet, so no fitting instructions: F5 stays off
+			AppPages.Key(5);
+			Assert.Equal(IconFnKeys.State.Disabled, IconFnKeys.GetState(5));
+			Click(plans, "HA_Mine");
+			AppPages.Touch(plans);
+			Assert.Equal(Path.Combine(bosch, "Customer", "HA_Mine.xml"), AppDat.TPName);
+			// HB300 is now first, where HA_Mine was
+			Click((ThButtonList)AppPages.Get(page, "dspSelectType"), "HEUI B");
+			Click(plans, "HB300");
+			Assert.Equal(Path.Combine(bosch, "TP_B_HART.xml"), AppDat.TPName);
+		}
+	}
+
+	[Fact]
 	public void ShutDownAfterYesLeavesTheBenchSafeWritesTheSettingsAndClosesThePorts()
 	{
 		ACB3Board.Board board = new ACB3Board.Board(0);

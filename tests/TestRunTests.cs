@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using HEUI180;
@@ -201,8 +201,7 @@ public class TestRunTests : IDisposable
 		UserSettings.AutoTest = false;
 		TestPlanA259v2 plan = OpenPlan(true, "Delivery", "Coil");
 		ThButtonList list = Find<ThButtonList>("PBStepList");
-		list.SelectedIndex = 1;
-		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+		AppPages.Touch(list.Controls.OfType<Button>().Single(b => b.Text == "Coil"));
 		Assert.Equal(2, AppDat.TestSession.StepNumber);
 
 		Press(2);

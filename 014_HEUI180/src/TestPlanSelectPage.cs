@@ -48,7 +48,7 @@ namespace HEUI180
         private string NameOfFileToDelete;
 
         string m_TestPlanPath;
-        string m_InstructionName;
+        string m_InstructionName = String.Empty;
 
         Boolean m_isCustomer;
         
@@ -507,6 +507,8 @@ namespace HEUI180
             {
                 return;
             }
+            // The list is rebuilt, so the next touch loads whatever plan is then at its index.
+            m_lastSelectedIndex = -1;
 
             m_testplanLookup.ManufacturerSearch = UserSettings.IsManufacturer;
             m_testplanLookup.CustomerSearch = UserSettings.IsCustomer;

@@ -189,5 +189,12 @@ namespace Torvomex.Library.ThunderUI
 			SelectedIndex = index;
 			OnClick(new BL_EventArgs(btn.Text, index));
 		}
+
+		/// <summary>Click is raised for a touch on an item only, not on the list around the items.</summary>
+		protected override void OnClick(EventArgs e)
+		{
+			if (e is BL_EventArgs)
+				base.OnClick(e);
+		}
 	}
 }
