@@ -178,6 +178,24 @@ public class TestRunTests : IDisposable
 	}
 
 	[Fact]
+	public void CoilStepReadsTheBoardsInductanceAndCancelAfterAnAutoRunDropsTheResults()
+	{
+		UserSettings.AutoTest = true;
+		TestPlanA259v2 plan = OpenPlan(true, "Coil");
+		// The speed CoilStep.Load gives every coil step of a plan file
+		((BaseStep)plan.GetStepAt(1)).SpeedDemand = new EventRate(2000, EventRate.Units.ips);
+		Press(2);
+		Assert.True(Until(() => !AppDat.TestSession.TestActive && !AppDat.TestSession.StepActive, 60));
+		Assert.Equal(150, ((CoilStep)plan.GetStepAt(1)).MeasuredInductance(0).GetValueAs(Inductance.Units.microHenry));
+
+		Assert.True(Until(() => Find<Control>("SaveResultsPane").Visible, 2));
+		AppPages.Touch(Find<Button>("CancelBtn"));
+		Until(() => false, 1);
+		Assert.True(Find<Control>("CoilPane").Visible);
+		Assert.Equal(IconFnKeys.State.Enabled, IconFnKeys.GetState(1));
+	}
+
+	[Fact]
 	public void ResultsAreNotSavedWithoutAFileName()
 	{
 		UserSettings.AutoTest = false;

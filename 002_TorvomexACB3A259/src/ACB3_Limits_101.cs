@@ -64,7 +64,8 @@ namespace Torvomex.ACB3A259
             this._InjWidth = new SIBounds<Time>(new Time(22000.0, Time.Units.MicroSeconds), new Time(0.0, Time.Units.MicroSeconds));
             this._InjCyclePeriod = new SIBounds<Time>(new Time(1000000.0, Time.Units.MicroSeconds), new Time(0.0, Time.Units.MicroSeconds));
             this._InjCycleFreq = new SIBounds<Frequency>(new Frequency(100.0, Frequency.Units.hertz), new Frequency(0.0, Frequency.Units.hertz));
-            this._InjSpeed = new SIBounds<EventRate>(new EventRate(6000.0, EventRate.Units.ipm), new EventRate(0.0, EventRate.Units.ipm));
+            // Up to the 2000 per second that CoilStep demands for its electrical measurement.
+            this._InjSpeed = new SIBounds<EventRate>(new EventRate(2000.0, EventRate.Units.ips), new EventRate(0.0, EventRate.Units.ipm));
             // Driver 1 or 2 on the first selection, 3 or 4 on the second, 0 for none.
             this._SelectLimits = new SIBounds<uint>(4, 0);
             this._InjEnableEvents = new SIBounds<uint>(1, 0);

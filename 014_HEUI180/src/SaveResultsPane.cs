@@ -97,6 +97,8 @@ namespace HEUI180
 
 		private void CancelBtn_Click(object sender, EventArgs e)
 		{
+			// The results are not kept (as after F1's abort), so an auto run does not open this pane again.
+			AppDat.ResultsAvailable = false;
 			// Back to the step's own pane
 			((TestPlanPage)Parent.Parent).AllowChangePane = true;
 		}
