@@ -207,7 +207,7 @@ public class BackgroundTests
 			op.Yes = false;
 			Tick(form);
 			Tick(form);
-			Assert.Single(op.Alerts, a => a.Contains("A259A901"));
+			Assert.Single(op.Alerts, a => a.Contains("A259A901") && !a.Contains(": :"));
 			Lose(board);
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using HEUI180;
 using HEUI180.TestPlanA259;
@@ -155,6 +156,16 @@ public class ScreensTests
 			Click(plans, "HB300");
 			Assert.Equal(Path.Combine(bosch, "TP_B_HART.xml"), AppDat.TPName);
 		}
+	}
+
+	[Fact]
+	public void EveryIdInTheProgramsSourcesHasAnEnglishText()
+	{
+		Localise.Initialise(ProgEnviron.LangPath, "EN");
+		string src = Path.Combine(Path.GetDirectoryName(typeof(ScreensTests).Assembly.Location), "..", "..", "..", "..", "014_HEUI180", "src");
+		string[] missing = Directory.GetFiles(src, "*.cs").SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"(@\\w+)\"").Cast<Match>())
+			.Select(m => m.Groups[1].Value).Where(id => Localise.Translate(id) == id).Distinct().ToArray();
+		Assert.Empty(missing);
 	}
 
 	[Fact]
