@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using HEUI180;
 using HEUI180.TestPlanA259;
@@ -134,6 +135,37 @@ public class ScreensTests
 		{
 			AppPages.Close(board);
 		}
+	}
+
+	[Fact]
+	public void TheTouchedPlanIsLoadedAfterAFilterChangeAndATouchOffTheItemsDoesNothing()
+	{
+		string bosch = MakePlans();
+		using (MainForm form = AppPages.Build())
+		{
+			TestPlanSelectPage page = SelectPage();
+			ThButtonList plans = Plans(page);
+			// No plan touched yet, so no fitting instructions: F5 stays off
+			AppPages.Key(5);
+			Assert.Equal(IconFnKeys.State.Disabled, IconFnKeys.GetState(5));
+			Click(plans, "HA_Mine");
+			AppPages.Touch(plans);
+			Assert.Equal(Path.Combine(bosch, "Customer", "HA_Mine.xml"), AppDat.TPName);
+			// HB300 is now first, where HA_Mine was
+			Click((ThButtonList)AppPages.Get(page, "dspSelectType"), "HEUI B");
+			Click(plans, "HB300");
+			Assert.Equal(Path.Combine(bosch, "TP_B_HART.xml"), AppDat.TPName);
+		}
+	}
+
+	[Fact]
+	public void EveryIdInTheProgramsSourcesHasAnEnglishText()
+	{
+		Localise.Initialise(ProgEnviron.LangPath, "EN");
+		string src = Path.Combine(Path.GetDirectoryName(typeof(ScreensTests).Assembly.Location), "..", "..", "..", "..", "014_HEUI180", "src");
+		string[] missing = Directory.GetFiles(src, "*.cs").SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"(@\\w+)\"").Cast<Match>())
+			.Select(m => m.Groups[1].Value).Where(id => Localise.Translate(id) == id).Distinct().ToArray();
+		Assert.Empty(missing);
 	}
 
 	[Fact]
