@@ -258,6 +258,8 @@ public class TestRunTests : IDisposable
 		Until(() => false, 1);
 		Press(7);
 		Assert.True(Until(() => BasePage.GetActivePage().PageName == "SaveTestPlan", 2));
+		// the page has no F2: no test starts from here
+		Assert.Equal(IconFnKeys.State.Hidden, IconFnKeys.GetState(2));
 		Find<TextBox>("TestPlan").Text = "Plan_HART";
 		AnswerAlerts(() => Press(3));
 		Assert.Equal(1, m_Alerts);

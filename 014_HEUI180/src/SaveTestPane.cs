@@ -22,7 +22,8 @@ namespace HEUI180
 		{
 			// Back on the TestPlan page the step's own pane is shown again.
 			((TestPlanPage)Parent.Parent).AllowChangePane = true;
-			BasePage.SetActivePage("SaveTestPlan");
+			// Once the TestPlan page's refresh, which still sets its keys, is done
+			BeginInvoke((MethodInvoker)delegate { BasePage.SetActivePage("SaveTestPlan"); });
 		}
 
 		#region Designer
