@@ -229,7 +229,9 @@ public class BackgroundTests
 			Application.DoEvents();
 			ACB3Monitor.Instance(form).stopLogging();
 			Application.DoEvents();
-			Assert.Contains(",RX,", File.ReadAllText(ProgEnviron.ACB3LogFile));
+			string log = File.ReadAllText(ProgEnviron.ACB3LogFile);
+			Assert.Contains(",TX,", log);
+			Assert.Contains(",RX,", log);
 			Lose(board);
 		}
 	}

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Threading;
 using System.Windows.Forms;
 using HEUI180;
 using Torvomex.Library;
+using Torvomex.Library.Crypto;
 using Xunit;
 
 namespace System.Runtime.CompilerServices
@@ -80,6 +82,9 @@ public class HEUI180StartTests
 
 			// Restart: the program stores the total at exit and the next run reads it back.
 			exit.Invoke(timer, new object[] { null, EventArgs.Empty });
+			// kept encrypted: the total is not in plain text, and another key can't open the file
+			Assert.DoesNotContain("RunTime", File.ReadAllText(ProgEnviron.ServicePeriod));
+			Assert.ThrowsAny<CryptographicException>(() => new XmlCfgCrypt(ProgEnviron.ServicePeriod, "wrong"));
 			instance.SetValue(null, null);
 			Assert.True(ServiceTimer.Instance().Alarm);
 		}
@@ -87,37 +92,6 @@ public class HEUI180StartTests
 		{
 			Machineinfo.ServicePeriod = period;
 			instance.SetValue(null, kept);
-		}
-	}
-
-	[Fact]
-	public void CommsMonitorLogsTheBoardTraffic()
-	{
-		ACB3Board.Board board = new ACB3Board.Board(0);
-		board.Start();
-		string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		Directory.CreateDirectory(dir);
-		string log = Path.Combine(dir, "ACB3.log");
-		try
-		{
-			BackgroundTests.Connect(board);
-
-			CommsMonitor.ClearOldLogs(log, ProgEnviron.CommsMonFile);
-			CommsMonitor monitor = new CommsMonitor(COMs.ACB, log, ProgEnviron.CommsMonFile);
-			monitor.Show();
-			Application.DoEvents();
-			Assert.True(COMs.ACB.ReadFeedbackImage());
-			Application.DoEvents();
-			monitor.Close();
-
-			string text = File.ReadAllText(log);
-			Assert.Contains(",TX,", text);
-			Assert.Contains(",RX,", text);
-		}
-		finally
-		{
-			BackgroundTests.Lose(board);
-			Directory.Delete(dir, true);
 		}
 	}
 }

@@ -98,20 +98,6 @@ public class LibraryAppTests : IDisposable
 	}
 
 	[Fact]
-	public void TimeLoggerKeepsTotalsInItsEncryptedFileAcrossRestarts()
-	{
-		TimeLoggerSet set = new TimeLoggerSet(F("times.dat"));
-		TimeLogItem pump = new TimeLogItem("Pump") { Enabled = true };
-		set.Add(pump, 60);
-		Thread.Sleep(2300);
-		set.StopAll();
-		Assert.DoesNotContain("Pump", File.ReadAllText(F("times.dat")));
-		TimeLogItem again = new TimeLogItem("Pump");
-		new TimeLoggerSet(F("times.dat")).Add(again, 60);
-		Assert.InRange(again.Total.TotalSeconds, 2, 3);
-	}
-
-	[Fact]
 	public void ProfileAndDecimalPlacesComeFromTheirFiles()
 	{
 		new Profile(F("profile.dat"));

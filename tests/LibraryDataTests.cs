@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Microsoft.Win32;
 using Torvomex.Library;
-using Torvomex.Library.Crypto;
 using Xunit;
 
 public class LibraryDataTests : IDisposable
@@ -41,12 +40,6 @@ public class LibraryDataTests : IDisposable
 		Assert.Equal(10001, dat.GetValue<int>("NetPort"));
 		Assert.Throws<NullReferenceException>(() => dat.GetValue<int>("Missing"));
 		Assert.Equal(5, dat.GetOptionalValue("Missing", 5));
-
-		XmlDatCryptEx enc = new XmlDatCryptEx(F("plan.enc"), "pw");
-		enc.SetValue("Plan/Name", "P1");
-		enc.Commit();
-		Assert.DoesNotContain("P1", File.ReadAllText(F("plan.enc")));
-		Assert.Equal("P1", new XmlDatCryptEx(F("plan.enc"), "pw").GetValue<string>("Name"));
 	}
 
 	[Fact]

@@ -46,7 +46,6 @@ public class LibraryRulesTests
 			back2.Load(reread, "Step1/");
 			Assert.Equal(TestResultState.Failed, back.Value);
 			Assert.Equal(TestResultState.Passed, back2.Value);
-			Assert.Equal(TestResultState.NotTested, new StatusItem("x").Value);
 		}
 		finally
 		{

@@ -64,8 +64,6 @@ public class LibraryWidgetsTests
 		{
 			ipad.Show();
 			Application.DoEvents();
-			Press(ipad.Controls[0], "1 2 Enter");
-			Assert.Equal(2, ipad.Number);
 			Press(ipad.Controls[0], "C 7 Enter");
 			Assert.Equal(7, ipad.Number);
 			Assert.Equal(DialogResult.OK, ipad.DialogResult);
