@@ -182,8 +182,6 @@ public class BackgroundTests
 			Control header = Part<Control>(form, "Header");
 			Tick(form);
 			Assert.Equal(Color.DarkRed.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());
-			// A calibrated bench: the shipped back-leak calibration.
-			BKLeakCalibration.LoadData();
 			Connect(board);
 			Tick(form);
 			Assert.Equal(Color.Navy.ToArgb(), ((Bitmap)header.BackgroundImage).GetPixel(1, 1).ToArgb());

@@ -61,9 +61,6 @@ namespace HEUI180
                 // load electrical system calibration from file
                 ElectricalCal.LoadData();
 
-                // load back-leak calibration from file; SystemReady checks it before any test
-                BKLeakCalibration.LoadData();
-
                 // Entitlement now permitted
                 // check license before loading test plans
                 if (LicenceSet.CheckLibraryDLL())

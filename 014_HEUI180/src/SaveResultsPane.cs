@@ -69,12 +69,7 @@ namespace HEUI180
 			info.Comment = Comment.GetDisplayedText;
 			info.OeratorName = Operator.GetDisplayedText;
 			info.AutoTest = UserSettings.AutoTest;
-			// The test passes only when every step has passed.
-			info.TestStatus = TestResultState.Passed;
-			for (int i = 1; i <= AppDat.TestPlan.Length; i++)
-			{
-				if (AppDat.TestPlan.GetStepAt(i).StepStatus != TestResultState.Passed) info.TestStatus = TestResultState.Failed;
-			}
+			info.TestStatus = AppDat.TestPlan.OverallResult();
 			info.OwnerName = UserSettings.OwnersName;
 			info.HouseNumber = UserSettings.OwnersAddNum;
 			info.Street = UserSettings.OwnersStreet;

@@ -139,10 +139,19 @@ namespace Torvomex.Library.TestControl
 
             if (m_rootFolder.EndsWith("Testplans") || m_rootFolder.EndsWith("Testplans" + Path.DirectorySeparatorChar))
                 {
+                m_docsFolder = string.Empty;
                 // The docs folder is a sibling of the last path element, e.g. "C:\Data\Testplans"
                 // gives "C:\Data\Docs\". A trailing delimiter leaves an empty last element, so
                 // "C:\Data\Testplans\" gives "C:\Data\Testplans\Docs\".
-                m_docsFolder = Path.Combine(Path.GetDirectoryName(m_rootFolder), "Docs") + Path.DirectorySeparatorChar;
+                string[] sl = m_rootFolder.Split(Path.DirectorySeparatorChar); // extract folder name string
+                for (int i = 0; i < sl.Length - 1; i++)
+                    {
+                    m_docsFolder += sl[i];  // ignore last element
+                    m_docsFolder += Path.DirectorySeparatorChar;   // add back the delimiter
+                    }
+                m_docsFolder += "Docs"; // Complete the Manuals/Docs folder name
+                m_docsFolder += Path.DirectorySeparatorChar;
+
                 m_injectorList = fl;
 
                 m_Match.FolderName = m_rootFolder;
