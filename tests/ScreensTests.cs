@@ -137,7 +137,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void ShutDownAfterYesLeavesTheBenchSafeWritesTheSettingsAndClosesThePorts()
+	public void ShutDownAfterYesLeavesTheBenchSafeAndEndsTheProgramWithItsSettingsWritten()
 	{
 		ACB3Board.Board board = new ACB3Board.Board(0);
 		board.Start();
@@ -146,15 +146,23 @@ public class ScreensTests
 			MainForm form = AppPages.Build(board);
 			Torvomex.ACB3A259.ACB3_A259 acb = COMs.ACB;
 			Assert.True(DAQ.Instance().SetRailPressure(new Pressure(300, Pressure.Units.bar)));
-			File.Delete(ProgEnviron.OwnerInfoFile);
-			File.Delete(ProgEnviron.ElectricalCalFile);
+			string[] written = { ProgEnviron.OwnerInfoFile, ProgEnviron.ElectricalCalFile, ProgEnviron.ServicePeriod };
+			foreach (string file in written)
+				File.Delete(file);
+			// The operator touches Shut down in the program's loop and answers Yes; a loop still running after 15 s fails the test.
 			using (AnswerYes())
-				AppPages.Touch((Control)AppPages.Get(form, "ShutDown"));
-
+			using (Timer touch = new Timer { Interval = 100 })
+			using (Timer guard = new Timer { Interval = 15000 })
+			{
+				touch.Tick += delegate { touch.Stop(); AppPages.Touch((Control)AppPages.Get(form, "ShutDown")); };
+				guard.Tick += delegate { guard.Stop(); throw new TimeoutException("Application.Run did not end"); };
+				touch.Start();
+				guard.Start();
+				Application.Run(form);
+			}
 			Assert.Equal(0, acb.Rail.Demand.GetValueAs(Pressure.Units.bar));
 			Assert.False(COMs.Connected || form.Visible);
-			AppPages.RunEnds();
-			Assert.True(File.Exists(ProgEnviron.OwnerInfoFile) && File.Exists(ProgEnviron.ElectricalCalFile));
+			Assert.All(written, file => Assert.True(File.Exists(file)));
 		}
 		finally
 		{

@@ -196,6 +196,19 @@ public class TestRunTests : IDisposable
 	}
 
 	[Fact]
+	public void F1AnsweredYesLeavesForTestPlanSelectWhichOwnsTheKeys()
+	{
+		OpenPlan(true, "Coil");
+		AppDat.ResultsAvailable = true;
+		using (AppPages.Answer<ThAlertMessage>(box => ((Button)box.Controls["btnYes"]).PerformClick()))
+			Press(1);
+		Assert.Equal("TestPlanSelect", BasePage.GetActivePage().PageName);
+		Assert.False(AppDat.ResultsAvailable);
+		// TestPlanSelect defines its keys without F1; F1 is the TestPlan page's Back key
+		Assert.Equal(IconFnKeys.State.Hidden, IconFnKeys.GetState(1));
+	}
+
+	[Fact]
 	public void ManualRunRunsOnlyTheSelectedStep()
 	{
 		UserSettings.AutoTest = false;

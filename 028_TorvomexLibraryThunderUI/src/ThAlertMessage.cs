@@ -16,6 +16,7 @@ namespace Torvomex.Library.ThunderUI
 		public delegate void ThAlertMessageClosed(ThAlertMessage box, DialogResult result);
 
 		private ThAlertMessageClosed m_ClosedCallback;
+		private bool m_Answered;
 
 		public ThAlertMessage(string message, string title)
 			: this(message, title, null, Mode.OK, MessageIcon.NoIcon)
@@ -66,18 +67,31 @@ namespace Torvomex.Library.ThunderUI
 				AddButton("btnCancel", "Cancel", DialogResult.Cancel, 384);
 		}
 
+		/// <summary>
+		/// Shows the box modally. The callback runs once the modal loop has ended and the window behind
+		/// is enabled again: a page switched there defines its keys, and Application.Exit there ends
+		/// Application.Run (neither does so from inside the loop under Mono).
+		/// </summary>
+		public new DialogResult ShowDialog()
+		{
+			DialogResult result = base.ShowDialog();
+			if (m_Answered && m_ClosedCallback != null)
+				m_ClosedCallback(this, result);
+			return result;
+		}
+
 		private void AddButton(string name, string text, DialogResult result, int left)
 		{
 			Button btn = new Button();
 			btn.Name = name;
 			btn.Text = text;
 			btn.SetBounds(left, 170, 120, 54);
-			// A modal box closes on the DialogResult; a box opened with Show() is closed here. The
-			// callback runs first, while the screen behind is as the operator answered it: Mono
-			// re-enables the form behind as the result is set, and its pages reload on EnabledChanged.
+			// A modal box closes on the DialogResult, and ShowDialog runs the callback after its loop;
+			// a box opened with Show() runs the callback here and is closed.
 			btn.Click += delegate
 			{
-				if (m_ClosedCallback != null)
+				m_Answered = true;
+				if (m_ClosedCallback != null && !Modal)
 					m_ClosedCallback(this, result);
 				if (IsDisposed)
 					return;
