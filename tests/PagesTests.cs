@@ -60,7 +60,15 @@ public class PagesTests : IDisposable
 		try
 		{
 			DiagnosticsPage page = Open<DiagnosticsPage>("Diagnostics");
-			Connect(board);
+			// HouseKeeping connects on a worker thread while the form's timer refreshes the page.
+			Exception thrown = null;
+			System.Threading.Thread link = new System.Threading.Thread(() => AppPages.Connect(board));
+			link.Start();
+			while (!link.Join(50))
+				try { page.RefreshData(); } catch (Exception e) { thrown = thrown ?? e; }
+			Assert.Null(thrown);
+			Assert.True(COMs.Connected);
+			COMs.ACBImageFeedback();
 			page.RefreshData();
 			DataGridView inputs = Find<DataGridView>(page, "dspInputs");
 			DataGridViewRow guard = inputs.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "Guard");
@@ -69,6 +77,7 @@ public class PagesTests : IDisposable
 			Assert.Equal(Localise.Translate("@On"), ready.Cells[1].Value);
 			DataGridView values = Find<DataGridView>(page, "dspValues");
 			Assert.Contains(values.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[1].Value == "A259A902");
+			Assert.Contains(values.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[1].Value == "2.0");
 		}
 		finally
 		{

@@ -87,7 +87,8 @@ namespace HEUI180
 
 		/// <summary>
 		/// Shows the readings of the last DAQ update and the inputs and status of the last
-		/// feedback image. Without a board the input, status and firmware cells stay blank.
+		/// feedback image. Without a board the input, status and firmware cells stay blank; the
+		/// firmware version also until the board's first feedback image gives it.
 		/// </summary>
 		public override void RefreshData()
 		{
@@ -95,7 +96,7 @@ namespace HEUI180
 
 			object[] values = { m_Daq.AvRailPressure, m_Daq.TankTemp, m_Daq.PCVCurrent, m_Daq.VCVCurrent, m_Daq.MotorCurrent,
 								m_Daq.AvBkLeakFlow, m_Daq.AvSpillFlow, m_Daq.AvQuantity,
-								m_Daq.InitialiseComplete ? m_Daq.FirmwareRef : "", m_Daq.FirmwareVersion };
+								m_Daq.InitialiseComplete ? m_Daq.FirmwareRef : "", m_Daq.FirmwareVersion ?? "" };
 			for (int row = 0; row < values.Length; row++)
 			{
 				dspValues.Rows[row].Cells[1].Value = values[row].ToString();
