@@ -245,14 +245,18 @@ public class ScreensTests
 	public void LanguagesAreListedAndTheChoiceIsUsedAtTheNextStart()
 	{
 		string de = Path.Combine(ProgEnviron.LangPath, "DE.xml");
-		File.WriteAllText(de, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<StringTable Language=\"Deutsch\" EnglishName=\"German\" Culture=\"de-DE\">\n"
-			+ "<section name=\"__Main__\"><string id=\"@Language\"><text>Sprache</text></string></section>\n</StringTable>");
 		try
 		{
 			using (MainForm form = AppPages.Build())
 			{
 				BasePage.SetActivePage("WorkShopDetail");
 				ComboBox languages = (ComboBox)AppPages.Get(BasePage.GetActivePage(), "dspLanguage");
+				// a language file added while the program runs is offered when the list is opened
+				File.WriteAllText(de, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<StringTable Language=\"Deutsch\" EnglishName=\"German\" Culture=\"de-DE\">\n"
+					+ "<section name=\"__Main__\"><string id=\"@Language\"><text>Sprache</text></string></section>\n</StringTable>");
+				languages.DroppedDown = true;
+				Application.DoEvents();
+				languages.DroppedDown = false;
 				Assert.Equal(new[] { "Deutsch", "English" }, languages.Items.Cast<string>().OrderBy(l => l));
 				languages.SelectedItem = "Deutsch";
 				using (AnswerYes())

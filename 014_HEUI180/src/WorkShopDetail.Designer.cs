@@ -161,6 +161,7 @@ namespace HEUI180
             this.dspLanguage.Size = new System.Drawing.Size(379, 41);
             this.dspLanguage.TabIndex = 59;
             this.dspLanguage.SelectedIndexChanged += new System.EventHandler(this.dspLanguage_SelectedIndexChanged_1);
+            this.dspLanguage.DropDown += new System.EventHandler(this.dspLanguage_DropDown);
             // 
             // groupBox2
             // 
