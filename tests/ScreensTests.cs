@@ -224,12 +224,20 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void WorkshopDetailsEditedInTheGridAreSavedToOwnerInfo()
+	public void WorkshopDetailsAreShownInTheGridAndEditedThereSavedToOwnerInfo()
 	{
 		using (MainForm form = AppPages.Build())
 		{
 			BasePage.SetActivePage("WorkShopDetail");
 			DataGridView grid = (DataGridView)AppPages.Get(BasePage.GetActivePage(), "WSDetails");
+			Application.DoEvents();
+			// on the screen, the first row's caption cell, not the panel picture behind the grid
+			using (System.Drawing.Bitmap screen = new System.Drawing.Bitmap(1, 1))
+			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(screen))
+			{
+				g.CopyFromScreen(grid.PointToScreen(new System.Drawing.Point(5, 5)), System.Drawing.Point.Empty, screen.Size);
+				Assert.Equal(System.Drawing.Color.AliceBlue.ToArgb(), screen.GetPixel(0, 0).ToArgb());
+			}
 			grid.Rows[0].Cells[1].Value = "Acme Diesel";
 			typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 				.Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 0) });

@@ -183,9 +183,9 @@ namespace HEUI180
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.WSDetails);
+            this.Controls.Add(this.pictureBox4);
             this.Controls.Add(this.dspDelivery3Min);
             this.Controls.Add(this.label10);
-            this.Controls.Add(this.pictureBox4);
             this.Name = "WorkShopDetail";
             this.Size = new System.Drawing.Size(1280, 545);
             ((System.ComponentModel.ISupportInitialize)(this.WSDetails)).EndInit();
