@@ -169,7 +169,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void ShutDownAfterYesLeavesTheBenchSafeWritesTheSettingsAndClosesThePorts()
+	public void ShutDownAfterYesLeavesTheBenchSafeAndEndsTheProgramWithItsSettingsWritten()
 	{
 		ACB3Board.Board board = new ACB3Board.Board(0);
 		board.Start();
@@ -178,15 +178,23 @@ public class ScreensTests
 			MainForm form = AppPages.Build(board);
 			Torvomex.ACB3A259.ACB3_A259 acb = COMs.ACB;
 			Assert.True(DAQ.Instance().SetRailPressure(new Pressure(300, Pressure.Units.bar)));
-			File.Delete(ProgEnviron.OwnerInfoFile);
-			File.Delete(ProgEnviron.ElectricalCalFile);
+			string[] written = { ProgEnviron.OwnerInfoFile, ProgEnviron.ElectricalCalFile, ProgEnviron.ServicePeriod };
+			foreach (string file in written)
+				File.Delete(file);
+			// The operator touches Shut down in the program's loop and answers Yes; a loop still running after 15 s fails the test.
 			using (AnswerYes())
-				AppPages.Touch((Control)AppPages.Get(form, "ShutDown"));
-
+			using (Timer touch = new Timer { Interval = 100 })
+			using (Timer guard = new Timer { Interval = 15000 })
+			{
+				touch.Tick += delegate { touch.Stop(); AppPages.Touch((Control)AppPages.Get(form, "ShutDown")); };
+				guard.Tick += delegate { guard.Stop(); throw new TimeoutException("Application.Run did not end"); };
+				touch.Start();
+				guard.Start();
+				Application.Run(form);
+			}
 			Assert.Equal(0, acb.Rail.Demand.GetValueAs(Pressure.Units.bar));
 			Assert.False(COMs.Connected || form.Visible);
-			AppPages.RunEnds();
-			Assert.True(File.Exists(ProgEnviron.OwnerInfoFile) && File.Exists(ProgEnviron.ElectricalCalFile));
+			Assert.All(written, file => Assert.True(File.Exists(file)));
 		}
 		finally
 		{
@@ -248,12 +256,20 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void WorkshopDetailsEditedInTheGridAreSavedToOwnerInfo()
+	public void WorkshopDetailsAreShownInTheGridAndEditedThereSavedToOwnerInfo()
 	{
 		using (MainForm form = AppPages.Build())
 		{
 			BasePage.SetActivePage("WorkShopDetail");
 			DataGridView grid = (DataGridView)AppPages.Get(BasePage.GetActivePage(), "WSDetails");
+			Application.DoEvents();
+			// on the screen, the first row's caption cell, not the panel picture behind the grid
+			using (System.Drawing.Bitmap screen = new System.Drawing.Bitmap(1, 1))
+			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(screen))
+			{
+				g.CopyFromScreen(grid.PointToScreen(new System.Drawing.Point(5, 5)), System.Drawing.Point.Empty, screen.Size);
+				Assert.Equal(System.Drawing.Color.AliceBlue.ToArgb(), screen.GetPixel(0, 0).ToArgb());
+			}
 			grid.Rows[0].Cells[1].Value = "Acme Diesel";
 			typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 				.Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 0) });
@@ -269,14 +285,18 @@ public class ScreensTests
 	public void LanguagesAreListedAndTheChoiceIsUsedAtTheNextStart()
 	{
 		string de = Path.Combine(ProgEnviron.LangPath, "DE.xml");
-		File.WriteAllText(de, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<StringTable Language=\"Deutsch\" EnglishName=\"German\" Culture=\"de-DE\">\n"
-			+ "<section name=\"__Main__\"><string id=\"@Language\"><text>Sprache</text></string></section>\n</StringTable>");
 		try
 		{
 			using (MainForm form = AppPages.Build())
 			{
 				BasePage.SetActivePage("WorkShopDetail");
 				ComboBox languages = (ComboBox)AppPages.Get(BasePage.GetActivePage(), "dspLanguage");
+				// a language file added while the program runs is offered when the list is opened
+				File.WriteAllText(de, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<StringTable Language=\"Deutsch\" EnglishName=\"German\" Culture=\"de-DE\">\n"
+					+ "<section name=\"__Main__\"><string id=\"@Language\"><text>Sprache</text></string></section>\n</StringTable>");
+				languages.DroppedDown = true;
+				Application.DoEvents();
+				languages.DroppedDown = false;
 				Assert.Equal(new[] { "Deutsch", "English" }, languages.Items.Cast<string>().OrderBy(l => l));
 				languages.SelectedItem = "Deutsch";
 				using (AnswerYes())

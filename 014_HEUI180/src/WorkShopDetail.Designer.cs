@@ -161,6 +161,7 @@ namespace HEUI180
             this.dspLanguage.Size = new System.Drawing.Size(379, 41);
             this.dspLanguage.TabIndex = 59;
             this.dspLanguage.SelectedIndexChanged += new System.EventHandler(this.dspLanguage_SelectedIndexChanged_1);
+            this.dspLanguage.DropDown += new System.EventHandler(this.dspLanguage_DropDown);
             // 
             // groupBox2
             // 
@@ -182,9 +183,9 @@ namespace HEUI180
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.WSDetails);
+            this.Controls.Add(this.pictureBox4);
             this.Controls.Add(this.dspDelivery3Min);
             this.Controls.Add(this.label10);
-            this.Controls.Add(this.pictureBox4);
             this.Name = "WorkShopDetail";
             this.Size = new System.Drawing.Size(1280, 545);
             ((System.ComponentModel.ISupportInitialize)(this.WSDetails)).EndInit();
