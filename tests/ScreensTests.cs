@@ -262,15 +262,18 @@ public class ScreensTests
 		{
 			BasePage.SetActivePage("WorkShopDetail");
 			DataGridView grid = (DataGridView)AppPages.Get(BasePage.GetActivePage(), "WSDetails");
+			grid.Rows[0].Cells[1].Value = "Acme Diesel";
 			Application.DoEvents();
-			// on the screen, the first row's caption cell, not the panel picture behind the grid
-			using (System.Drawing.Bitmap screen = new System.Drawing.Bitmap(1, 1))
+			// on the screen, the first row's caption cell, not the panel picture behind the grid, and
+			// text drawn in it ("Owner name") and in its value cell
+			using (System.Drawing.Bitmap screen = new System.Drawing.Bitmap(grid.Width, grid.Height))
 			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(screen))
 			{
-				g.CopyFromScreen(grid.PointToScreen(new System.Drawing.Point(5, 5)), System.Drawing.Point.Empty, screen.Size);
-				Assert.Equal(System.Drawing.Color.AliceBlue.ToArgb(), screen.GetPixel(0, 0).ToArgb());
+				g.CopyFromScreen(grid.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, screen.Size);
+				Assert.Equal(System.Drawing.Color.AliceBlue.ToArgb(), screen.GetPixel(5, 5).ToArgb());
+				Assert.All(new[] { 0, 1 }.Select(column => grid.GetCellDisplayRectangle(column, 0, false)), cell => Assert.Contains(
+					Enumerable.Range(cell.Left, cell.Width).SelectMany(x => Enumerable.Range(cell.Top, cell.Height).Select(y => screen.GetPixel(x, y))), c => c.R + c.G + c.B < 450));
 			}
-			grid.Rows[0].Cells[1].Value = "Acme Diesel";
 			typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 				.Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 0) });
 			using (AnswerYes())

@@ -75,6 +75,9 @@ namespace HEUI180
                 WSDetails.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
                 WSDetails.RowsDefaultCellStyle.BackColor = Color.AliceBlue;
                 WSDetails.RowsDefaultCellStyle.Font = new Font("Ariel", 22);
+                // Mono sizes no row by AutoSizeRowsMode and draws no text in a row lower than its
+                // line, so the rows start tall enough for the font.
+                WSDetails.RowTemplate.Height = 50;
 
                 // Columns 0 and 2 hold captions and columns 1 and 3 hold values.
                 // SaveOwerDetailsCallBack reads the values back by these fixed row and column
