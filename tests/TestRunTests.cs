@@ -278,6 +278,11 @@ public class TestRunTests : IDisposable
 		Assert.Equal(1, m_Alerts);
 		Assert.Equal("factory", File.ReadAllText(hart));
 		Assert.True(AppDat.TPEdited);
+		// F1 asks before the unsaved edits are left; No stays on the page
+		string asked = null;
+		using (AppPages.Answer<ThAlertMessage>(box => { asked = box.Controls["lblMessage"].Text; ((Button)box.Controls["btnNo"]).PerformClick(); }))
+			Press(1);
+		Assert.Equal("Plan_HART\nThis test plan has not been saved. Continue anyway?", asked);
 
 		Find<TextBox>("TestPlan").Text = "Edited";
 		Press(3);

@@ -15,7 +15,7 @@ namespace HEUI180
     /// Description : Edits the machine settings loaded at start-up: Machineinfo, MachineLimits and
     ///               PressureControlData. Save stores each through its StoreData and sends the
     ///               control parameters to the board. Each value is shown as the text its file
-    ///               holds (e.g. "15 @Minutes"); a pair of limits has a row for each bound.
+    ///               holds (e.g. "15 @Mins"); a pair of limits has a row for each bound.
     /// </summary>
     public partial class OptionsPage : TouchPage
     {

@@ -202,7 +202,7 @@ namespace HEUI180
 			// NotSavingAlertCallBack, not here.
 			if (AppDat.TPEdited == true)
 			{
-				ThAlertMessage Message = new ThAlertMessage(Localise.Translate(TestPlan.Text + "\n@ThisTestPlanHasNotBeenSaveContinueAnyway"),
+				ThAlertMessage Message = new ThAlertMessage(TestPlan.Text + "\n" + Localise.Translate("@ThisTestPlanHasNotBeenSaveContinueAnyway"),
 															Localise.Translate("@SavingFileMsg"), new ThAlertMessage.ThAlertMessageClosed(this.NotSavingAlertCallBack),
 															ThAlertMessage.Mode.YesNo, ThAlertMessage.MessageIcon.Question);
 				Message.BringToFront();
