@@ -113,7 +113,8 @@ public class ScreensTests
 				ThButtonList ranges = (ThButtonList)AppPages.Get(page, "dspSelectType");
 				ThButtonList plans = (ThButtonList)AppPages.Get(page, "dspTestplan");
 				Assert.Equal(new[] { "Bosch", "Delphi" }, Items(manuf).OrderBy(m => m));
-				Assert.Equal(new[] { "@All", "HEUI A", "HEUI B" }, Items(ranges));
+				// the whole range shows its English label and lists every plan of the maker
+				Assert.Equal(new[] { "All", "HEUI A", "HEUI B" }, Items(ranges));
 				Assert.Equal(new[] { "HA_Mine", "HA100", "HA200", "HB300" }, Items(plans));
 
 				Click(ranges, "HEUI B");

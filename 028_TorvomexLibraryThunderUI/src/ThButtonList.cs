@@ -7,9 +7,10 @@ using System.Windows.Forms;
 namespace Torvomex.Library.ThunderUI
 {
 	/// <summary>
-	/// Scrolling list of touch buttons, one per item. Touching an item selects it and raises Click
-	/// with a BL_EventArgs naming the item. Each item shows its selection state, and the outline
-	/// shows a test result (green passed, red failed).
+	/// Scrolling list of touch buttons, one per item, each showing its text translated. Touching an
+	/// item selects it and raises Click with a BL_EventArgs naming the item by the text it was added
+	/// with. Each item shows its selection state, and the outline shows a test result (green passed,
+	/// red failed).
 	/// </summary>
 	public class ThButtonList : UserControl
 	{
@@ -89,7 +90,7 @@ namespace Torvomex.Library.ThunderUI
 		/// <summary>Text of the selected item ("" for none); setting it selects the item of that text.</summary>
 		public string SelectedText
 		{
-			get { return (m_SelectedIndex >= 0) ? m_Items[m_SelectedIndex].Text : string.Empty; }
+			get { return (m_SelectedIndex >= 0) ? (string)m_Items[m_SelectedIndex].Tag : string.Empty; }
 			set
 			{
 				if (value != null)
@@ -107,7 +108,8 @@ namespace Torvomex.Library.ThunderUI
 		public void Add(string text, Image image)
 		{
 			Button btn = new Button();
-			btn.Text = text;
+			btn.Text = Localise.Translate(text);
+			btn.Tag = text;
 			btn.Image = image;
 			btn.ImageAlign = ContentAlignment.MiddleLeft;
 			btn.TextImageRelation = TextImageRelation.ImageBeforeText;
@@ -138,7 +140,7 @@ namespace Torvomex.Library.ThunderUI
 		/// <summary>Index of the item with this text, or -1.</summary>
 		public int Search(string text)
 		{
-			return m_Items.FindIndex(b => b.Text == text);
+			return m_Items.FindIndex(b => (string)b.Tag == text);
 		}
 
 		/// <summary>Scroll the selected item into view.</summary>
@@ -187,7 +189,7 @@ namespace Torvomex.Library.ThunderUI
 			Button btn = (Button)sender;
 			int index = m_Items.IndexOf(btn);
 			SelectedIndex = index;
-			OnClick(new BL_EventArgs(btn.Text, index));
+			OnClick(new BL_EventArgs((string)btn.Tag, index));
 		}
 
 		/// <summary>Click is raised for a touch on an item only, not on the list around the items.</summary>
