@@ -38,10 +38,21 @@ namespace A259ConvertAll
 
             if (Directory.Exists(path))
             {                
-                string fromTitle = Path.GetFileName(path);                
-                // The archive goes beside the folder, not inside it. For "C:\Plans" at 2024-01-02
+                string trimmedPath = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                string fromTitle = Path.GetFileName(trimmedPath);
+                if (String.IsNullOrEmpty(fromTitle))
+                {
+                    fromTitle = trimmedPath.Replace(":", String.Empty);
+                }
+                string parentDir = Path.GetDirectoryName(trimmedPath);
+                if (String.IsNullOrEmpty(parentDir))
+                {
+                    parentDir = Path.GetTempPath();
+                }
+                // The archive goes beside the folder, not inside it (a drive root has no parent, so
+                // the temp folder is used). For "C:\Plans" at 2024-01-02
                 // 03:04:05 local time the path is "C:\Plans_Backup_20240102030405.zip".
-                backupPath = Path.Combine(Path.GetDirectoryName(path), fromTitle + "_Backup_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".zip");
+                backupPath = Path.Combine(parentDir, fromTitle + "_Backup_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".zip");
 
                 TestPlanSet tps = new TestPlanSet();
                 if (doVerbose == true)
