@@ -27,9 +27,9 @@ namespace A259ConvertAll
                 }
                 if (args.Length > 2)
                 {
-                    // A third argument overrides keepHart, so "-nodelete" only counts as the last
-                    // flag. Any other third value turns it off.
-                    keepHart = (args[2].ToLower() == "-nodelete");
+                    // A third argument adds its flag to the one given second, in either order.
+                    doVerbose = doVerbose || (args[2].ToLower() == "-v");
+                    keepHart = keepHart || (args[2].ToLower() == "-nodelete");
                 }
 
                 ConverterTask ct = new ConverterTask();
