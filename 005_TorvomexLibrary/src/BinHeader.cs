@@ -34,7 +34,7 @@ namespace Torvomex.Library
         public string Version
         {
             // The version is rounded to two places, so 1.256 reads back as "1.26".
-            get{return (Math.Round(m_version,2)).ToString("0.00");}
+            get{return (Math.Round(m_version,2)).ToString("0.00", CultureInfo.InvariantCulture);}
 
             set
             {
