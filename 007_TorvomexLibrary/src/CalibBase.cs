@@ -245,6 +245,7 @@ namespace Torvomex.Library
 			// dropped.
 			m_RawValue = null;
 			m_CalibValue = null;
+			m_Method = CalibMethod.CalibOffsetSlope;
 
 			BinStore bCalStore = null;
 			try			// Now store the two point calibration at this point - caters for polymorphism also
