@@ -185,17 +185,16 @@ namespace Torvomex.Library
 			byte ReadByte;
 			SerialPort Port = (SerialPort)sender;
 
-			// Once the buffer is full, bytes are left in the driver until a frame start or a send
-			// resets m_idx.
-			while (m_idx < m_MaxFrameSize && Port.BytesToRead > 0)
+			// Once the buffer is full, further body bytes are reported as overflow until a frame
+			// start or a send resets m_idx.
+			while (Port.BytesToRead > 0)
 			{
 				ReadByte = (byte)Port.ReadByte();
-				// Unlike TCP, this test also matches 0 and applies during the post-amble. Because
-				// start is tested first, a 0 byte restarts the frame when the start character is
-				// 0.
-				if (ReadByte == m_RxFrameStart)
+				// A start or end character of 0 means none is configured, so it is not matched.
+				// This test applies during the post-amble.
+				if (m_RxFrameStart != 0 && ReadByte == m_RxFrameStart)
 					State=RxStates.NewFrame;
-				else if (ReadByte == m_RxFrameEnd)
+				else if (m_RxFrameEnd != 0 && ReadByte == m_RxFrameEnd)
 					State=RxStates.FrameEnd;
 				else
 					State=RxStates.FrameBody;
