@@ -80,8 +80,8 @@ namespace Torvomex.Library
 
         public void SelectFrom(string SpecFile)
         {
-            // The full path is kept even when the file does not exist, so WriteTo will still try
-            // to store it in the archive.
+            // The full path is kept even when the file does not exist; WriteTo stores it in the
+            // archive only if it exists then.
             m_SpecFile = Path.GetFullPath(SpecFile);
             if (File.Exists(SpecFile))
             {
@@ -119,7 +119,7 @@ namespace Torvomex.Library
         {
             using (ZipFile zip = new ZipFile())
             {
-                if (m_SpecFile != null && m_SpecFile.Length > 0)
+                if (m_SpecFile != null && m_SpecFile.Length > 0 && File.Exists(m_SpecFile))
                 {
                     // The selection file goes at the archive root, so the archive records what was
                     // asked for.
