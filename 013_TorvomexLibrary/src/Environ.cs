@@ -52,6 +52,7 @@ namespace Torvomex.Library
             {
                 temp = m_progRoot;
             }
+            temp = Load("ConfigRoot", temp);
             DirectoryInfo di = new DirectoryInfo(temp);
             // FullName gives an absolute, normalised path, so ConfigRoot never holds a relative or
             // ".." form.
@@ -105,8 +106,8 @@ namespace Torvomex.Library
             }
             set
             {
-                // Setting this recomputes the root from the start-up folder, which discards any
-                // ConfigRoot loaded by SetAlternate.
+                // Setting this recomputes the root from the current file's ConfigRoot, falling back
+                // to the start-up folder.
                 m_UseParentAsRoot = value;
                 SetConfigRoot();
             }
