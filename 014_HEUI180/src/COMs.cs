@@ -103,7 +103,7 @@ namespace HEUI180
                     Narrative.Message(Localise.Translate("@AttemptConnect"));
                     // A link left over from an earlier attempt is closed before a new one is
                     // built.
-                    if (m_linkOpen)
+                    if (m_link != null)
                     {
                         Close();
                     }
