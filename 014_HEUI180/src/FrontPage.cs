@@ -57,8 +57,14 @@ namespace HEUI180
             {
                 IconFnKeys.UndefineAll();
 
+                Application.RemoveMessageFilter(this);
+                Application.AddMessageFilter(this);
+
                 if (MediaPlayer.playState != WMPLib.WMPPlayState.wmppsPlaying)
+                {
+                    MediaPlayer.URL = @ProgEnviron.ScreenSaver;
                     MediaPlayer.Ctlcontrols.play();
+                }
 
                 // Full screen is set only once the player reports that it is playing.
                 if (MediaPlayer.playState == WMPLib.WMPPlayState.wmppsPlaying)
@@ -89,8 +95,8 @@ namespace HEUI180
                 // Stop playing video
                 MediaPlayer.close();
                 AppDat.MediaPlaying = false;
-                // The filter is added only in the constructor, so touch-to-leave works once per
-                // instance.
+                // The filter is added again each time the page is enabled, so touch-to-leave works
+                // on every visit.
                 Application.RemoveMessageFilter(this);
                 SetActivePage("TestPlanSelect");
             }
