@@ -118,9 +118,14 @@ namespace HEUI180
 					Stream output = File.Open(strPdfFilepath, FileMode.Create);
 					// Set the default page size
 
-					Printer.GeneratePdf("", input, output, s);
+					bool created = Printer.GeneratePdf("", input, output, s);
+					bool empty = output.Length == 0;
 					output.Close();
 					input.Close();
+					if (!created || empty)
+					{
+						File.Delete(strPdfFilepath);
+					}
 
 					// Delete the temp. HTML file
 					File.Delete(strHtmlFilepath);
