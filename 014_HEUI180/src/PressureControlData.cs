@@ -97,8 +97,8 @@ namespace HEUI180
 					// side changes alone, every later load is rejected.
 					if (Header.SignatureOK("A259A600", N_FileTypeID))
 					{
-						// When the header fails to load, the signature fails or an exception is
-						// thrown, all properties keep their previous values and false is returned.
+						// When the signature fails or an exception is thrown, all properties
+						// keep their previous values and false is returned.
 						MaxMotorCurrent  = CfgFile.GetValue<Current>(N_MaxMotorCurrent, new Current(4.7));
 						// These literal keys must stay equal to the N_ constants used by
 						// StoreData, or stored terms are not read back.
@@ -130,6 +130,26 @@ namespace HEUI180
 						Message.BringToFront();
 						Message.ShowDialog();
 					}
+				}
+				else
+				{
+					// No readable header: the defaults are used and false is returned.
+					MaxMotorCurrent       = new Current(4.7);
+					PCVPTerm              = 1;
+					PCVITerm              = 0.01;
+					VCVPTerm              = 1;
+					VCVITerm              = 0.01;
+					MotorCurrentMax       = new Fraction(100, Fraction.Units.percentage);
+					MotorCurrentMin       = new Fraction(90, Fraction.Units.percentage);
+					VCVPolarity           = 0;
+					VCVCurrentMax         = new Current(0.8);
+					VCVCurrentMin         = new Current(0.55);
+					VCVCurrent2000BarStep = new Current(0.002);
+					VCVCurrent0BarStep    = new Current(0.003);
+					PumpControlMode       = 5;
+					LowPressThreshold     = new Pressure(35);
+					VCVCurrentLowPress    = new Current(0.65);
+					MaxPCVCurrent         = new Current(1.5);
 				}
 			}
 			catch (Exception e)
