@@ -455,6 +455,7 @@ namespace HEUI180.TestPlanA259.v2
         {
             // Close the step log
             _workingDataSet.LogStepData.Close();
+            _workingDataSet.LogStepData = null;
 
             // This puts the working demand back to the base value, so PulseWidthDemand stops
             // reporting the last stepped value.
