@@ -200,7 +200,7 @@ namespace HEUI180.TestPlanA259.v2
                 while (System.IO.File.Exists(tryAgain))
                 {
                     postPend = "_" + (cnt++).ToString();
-                    tryAgain = v2Filename.Insert(v2Filename.LastIndexOf(".xml"), postPend);
+                    tryAgain = v2Filename.Insert(v2Filename.LastIndexOf(".xml", StringComparison.OrdinalIgnoreCase), postPend);
                 }
                 v2Filename = tryAgain;
 
