@@ -668,7 +668,7 @@ namespace HEUI180
                     IconFnKeys.SetKeyState(Btn_RefInj, IconFnKeys.State.Inactive);
 
                 // Modify key behaviour as appropriate?
-                if ((m_Daq.SystemReady(true) == false) || (m_TestStep.IsPermitted == false))
+                if ((m_Daq.SystemReady(true) == false) || (m_TestStep == null) || (m_TestStep.IsPermitted == false))
                 {
                     IconFnKeys.DefineKey(Btn_StartStop, IconSets.StartIcon.CmdSet, IconFnKeys.State.Inactive, StartStopAction);
                 }
