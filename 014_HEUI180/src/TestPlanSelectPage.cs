@@ -1078,11 +1078,12 @@ namespace HEUI180
             {
                 m_lastSelectedIndex = evArgs.ItemIndex;
 
-                // All three values are looked up by the display index, so they rely on the list
-                // order matching the lookup's lists.
-                m_TestPlanPath = m_testplanLookup.TestplanFor(evArgs.ItemIndex);
-                m_InstructionName = m_testplanLookup.InstructionsFor(evArgs.ItemIndex);
-                m_isCustomer = m_testplanLookup.IsCustomerList[evArgs.ItemIndex];
+                // All three values are looked up by the lookup index that matches the display
+                // index, skipping entries left out of the display list.
+                Int32 lookupIndex = LookupIndexFor(evArgs.ItemIndex);
+                m_TestPlanPath = m_testplanLookup.TestplanFor(lookupIndex);
+                m_InstructionName = m_testplanLookup.InstructionsFor(lookupIndex);
+                m_isCustomer = m_testplanLookup.IsCustomerList[lookupIndex];
                 // Saved before loading so LastTestPlan names the clicked file. TestPlanLoaded
                 // clears it again if the file is missing.
                 this.saveData();
@@ -1091,6 +1092,23 @@ namespace HEUI180
             }
 
             SetPageState();
+        }
+
+        private Int32 LookupIndexFor(Int32 displayIndex)
+        {
+            Int32 shown = -1;
+            for (int i = 0; i < m_testplanLookup.InjectorList.Length; i++)
+            {
+                if (m_testplanLookup.InjectorList[i] != "Manufacturer.inf")
+                {
+                    shown++;
+                    if (shown == displayIndex)
+                    {
+                        return i;
+                    }
+                }
+            }
+            return displayIndex;
         }
 
         private void saveData()
