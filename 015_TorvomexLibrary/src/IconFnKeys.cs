@@ -227,10 +227,12 @@ namespace Torvomex.Library
 					switch (BtnState)
                     {
                         case State.Hidden:
+                            FnKeyBtn[Idx].Image = null;
                             FnKeyBtn[Idx].BackgroundImage = IconArray[Idx][(int)State.Hidden];
                             FnKeyBtn[Idx].Enabled = false;
                             break;
                         case State.Disabled:
+                            FnKeyBtn[Idx].Image = null;
                             FnKeyBtn[Idx].BackgroundImage = IconArray[Idx][(int)State.Disabled];
                             FnKeyBtn[Idx].Enabled = false;
                             break;
@@ -256,11 +258,13 @@ namespace Torvomex.Library
                             FnKeyBtn[Idx].Enabled = true;
                             break;
                         case State.Selected:
+                            FnKeyBtn[Idx].Image = null;
                             FnKeyBtn[Idx].BackgroundImage = IconArray[Idx][(int)State.Selected];
 							// Selected shows its icon but stays clickable only after ActiveSelect.
 							FnKeyBtn[Idx].Enabled = m_ActiveSelect[Idx];
                             break;
                         default:
+                            FnKeyBtn[Idx].Image = null;
                             FnKeyBtn[Idx].BackgroundImage = IconArray[Idx][(int)State.Hidden];
                             FnKeyBtn[Idx].Enabled = false;
                             break;
