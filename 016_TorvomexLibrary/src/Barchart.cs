@@ -407,17 +407,18 @@ namespace Torvomex.Library
 						//draw the bars using the 'disabled colour' format
 						e.Graphics.FillRectangle(new SolidBrush(m_DisabledBarColour), curR);
 					}
-					else if (count == sets.Count && m_OverlayIndex > 0) {
+					else if (m_OverlayIndex > 0 && count == m_OverlayIndex + 1) {
 						//if the overlay index is set then this should be drawn in the 'overlay' colour...and should be always shown
 						e.Graphics.FillRectangle(new SolidBrush(m_OverlayColour), curR);
 					}
 					else {
 						
 						//Work out what 'top' set should look like (if any) and if the limits have been breeched return a different colour
-						double val = bars[count - 1].Value;
+						int barNum = (m_OverlayIndex > 0 && count > m_OverlayIndex + 1) ? count - 1 : count;
+						double val = bars[barNum - 1].Value;
 						// In average/total mode the last bar uses the average colours instead of
 						// the data colours.
-						if (count == bars.Count && m_TopBarAvgTotal) {
+						if (barNum == bars.Count && m_TopBarAvgTotal) {
 							if (val < m_limitMin || val > m_limitMax) {
 								//so the out-of-limit value is shown differently
 								if (m_zeroLimitsRange == false) {
@@ -554,8 +555,14 @@ namespace Torvomex.Library
 			
 			//Draw values onto bars
 			int valnum = 0;
+			int setnum = 0;
 			
 			foreach (Rectangle curR in sets) {
+				bool isOverlay = m_OverlayIndex > 0 && setnum == m_OverlayIndex;
+				setnum++;
+				if (isOverlay) {
+					continue;
+				}
 				// sets can hold one more entry than bars (the overlay); the guard stops indexing
 				// past bars.
 				if (valnum < bars.Count) {
@@ -614,15 +621,15 @@ namespace Torvomex.Library
 				}
 				
 				//if an overlay bar is defined...then we should adjust our height and graph area according to this
-				if (m_OverlayBar != null && m_ShowOverlayBar && m_OverlayIndex > 0) {
+				if (m_OverlayBar != null && m_ShowOverlayBar && m_OverlayIndex > 0 && m_OverlayIndex <= bars.Count) {
 					//we are 'showing the overlay bar' and we have an overlay bar index >0
 					//the task now is to offset the overall height...as if it had a higher or lower value than it really has
-					double adjvalue = bars[bars.Count - 1].Value + (m_OverlayBar.Value / 2);
+					double adjvalue = bars[(int)m_OverlayIndex - 1].Value + (m_OverlayBar.Value / 2);
 					if ((adjvalue) > high) {
 						high = adjvalue;
 					}
 					
-					adjvalue = bars[bars.Count - 1].Value - (m_OverlayBar.Value / 2);
+					adjvalue = bars[(int)m_OverlayIndex - 1].Value - (m_OverlayBar.Value / 2);
 					if ((adjvalue) < low) {
 						low = adjvalue;
 					}
