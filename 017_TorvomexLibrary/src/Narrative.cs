@@ -193,7 +193,10 @@ namespace Torvomex.Library
                 // Emptying the text triggers the handler, which runs the callback and pops the
                 // next stacked message, so one Clear reveals the previous message rather than
                 // blanking the box.
-                m_MsgBox.Text = "";
+                if (m_MsgBox.InvokeRequired)
+                    m_MsgBox.BeginInvoke(new MethodInvoker(Clear));
+                else
+                    m_MsgBox.Text = "";
             }
         }
         public static void ClearAll() // Clear  all the messages
