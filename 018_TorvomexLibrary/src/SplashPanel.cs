@@ -45,9 +45,12 @@ namespace Torvomex.Library
             this.Refresh();
             
             //duration
-            m_MaxDuration = c_defaultDisplayTime;
-            // Load always resets the duration to 4000 ms and creates the timer, so a MaxDuration
-            // set before Load is overwritten and starts nothing.
+            if (m_MaxDuration == 0)
+            {
+                m_MaxDuration = c_defaultDisplayTime;
+            }
+            // Load applies 4000 ms only when no duration was set, and creates the timer, so a
+            // MaxDuration set before Load is kept and started here.
             m_VisualTimer = new System.Timers.Timer();
             m_VisualTimer.Elapsed += OnExpiry;
             // The timer fires once. It is restarted only through StartDurationTimer.
