@@ -513,10 +513,10 @@ namespace Torvomex.Library
 		{
 			// Equals compares stored value and unit without conversion, so 1000 mbar and 1 bar
 			// satisfy == but not Equals.
-			if (obj == null)
+			if (!(obj is Pressure))
 				return false;
 
-			// The unboxing cast throws InvalidCastException when obj is not a Pressure.
+			// obj is known to be a Pressure here, so the unboxing cast succeeds.
 			Pressure lhs = (Pressure)obj;
 
 			return ( ((m_value == lhs.m_value) && (this.m_units == lhs.m_units)) );
