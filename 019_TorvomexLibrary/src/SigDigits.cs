@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Torvomex.Library
 {
@@ -30,7 +31,7 @@ namespace Torvomex.Library
 	        asDec = Convert.ToDouble(string.Format(format, value)).ToString("F99");
 	        // Whole numbers keep a trailing point here: 1230 becomes "1230.".
 	        asDec = asDec.TrimEnd('0');
-	        leftNum = asDec.Replace(".", "");
+	        leftNum = asDec.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, "");
 	        leftNum = leftNum.TrimStart('0');
 	        leftNum = leftNum.Replace("-", "");
 	        // Trimmed again because a leading minus hid the zeros: -0.5 gives "-05" before the
