@@ -449,7 +449,7 @@ namespace Torvomex.Library
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            if (!(obj is Temperature))
             {
                 return false;
             }
