@@ -566,12 +566,12 @@ namespace Torvomex.Library.TestControl
                // 1-based address, which is the order Load reads them back.
                xmf.SetValue(segAddr + C_stepTypeValue, m_StepList[i].StepTypeID);
                xmf.SetValue(segAddr + C_stepNameValue, m_StepList[i].StepName);
-               // With short-circuit evaluation, once one step reports failure the later steps no
-               // longer call Store or StoreResults. The file is still committed.
-               isStored = isStored && m_StepList[i].Store(xmf, segAddr);
+               // Every step calls Store and StoreResults even after an earlier step reports
+               // failure. The file is still committed.
+               isStored = m_StepList[i].Store(xmf, segAddr) && isStored;
                if (m_tstHdr.ResultsPresent)
                {
-                  isStored = isStored && m_StepList[i].StoreResults(xmf, segAddr);
+                  isStored = m_StepList[i].StoreResults(xmf, segAddr) && isStored;
                }
             }
             xmf.Commit();
