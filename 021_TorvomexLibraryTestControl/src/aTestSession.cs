@@ -150,9 +150,11 @@ namespace Torvomex.Library.TestControl
         public void Register(ITestPlan testPlan)
         {
             // Registering clears the step-active flag so the new plan can be navigated. The step
-            // number and current step are kept as they were.
+            // number and current step are cleared so no step of a previous plan remains selected.
             m_tstPlan = testPlan;
             m_stepActive = false;
+            m_stepNumber = 0;
+            m_currentStep = null;
         }
 
         /// <summary>
