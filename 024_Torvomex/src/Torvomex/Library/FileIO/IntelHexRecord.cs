@@ -71,16 +71,16 @@ namespace Torvomex.Library.FileIO
 
         bool m_valid;
 
-        public Types Type { get { return m_type; } set { m_type = value; m_valid = false; } }
+        public Types Type { get { return m_type; } set { m_type = value; m_valid = false; m_checksum = CalcChecksum(); } }
         public int DataLength { get { return m_length; } }
-        public UInt16 Address { get { return m_address; } set { m_address = value; } }
+        public UInt16 Address { get { return m_address; } set { m_address = value; m_checksum = CalcChecksum(); } }
         public byte[] Data { get { return m_data; } set { CopyInData(value); } }
         public byte Checksum { get { return m_checksum; } }
         public bool Valid { get { return m_valid; } }
 
         public override string ToString()
         {
-            if (m_length <= 0)
+            if (m_length <= 0 && m_type == Types.Data)
                 throw new IntelHexException(IntelHexException.Kind.EmptyDataRecord);
 
             string record = string.Empty;
