@@ -117,8 +117,8 @@ namespace Torvomex.Library
 
         protected override void OnValidated(EventArgs e)
         {
-            // Empty text becomes "0" so that the parse below does not throw.
-            if (Text.Length == 0)
+            // Empty text or a lone minus becomes "0" so that the parse below does not throw.
+            if (Text.Length == 0 || Text == "-")
             {
                 Text = "0";
             }
@@ -153,10 +153,10 @@ namespace Torvomex.Library
                         Select(Text.Length, 0);
                         dtxt = Text;
                     }
-                    if (!double.TryParse(dtxt, out result)) 
+                    if (dtxt != "-" && !double.TryParse(dtxt, out result)) 
                     {
                         // Text that cannot be parsed is replaced by the value on entry, so the box
-                        // never holds non-numeric text.
+                        // holds only numeric text or a lone minus that starts a negative number.
                         Text = InitialText;
                     }
 
