@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace Torvomex.Library
 {
@@ -63,11 +64,11 @@ namespace Torvomex.Library
                 if (this.Text.Length > 0)
                 {
                     //Check if this is a valid number yet
-                    long result;
-                    // Only whole-number text passes, so text like "1.5" or a lone "-" is replaced
-                    // by the current Value and TextChanged is not raised for it. Empty text is
-                    // left as is and raises nothing.
-                    if (long.TryParse(Text, out result))
+                    decimal result;
+                    // Decimal text and a lone negative sign pass; other text is replaced by the
+                    // current Value and TextChanged is not raised for it. Empty text is left as
+                    // is and raises nothing.
+                    if (decimal.TryParse(Text, out result) || Text == NumberFormatInfo.CurrentInfo.NegativeSign)
                     {
                         //A valid number so go on to raise the event
                         base.OnTextChanged(e); ;
@@ -168,8 +169,9 @@ namespace Torvomex.Library
 
         private bool isInRange(string V)
         {
-            // decimal.Parse throws FormatException on non-numeric text; empty text counts as 0.
-            decimal val = ((V.Length > 0) ? decimal.Parse(V) : 0);
+            // Text that does not parse, such as empty text or a lone negative sign, counts as 0.
+            decimal val;
+            decimal.TryParse(V, out val);
             return ((val >= Minimum) && (val <= Maximum));
         }
     }
