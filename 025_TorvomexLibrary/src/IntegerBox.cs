@@ -118,10 +118,10 @@ namespace Torvomex.Library
                     {
                       base.OnTextChanged(e);
                      }
-                    else
+                    else if (t != "-")
                     {
                         // A non-numeric entry such as "1-2" is replaced by the last accepted
-                        // value; a lone "-" also lands here, since it does not parse.
+                        // value; a lone "-" is kept so that a negative number can be typed.
                         this.Text = InitialText;
                     }
                 }
