@@ -350,7 +350,7 @@ namespace Torvomex.Library
                 }
                 else
                 {
-                    normal = mag >= m_HighLimit || mag <= m_LowLimit;
+                    normal = mag <= m_HighLimit || mag >= m_LowLimit;
                 }
                 dspValue.ForeColor = normal ? m_InRangeColor : m_OutOfRangeColor;
                 dspValue.BackColor = m_ValueBackColor;
