@@ -81,8 +81,14 @@ namespace Torvomex.Library.Crypto
 			// The document is encrypted, written and then decrypted, so disk holds only ciphertext
 			// while xDoc stays editable.
 			DoEncrypt();
-			base.Commit();
-			DoDecrypt();
+			try
+			{
+				base.Commit();
+			}
+			finally
+			{
+				DoDecrypt();
+			}
 		}
 
 		// May throw InvalidArgumentException, SecureXmlData.XmlPasswordException, UnmatchedAttribException.
