@@ -102,8 +102,14 @@ namespace Torvomex.Library.Crypto
 			// The file is encrypted for writing and then decrypted so that later reads and
 			// SetValue calls see plain XML.
 			DoEncrypt();
-			base.Commit();
-			DoDecrypt();
+			try
+			{
+				base.Commit();
+			}
+			finally
+			{
+				DoDecrypt();
+			}
 		}
 
 		// May throw InvalidArgumentException, SecureXmlData.XmlPasswordException, UnmatchedAttribException.
