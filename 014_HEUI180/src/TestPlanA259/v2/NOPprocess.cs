@@ -831,6 +831,7 @@ namespace HEUI180.TestPlanA259.v2
         private void Teardown_NOP()
         {
             ((H.TxtFile)_workingDataSet.LogStepData).Close();
+            _workingDataSet.LogStepData = null;
             // Restore the configured demand, because the search has lowered the working value.
             _workingDataSet.PressureDmnd = base.PressureDemand;
 
