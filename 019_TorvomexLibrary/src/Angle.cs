@@ -446,7 +446,7 @@ namespace Torvomex.Library
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            if (!(obj is Angle))
             {
                 return false;
             }

@@ -531,7 +531,7 @@ namespace Torvomex.Library
 		public override bool Equals(Object obj)
 		{
 			// fulfil the contract.
-		    if (obj == null)
+		    if (!(obj is Capacitance))
 			{
 				// Null is never equal.
 				return false;

@@ -440,7 +440,7 @@ namespace Torvomex.Library
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            if (!(obj is Current))
             {
                 return false;
             }

@@ -518,7 +518,7 @@ namespace Torvomex.Library
 		public override bool Equals(Object obj)
 		{
 			// fulfil the contract.
-		    if (obj == null)
+		    if (!(obj is EventRate))
 			{
 				// Null is never equal.
 				return false;

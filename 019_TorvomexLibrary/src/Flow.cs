@@ -344,10 +344,10 @@ namespace Torvomex.Library {
     }
 		// overrides of object functions for value types
 		public override bool Equals( object obj ) {
-			if (obj == null) { return false; }
+			if (!(obj is Flow)) { return false; }
 
 			// Compares stored value and unit only, ignoring speed and doing no conversion; an
-			// argument that is not a Flow throws InvalidCastException at the cast.
+			// argument that is not a Flow is never equal.
 			return (m_value == ((Flow)obj).m_value) && (m_units == ((Flow)obj).m_units);
 		}
 		public override int GetHashCode() {

@@ -220,9 +220,9 @@ namespace Torvomex.Library {
 		// overrides of object functions for value types
 		public override bool Equals( object obj ) {
 			// Compares stored value and unit without conversion, so 0.5 scalar and 50 percentage
-			// are equal under == but not under Equals. An argument that is not a Fraction throws
-			// InvalidCastException at the cast.
-			if (obj == null) { return false; }
+			// are equal under == but not under Equals. An argument that is not a Fraction is never
+			// equal.
+			if (!(obj is Fraction)) { return false; }
 
 			return (m_value == ((Fraction)obj).m_value) && (m_units == ((Fraction)obj).m_units);
 		}

@@ -494,7 +494,7 @@ namespace Torvomex.Library
         /// <param name="obj"></param>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            if (!(obj is Frequency))
                 return false;
 
             // Unlike ==, this also requires the same units. 1 kilohertz and 1000 hertz are never

@@ -531,9 +531,8 @@ namespace Torvomex.Library {
         public override bool Equals(object obj)
         {
 
-            // A non-null object that is not a Delivery throws InvalidCastException at the unboxing
-            // cast.
-            if (obj == null) { return false; } // FXCop correction 15/02/2006
+            // An object that is not a Delivery is never equal.
+            if (!(obj is Delivery)) { return false; } // FXCop correction 15/02/2006
 
             // Unlike ==, no conversion takes place and speed is ignored. Values are equal only
             // with the same unit and identical stored value, so 1 LperMin and 60 LperHr are never
@@ -1228,9 +1227,8 @@ namespace Torvomex.Library {
         public override bool Equals(object obj)
         {
 
-            // A non-null object that is not a Time throws InvalidCastException at the unboxing
-            // cast.
-            if (obj == null) { return false; } // FXCop correction 15/02/2006
+            // An object that is not a Time is never equal.
+            if (!(obj is Time)) { return false; } // FXCop correction 15/02/2006
 
             // Unlike ==, no conversion takes place, so 1 Hours and 60 Minutes are not Equals.
             return (m_value == ((Time)obj).m_value) && (m_units == ((Time)obj).m_units);

@@ -288,7 +288,7 @@ namespace Torvomex.Library
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (obj == null) return false;
+            if (!(obj is Distance)) return false;
             else if ((m_value == ((Distance)obj).m_value) && (m_units == ((Distance)obj).m_units)) return true;
             else return false;
         }
@@ -808,7 +808,7 @@ namespace Torvomex.Library
 
         public override bool Equals(object obj)
         {
-            if (obj == null) return false;
+            if (!(obj is Advance)) return false;
             else if ((m_value == ((Advance)obj).m_value) && (m_units == ((Advance)obj).m_units)) return true;
             else return false;
         }
@@ -1301,7 +1301,7 @@ namespace Torvomex.Library
 
         public override bool Equals(object obj)
         {
-            if (obj == null) return false;
+            if (!(obj is Volume)) return false;
             else if ((m_value == ((Volume)obj).m_value) && (m_units == ((Volume)obj).m_units)) return true;
             else return false;
         }

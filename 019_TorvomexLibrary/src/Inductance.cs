@@ -497,7 +497,7 @@ namespace Torvomex.Library
         /// <param name="obj"></param>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            if (!(obj is Inductance))
                 return false;
 
             // This is stricter than ==, because the units must match too. 1 milliHenry and 1000

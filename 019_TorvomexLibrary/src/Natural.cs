@@ -451,8 +451,8 @@ namespace Torvomex.Library {
         // some additional overrides
         public override bool Equals(object obj) {
             // Unlike ==, Equals converts nothing, so 5 count == 5 cycles is true but Equals is
-            // false. An object of another type makes the cast throw InvalidCastException.
-            if (obj == null) return false;
+            // false. An object of another type is never equal.
+            if (!(obj is Natural)) return false;
             return ((m_value == ((Natural)obj).m_value) && (m_units == ((Natural)obj).m_units));
         }
 

@@ -479,7 +479,7 @@ namespace Torvomex.Library
 
       public override bool Equals(object obj)
       {
-         if (obj == null)
+         if (!(obj is Power))
             return false;
 
          // Compares stored value and unit without conversion, so Equals is false for any pair held

@@ -514,7 +514,7 @@ namespace Torvomex.Library
 		public override bool Equals(Object obj)
 		{
 			// fulfil the contract.
-		    if (obj == null)
+		    if (!(obj is Ramp))
 			{
 				// Null is never equal.
 				return false;

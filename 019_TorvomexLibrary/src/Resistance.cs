@@ -214,11 +214,10 @@ namespace Torvomex.Library {
     }
 		// overrides of object functions for value types
 		public override bool Equals( object obj ) {
-			if (obj == null) { return false; }
+			if (!(obj is Resistance)) { return false; }
 
 			// Compares stored value and unit without conversion, so 1000 ohms and 1 kiloohms pass
-			// == but fail Equals; an argument that is not a Resistance throws
-			// InvalidCastException.
+			// == but fail Equals; an argument that is not a Resistance is never equal.
 			return (m_value == ((Resistance)obj).m_value) && (m_units == ((Resistance)obj).m_units);
 		}
 		public override int GetHashCode() {

@@ -573,10 +573,10 @@ namespace Torvomex.Library
 		{
 			// Equals compares the stored value and unit with no conversion and ignores speed. A
 			// value and its converted equivalent can satisfy == while Equals returns false.
-			if (obj == null)
+			if (!(obj is RotationalDelta))
 				return false;
 
-			// The unboxing cast throws InvalidCastException when obj is not a RotationalDelta.
+			// obj is known to be a RotationalDelta here, so the unboxing cast succeeds.
 			RotationalDelta lhs = (RotationalDelta)obj;
 
 			return ( ((m_value == lhs.m_value) && (this.m_units == lhs.m_units)) );

@@ -464,7 +464,7 @@ namespace Torvomex.Library
 
       public override bool Equals(object obj)
       {
-         if (obj == null)
+         if (!(obj is Speed))
             return false;
 
          // Compares stored value and unit directly, with no conversion.

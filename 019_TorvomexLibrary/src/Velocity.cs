@@ -444,8 +444,8 @@ namespace Torvomex.Library {
         // some additional overrides
         public override bool Equals(object obj) {
             // Unlike ==, Equals converts nothing, so 1 mm/s == 60 mm/min can hold while Equals is
-            // false. An object of another type makes the cast throw InvalidCastException.
-            if (obj == null) return false;
+            // false. An object of another type is never equal.
+            if (!(obj is Velocity)) return false;
             return ((m_value == ((Velocity)obj).m_value) && (m_units == ((Velocity)obj).m_units));
         }
 

@@ -493,7 +493,7 @@ namespace Torvomex.Library
         /// <param name="obj"></param>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            if (!(obj is Voltage))
                 return false;
 
             // Unlike ==, this also requires the same units. 1 Volts and 1000 millivolts are never
