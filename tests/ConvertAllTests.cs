@@ -61,14 +61,15 @@ public class ConvertAllTests
 	}
 
 	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void AVersion1FolderConvertsAndIsBackedUp(bool noDelete)
+	[InlineData(false, "-v")]
+	[InlineData(true, "-v", "-nodelete")]
+	[InlineData(true, "-nodelete", "-v")]
+	public void AVersion1FolderConvertsAndIsBackedUp(bool noDelete, params string[] flags)
 	{
 		string root = MakeV1Folder();
 		string cust = Path.Combine(root, "Cust");
 		string output;
-		Assert.Equal(0, noDelete ? Run(out output, root, "-v", "-nodelete") : Run(out output, root, "-v"));
+		Assert.Equal(0, Run(out output, new[] { root }.Concat(flags).ToArray()));
 		Assert.Contains("plan.xml [Success]", output);
 		Assert.Contains("p_hart.xml [" + (noDelete ? "Success]" : "Removed]"), output);
 		Assert.DoesNotContain("Usage", output);

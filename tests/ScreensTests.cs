@@ -142,6 +142,9 @@ public class ScreensTests
 	public void TheTouchedPlanIsLoadedAfterAFilterChangeAndATouchOffTheItemsDoesNothing()
 	{
 		string bosch = MakePlans();
+		// A Manufacturer.inf in the customer folder is left out of the list, before the plan Mine
+		File.WriteAllText(Path.Combine(bosch, "Customer", "Manufacturer.inf.xml"), "<Manufacturer/>");
+		new TestPlanA259v2(Path.Combine(bosch, "Customer", "Mine.xml")).Store();
 		using (MainForm form = AppPages.Build())
 		{
 			TestPlanSelectPage page = SelectPage();
@@ -152,6 +155,8 @@ public class ScreensTests
 			Click(plans, "HA_Mine");
 			AppPages.Touch(plans);
 			Assert.Equal(Path.Combine(bosch, "Customer", "HA_Mine.xml"), AppDat.TPName);
+			Click(plans, "Mine");
+			Assert.Equal(Path.Combine(bosch, "Customer", "Mine.xml"), AppDat.TPName);
 			// HB300 is now first, where HA_Mine was
 			Click((ThButtonList)AppPages.Get(page, "dspSelectType"), "HEUI B");
 			Click(plans, "HB300");
