@@ -58,8 +58,8 @@ namespace Torvomex.Library {
         //	mm3perst,     ccperMin, LperMin, 										UserDefined
         {  1.0,			1,			0.001,			0.06,	1.0,1.0,1.0,1.0,1.0,1.0,1.0,1.0, 	1.0},// mm3perst NB these default values may be changed by code
         {  1.0,			1.0,			0.001,			0.06,		1.0,1.0,1.0,1.0,1.0,1.0,1.0,1.0,	1.0},//cclperMin
-        {  1000.0,		1000.0,					1.0, 			60.0,		1000.0,1000.0,1000.0,1000.0,1000.0,1000.0,1000.0,1000.0,	1.0},//LperMin
-        {  16.6666666666667,		16.6666666666667,		0.0166666666666667, 		1.0,		16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,1.0},//LperHr
+        {  1000.0,		1000.0,					1.0, 			60.0,		1000.0,1000.0,1000.0,1000.0,1000.0,1000.0,1000.0,1000.0,	1000.0},//LperMin
+        {  16.6666666666667,		16.6666666666667,		0.0166666666666667, 		1.0,		16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667,16.6666666666667},//LperHr
 
         {  1.0,			1.0,			0.001,			0.06,		1.0,1.0,1.0,1.0,1.0,1.0,1.0,1.0, 1.0},// cclper50 units conversions depend on speed
         {  1.0,			1.0,			0.001,			0.06,		1.0,1.0,1.0,1.0,1.0,1.0,1.0,1.0, 1.0},// cclper100
@@ -531,9 +531,8 @@ namespace Torvomex.Library {
         public override bool Equals(object obj)
         {
 
-            // A non-null object that is not a Delivery throws InvalidCastException at the unboxing
-            // cast.
-            if (obj == null) { return false; } // FXCop correction 15/02/2006
+            // An object that is not a Delivery is never equal.
+            if (!(obj is Delivery)) { return false; } // FXCop correction 15/02/2006
 
             // Unlike ==, no conversion takes place and speed is ignored. Values are equal only
             // with the same unit and identical stored value, so 1 LperMin and 60 LperHr are never
@@ -1228,9 +1227,8 @@ namespace Torvomex.Library {
         public override bool Equals(object obj)
         {
 
-            // A non-null object that is not a Time throws InvalidCastException at the unboxing
-            // cast.
-            if (obj == null) { return false; } // FXCop correction 15/02/2006
+            // An object that is not a Time is never equal.
+            if (!(obj is Time)) { return false; } // FXCop correction 15/02/2006
 
             // Unlike ==, no conversion takes place, so 1 Hours and 60 Minutes are not Equals.
             return (m_value == ((Time)obj).m_value) && (m_units == ((Time)obj).m_units);
