@@ -168,7 +168,7 @@ public class ScreensTests
 	public void EveryIdInTheProgramsSourcesHasAnEnglishText()
 	{
 		Localise.Initialise(ProgEnviron.LangPath, "EN");
-		string src = Path.Combine(Path.GetDirectoryName(typeof(ScreensTests).Assembly.Location), "..", "..", "..", "..", "014_HEUI180", "src");
+		string src = Path.Combine(Path.GetDirectoryName(typeof(ScreensTests).Assembly.Location), "..", "..", "..", "..", "HEUI180", "src");
 		string[] missing = Directory.GetFiles(src, "*.cs").SelectMany(f => Regex.Matches(File.ReadAllText(f), "\"(?:[^\"\\\\\n]|\\\\.)*\"").Cast<Match>())
 			.SelectMany(literal => Regex.Matches(literal.Value, "@\\w+:?").Cast<Match>()).Select(m => m.Value).Where(id => Localise.Translate(id) == id).Distinct().ToArray();
 		Assert.Empty(missing);

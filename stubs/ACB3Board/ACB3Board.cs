@@ -1,5 +1,5 @@
 // Stand-in for the ACB3 (A259) control board of the HEUI180 bench, a device that cannot be had
-// here. Written from the project's own driver (002 ACB3_A259): it answers each command in the
+// here. Written from the project's own driver (Torvomex/ACB3A259/ACB3_A259.cs): it answers each command in the
 // same framing ('\' CmdID ';' payload <CR> CRC16), keeps the set points written, and reports
 // feedback by a simple model. Run: mono ACB3Board.exe <port>   (listens on 127.0.0.1 only)
 using System;
