@@ -163,7 +163,6 @@ namespace HEUI180
 
         /// <summary>
         /// Select previous screen
-        /// fixes #21399 - Go Back from Owner Details pages reloads TestPlan instead of previous page
         /// </summary>
         private void PrevScreenAction()
         {

@@ -36,7 +36,6 @@ namespace Torvomex.Library {
         /// </summary>
         private static int m_maxPrecision = Render.MaxDecPlaces;
 
-        // #179
         private static string[] m_Title = new string[] {"@mm3perst", "@ccperMin", "@LperMin",
                                                         "@LperHr", "@ccper50", "@ccper100",
                                                         "@ccper125", "@ccper200", "@ccper250",
@@ -878,7 +877,6 @@ namespace Torvomex.Library {
         /// </summary>
         public enum Units { Days, Hours, Minutes, Seconds, Milliseconds, MicroSeconds };
 
-        // #179
         private static string[] m_Title = new string[] { "@Days", "@Hours", "@Mins", "@Secs", "@mSecs", "@uSecs" };
 
         // untranslated raw
