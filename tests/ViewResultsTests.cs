@@ -92,6 +92,36 @@ public class ViewResultsTests
 	}
 
 	[Fact]
+	public void WithoutTheConverterNoEmptyPdfIsLeftThatWouldNeverBeRebuilt()
+	{
+		// the results file alone in its folder, so that this pass converts nothing else
+		string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		Directory.CreateDirectory(dir);
+		AppPages.Licences();
+		string pdf = Path.Combine(dir, Path.GetFileName(SaveResults("Run_NoConverter", "SN-0815")));
+		File.Move(AppDat.ResFileAndDateName, Path.ChangeExtension(pdf, ".xml"));
+		File.Move("wkhtmltopdf.exe", "wkhtmltopdf.off");
+		try
+		{
+			using (CloseAlerts())
+			{
+				PdfConversion conversion = PdfConversion.Instance();
+				conversion.SourcePath = dir;
+				conversion.StyleSheetsPath = ProgEnviron.StylesheetPath;
+				conversion.createPDFFiles();
+				// the pass has ended once its alert is closed and its Temp.html removed
+				WaitFor(() => Alerts.Contains(Localise.Translate("@HTMLToPDFError")) && !File.Exists(Path.Combine(dir, "Temp.html")));
+			}
+		}
+		finally
+		{
+			File.Move("wkhtmltopdf.off", "wkhtmltopdf.exe");
+		}
+		Assert.Contains(Localise.Translate("@HTMLToPDFError"), Alerts);
+		Assert.False(File.Exists(pdf));
+	}
+
+	[Fact]
 	public void APrintRunsAgainAfterAnAbort()
 	{
 		RunProcess print = new RunProcess();
