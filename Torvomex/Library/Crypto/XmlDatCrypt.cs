@@ -82,8 +82,14 @@ namespace Torvomex.Library.Crypto
 			// The order matters. Encrypt, write and then decrypt, so that only ciphertext reaches
 			// disk and xDoc stays readable for further edits.
 			DoEncrypt();
-			base.Commit();
-			DoDecrypt();
+			try
+			{
+				base.Commit();
+			}
+			finally
+			{
+				DoDecrypt();
+			}
 		}
 
 		private void DoEncrypt()

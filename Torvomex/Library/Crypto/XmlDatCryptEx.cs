@@ -104,8 +104,14 @@ namespace Torvomex.Library.Crypto
 			// The file is encrypted, written and then decrypted again, so xDoc stays usable as
 			// plain XML after saving. A plain file that was opened is saved encrypted.
 			DoEncrypt();
-			base.Commit();
-			DoDecrypt();
+			try
+			{
+				base.Commit();
+			}
+			finally
+			{
+				DoDecrypt();
+			}
 		}
 
 		private void DoEncrypt()
