@@ -55,7 +55,7 @@ namespace Torvomex.ACB3A259
             byte[] bData = new byte[iLength];
             bData[0] = _FrameBegin;
             Buffer.BlockCopy(Frame, 0, bData, 1, iLength - 1);
-            ushort uSum16 = (ushort)((Frame[Frame.Length - 2] << 8) + Frame[Frame.Length - 1]);
+            ushort uSum16 = (ushort)((Frame[Frame.Length - _PostAmbleSize] << 8) + Frame[Frame.Length - 1]);
             return CRC16.Verify(uSum16, bData, iLength);
         }
 
@@ -266,16 +266,16 @@ namespace Torvomex.ACB3A259
             m_Cable.InjID = uValue;
             for (i = 0; i < ACB3_A259_Injector.NumInjectors * 3; i++)
             {
-                double dResponse;
-                if (!ToDouble(1, strs[chanIndex++], out dResponse))
+                double dMeasured;
+                if (!ToDouble(1, strs[chanIndex++], out dMeasured))
                     return false;
                 int iChan = i % ACB3_A259_Injector.NumInjectors;
                 if (i < ACB3_A259_Injector.NumInjectors)
-                    m_Injector.resistance[iChan] = NewResistance(dResponse);
+                    m_Injector.resistance[iChan] = NewResistance(dMeasured);
                 else if (i < ACB3_A259_Injector.NumInjectors * 2)
-                    m_Injector.inductance[iChan] = new Inductance(dResponse, Inductance.Units.microHenry);
+                    m_Injector.inductance[iChan] = new Inductance(dMeasured, Inductance.Units.microHenry);
                 else
-                    m_Injector.Response[iChan] = new Time(dResponse, Time.Units.MicroSeconds);
+                    m_Injector.Response[iChan] = new Time(dMeasured, Time.Units.MicroSeconds);
             }
             return true;
         }
