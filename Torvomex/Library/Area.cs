@@ -473,7 +473,7 @@ namespace Torvomex.Library
 
       public override bool Equals(object obj)
       {
-         if (obj == null || !(obj is Area))
+         if (!(obj is Area))
             return false;
 
          // Compares stored value and unit without conversion, so Equals is false for any pair held
