@@ -29,7 +29,9 @@ public class LibraryDriversTests
 				Received = Encoding.ASCII.GetString(f, 0, f.Length - 2);
 				CrcOk = Crc(f.Take(f.Length - 2)) == (f[f.Length - 2] << 8) + f[f.Length - 1];
 				int cmd = (f[0] - '0') * 10 + f[1] - '0';
-				byte[] body = Encoding.ASCII.GetBytes((cmd + IdShift).ToString("00") + ";" + answer(cmd) + ",\r");
+				string a = answer(cmd);
+				// an empty answer is a frame with no payload
+				byte[] body = Encoding.ASCII.GetBytes((cmd + IdShift).ToString("00") + ";" + (a == "" ? "" : a + ",") + "\r");
 				ushort crc = (ushort)(Crc(body) ^ (BadCrc ? 1 : 0));
 				byte[] reply = body.Concat(new[] { (byte)(crc >> 8), (byte)crc }).ToArray();
 				Srvr.Send(reply, reply.Length);
@@ -88,10 +90,15 @@ public class LibraryDriversTests
 	[Fact]
 	public void Acb1SendsDigitalSettingsAsNumbersAndAdmitsCycleCounts()
 	{
-		Board board = new Board(cmd => "OK");
+		Board board = new Board(cmd => cmd == 9 ? "" : "OK");
 		try
 		{
 			ACB1 acb1 = new ACB1(board.Link) { Parameters = new ACB1_Parameters_103() };
+			// every part, the motor too, takes its defaults
+			Assert.Equal(12.5, acb1.Motor.MaxCurrent.GetValueAs(Current.Units.Amps), 6);
+			// a reply without a value, or an image without its fields, reads as a failure
+			Assert.False(acb1.Motor.RdCurrent());
+			Assert.False(acb1.ReadFeedbackImage());
 			acb1.IO.Dig2_PWMFreq = new Frequency(1000, Frequency.Units.hertz);
 			Assert.True(acb1.IO.SetDigitalOut(1, true));
 			Assert.StartsWith("55,Digital outputs ;1,1,2,1000.00,3,0,", board.Received);
@@ -128,6 +135,29 @@ public class LibraryDriversTests
 			Assert.True(acb2.Rail.RdRailPressure);
 			Assert.Equal(1480.5, acb2.Rail.RailPress.GetValueAs(Pressure.Units.bar), 6);
 			ErrorPaths(board, () => acb2.Rail.RdRailPressure);
+		}
+		finally { board.Close(); }
+	}
+
+	[Fact]
+	public void Acb2StartsFromItsDefaultsWithinItsLimits()
+	{
+		Board board = new Board(cmd => cmd == 10 ? "" : "OK");
+		try
+		{
+			ACB2 acb2 = new ACB2(board.Link) { Parameters = new ACB2_Parameters_101() };
+			Assert.Equal(12.5, acb2.Motor.MaxCurrent.GetValueAs(Current.Units.Amps), 6);
+			// the default speed is the default 2 Hz
+			Assert.Equal(120, acb2.Actuator_1.Speed.GetValueAs(EventRate.Units.ipm), 6);
+			acb2.Actuator_1.Period = new Time(100, Time.Units.Milliseconds);
+			Assert.Equal("85,Actuator period;1,100\r", board.Received);
+			Assert.True(new ACB2_Limits_101().CycleCount.InRange(1000));
+			// channel 0 sets every channel
+			Assert.True(acb2.IO.SetDigitalInLatchMode(0, 2));
+			Assert.Equal("48,Digital outputs ;0,2\r", board.Received);
+			Assert.True(acb2.IO.DigitalInLatchMode.All(m => m == 2));
+			Assert.False(acb2.Motor.RdCurrent);
+			Assert.False(acb2.ReadFeedbackImage());
 		}
 		finally { board.Close(); }
 	}

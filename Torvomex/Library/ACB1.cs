@@ -235,6 +235,7 @@ namespace Torvomex.Library
             m_Coil.Defaults = m_Defaults;
             m_Injector.Defaults = m_Defaults;
             m_IO.Defaults = m_Defaults;
+            m_Motor.Defaults = m_Defaults;
             m_PCV.Defaults = m_Defaults;
             m_Piezo.Defaults = m_Defaults;
             m_Rail.Defaults = m_Defaults;
@@ -264,7 +265,7 @@ namespace Torvomex.Library
                 // version, 2 the status, 3 the message, 4-13 the digital inputs, 14-22 the
                 // analogue values, 23 the cable ID, 24-27 the resistances, 28 the response time,
                 // 29 the cycle count and 30 the current gain.
-                if((strElements[0] != null) && (strElements[1] != null) && (strElements.Length == 31))   // each output value is seperated by a comma
+                if((strElements.Length == 31) && (strElements[0] != null) && (strElements[1] != null))   // each output value is seperated by a comma
                 {
                     m_Board.FirmwareID = strElements[0];                                    // current firmware ID
                     m_Board.FirmwareVersion = strElements[1];                               // Current firmware Version
@@ -457,7 +458,7 @@ namespace Torvomex.Library
                         if (VerifyCheckSum(RxFrame) == true)
                         {
                             CommsRetryCount = GetCmdID(RxFrame);         // extract command identifier
-                            RxPayload = GetPayload(RxFrame);            // extract the response payload data (if any)
+                            RxPayload = GetPayload(RxFrame) ?? new byte[0]; // extract the response payload data (if any)
                             // The device echoes the command number. A different echo means the
                             // reply belongs to another request, so the exchange is retried.
                             if (Command == CommsRetryCount)   // if command IDs are different cause an exception

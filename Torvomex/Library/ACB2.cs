@@ -455,8 +455,7 @@ namespace Torvomex.Library
             }
         }
         /// <summary>
-        /// Resets only the cached values held on this side. Nothing is sent to the board. Motor is
-        /// not reset here.
+        /// Resets only the cached values held on this side. Nothing is sent to the board.
         /// </summary>
         public void PowerReset()
         {
@@ -464,6 +463,7 @@ namespace Torvomex.Library
             m_Cable.Defaults = m_Defaults;
             m_Injector.Defaults = m_Defaults;
             m_IO.Defaults = m_Defaults;
+            m_Motor.Defaults = m_Defaults;
             m_PCV.Defaults = m_Defaults;
             m_Actuator_1.Defaults = m_Defaults;
             m_Actuator_2.Defaults = m_Defaults;
@@ -500,7 +500,7 @@ namespace Torvomex.Library
                 // 46 fields = id, version, status, message (4) + 10 digital inputs + 15 values +
                 // issue, 2 cable IDs (3) + 4 resistances + 4 responses + cycle count + 2 gains +
                 // speed + 2 resistances (11).
-                if (strs[0] != null && strs[1] != null && strs.Length == 46)
+                if (strs.Length == 46 && strs[0] != null && strs[1] != null)
                 {
                     m_Board.FirmwareID = strs[0];
                     // Must be stored before the resistances further down. SetResistance reads
@@ -772,7 +772,7 @@ namespace Torvomex.Library
                                 // Received frame checked out
                                 iReceivedID = GetCmdID(RxData);
                                 // Trailing commas are removed, so "12.5," becomes "12.5".
-                                RxPayload = Encoding.ASCII.GetString(GetPayload(RxData)).TrimEnd(new char[] { ',' });
+                                RxPayload = Encoding.ASCII.GetString(GetPayload(RxData) ?? new byte[0]).TrimEnd(new char[] { ',' });
                                 // A reply with a good CRC but another command's id counts as out
                                 // of step and is tried again.
                                 if (Command == iReceivedID)
@@ -2969,8 +2969,8 @@ namespace Torvomex.Library
                     {
                         if (Chan == 0)
                         {
-                            for (Chan = 0; Chan < m_DigitalInLatchMode.Length; Chan++)
-                                m_DigitalInLatchMode[Chan] = Mode;
+                            for (uint i = 0; i < m_DigitalInLatchMode.Length; i++)
+                                m_DigitalInLatchMode[i] = Mode;
                         }
                         else
                             m_DigitalInLatchMode[Chan - 1] = Mode;

@@ -503,8 +503,8 @@ namespace Torvomex.Library
             _InjCyclePeriod = new Time(500000, Time.Units.MicroSeconds);
             // 2 Hz is the lowest frequency the limits allow.
             _InjCycleFreq = new Frequency(2, Frequency.Units.hertz);
-            // 180 rpm is 3 events per second. This lies inside the 120..3000 rpm limits.
-            _InjSpeed = new EventRate(180, EventRate.Units.ipm);
+            // 120 per minute is the 2 Hz frequency above, the lower end of the 120..3000 rpm limits.
+            _InjSpeed = new EventRate(120, EventRate.Units.ipm);
             // A gain of 1.00 is the midpoint of the 0.80..1.20 limits.
             _InjCurrentGainDemand = 1.00;
             // A slope of 1.0 is the midpoint of the 0.8..1.2 limits.

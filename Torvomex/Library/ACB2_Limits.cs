@@ -715,6 +715,7 @@ namespace Torvomex.Library
             // The upper bound of 65535 is the largest 16-bit unsigned value. It matches the 0xFFFF
             // cycle count noted in the defaults.
             this._InjCycles = new SIBounds<uint>(65535, 0);
+            this._CycleCount = new SIBounds<uint>(65535, 0);
             // Piezo charge bounds of 0..192 V. The default of 160 V lies inside.
             this._PiezoMaxChargeVolts = new SIBounds<Voltage>(new Voltage(192.0, Voltage.Units.Volts), new Voltage(0.0, Voltage.Units.Volts));
             this._PiezoChargeCurrent = new SIBounds<Current>(new Current(25.0, Current.Units.Amps), new Current(0.0, Current.Units.Amps));
@@ -730,7 +731,8 @@ namespace Torvomex.Library
             this._InjDelay = new SIBounds<Time>(new Time(1000000.0, Time.Units.MicroSeconds), new Time(0.0, Time.Units.MicroSeconds));
             // Width bounds of 100 microseconds to 22 ms.
             this._InjWidth = new SIBounds<Time>(new Time(22000.0, Time.Units.MicroSeconds), new Time(100.0, Time.Units.MicroSeconds));
-            this._InjCyclePeriod = new SIBounds<Time>(new Time(50000.0, Time.Units.MicroSeconds), new Time(200000.0, Time.Units.MicroSeconds));
+            // 20..500 ms is the period of the 50..2 Hz frequency bounds below.
+            this._InjCyclePeriod = new SIBounds<Time>(new Time(500000.0, Time.Units.MicroSeconds), new Time(20000.0, Time.Units.MicroSeconds));
             // 2..50 Hz is the same rate range as the 120..3000 rpm speed bounds below. For
             // example, 2 Hz × 60 = 120 per minute and 50 Hz × 60 = 3000 per minute.
             this._InjCycleFreq = new SIBounds<Frequency>(new Frequency(50.0, Frequency.Units.hertz), new Frequency(2.0, Frequency.Units.hertz));
