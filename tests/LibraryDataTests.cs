@@ -40,6 +40,19 @@ public class LibraryDataTests : IDisposable
 		Assert.Equal(10001, dat.GetValue<int>("NetPort"));
 		Assert.Throws<NullReferenceException>(() => dat.GetValue<int>("Missing"));
 		Assert.Equal(5, dat.GetOptionalValue("Missing", 5));
+		// attributes: one set on an element is a change, one on a path is created
+		dat.SetValue("NetPort", "kind", "plain");
+		Assert.True(dat.Changed);
+		dat.SetValue("NetPort/@unit", "tcp");
+		dat.Commit();
+		XmlCfgFile again = new XmlCfgFile(F("Machine.dat"));
+		Assert.Equal("plain", again.GetValue("NetPort", "kind", ""));
+		Assert.Equal("tcp", again.GetValue("NetPort", "unit", ""));
+
+		// a file that is not XML is an error; one in a missing folder reads the defaults
+		File.WriteAllText(F("bad.dat"), "<MachineSettings><NetPort>");
+		Assert.Contains("bad.dat", Assert.Throws<Exception>(() => new XmlCfgFile(F("bad.dat"))).Message);
+		Assert.Equal(7, new XmlCfgFile(F(Path.Combine("none", "x.dat"))).GetValue("NetPort", 7));
 	}
 
 	[Fact]

@@ -215,6 +215,7 @@ namespace Torvomex.Library
 					xSub = xAll.GetNamedItem(AttribName);
 				}
 				xSub.InnerText = NewValue;
+				m_HasChanged = true;
 				// all done: 
 				if (m_AutoSave)
 					Commit();
@@ -361,7 +362,7 @@ namespace Torvomex.Library
 					{
 						xSIdent = xpathSeg2.Groups[3].Value;
 						xSValue = xpathSeg2.Groups[4].Value;
-						xAIdent = xpathSeg2.Groups[5].Value;
+						xAIdent = xpathSeg.Groups[8].Value;
 
 						if (!String.IsNullOrEmpty(xAIdent))
 						{
@@ -858,13 +859,14 @@ namespace Torvomex.Library
 				m_FileExists = true;
 				m_RootName = xDoc.DocumentElement.Name; // fixup
 			}
-			catch (FileNotFoundException)
+			catch (IOException e) when (e is FileNotFoundException || e is DirectoryNotFoundException)
 			{
 				m_FileExists = false;
 				m_RootName = Path.GetFileNameWithoutExtension(FileSpec);
 			}
-			catch (System.Exception)
+			catch (System.Exception MlErr)
 			{
+				throw new Exception("Failed to load " + FileSpec + ": " + MlErr.Message, MlErr);
 			}
 			finally
 			{
