@@ -72,7 +72,7 @@ public class LibraryAppTests : IDisposable
 	[Fact]
 	public void TimersCountTasksRunAndAppSignalsReachSubscribers()
 	{
-		int ticks = 0, refreshed = 0;
+		int ticks = 0, refreshed = 0, tenths = 0, thirds = 0;
 		bool expired = false, timed = false;
 		CountDown cd = new CountDown(1, () => expired = true);
 		TimedEvent te = new TimedEvent(100, () => timed = true);
@@ -84,6 +84,8 @@ public class LibraryAppTests : IDisposable
 		cd.Start();
 		te.Start();
 		tasks.Add(task);
+		tasks.Add(new TimedTask(() => tenths++, 0.1));
+		tasks.Add(new TimedTask(() => thirds++, 0.3));
 		Assert.True(AppControl.Instance.SignalRefreshUI());
 		Assert.Equal(1, refreshed);
 		Thread.Sleep(1300);
@@ -94,6 +96,8 @@ public class LibraryAppTests : IDisposable
 		Assert.True(timed && te.Expired);
 		Assert.InRange(atStop, 4, 7);
 		Assert.Equal(atStop, ticks);
+		// 0.3 s is three ticks
+		Assert.InRange(thirds, (tenths - 1) / 3, tenths / 3);
 		AppControl.NotOneSecond(second);
 	}
 

@@ -90,99 +90,110 @@ namespace Torvomex.Library
 
         public void Add(TimeLogItem item, int storeAt)
         {
-            LoggerEntry newEntry = null;
-            bool found = false;
-
-            // Names match ignoring case, so re-adding an item with a differently cased name
-            // replaces the old entry rather than adding a second one.
-            foreach (LoggerEntry entry in m_itemSet)
+            lock (m_itemSet)
             {
-                if (entry.Item.Name.ToLower() == item.Name.ToLower())
+                LoggerEntry newEntry = null;
+                bool found = false;
+
+                // Names match ignoring case, so re-adding an item with a differently cased name
+                // replaces the old entry rather than adding a second one.
+                foreach (LoggerEntry entry in m_itemSet)
                 {
-                    newEntry = entry;
-                    found = true;
+                    if (entry.Item.Name.ToLower() == item.Name.ToLower())
+                    {
+                        newEntry = entry;
+                        found = true;
+                    }
                 }
+                if (!found)
+                    newEntry = new LoggerEntry();
+
+                // The stored total always overwrites the item's own count, so a re-added item
+                // continues from its last saved value.
+                item.InitialTotal = this.ReadTotal(item.Name);
+
+                newEntry.Item = item;
+                // With storeAt 60 an enabled item is saved about once a minute; storeAt of zero or
+                // less saves on every tick.
+                newEntry.NextStore = storeAt;
+                newEntry.StoreInterval = storeAt;
+                if (!found)
+                    m_itemSet.Add(newEntry);
+                // The timer starts with the first item added; Remove stops it again once the set is
+                // empty.
+                m_timer.Enabled = true;
             }
-            if (!found)
-                newEntry = new LoggerEntry();
-
-            // The stored total always overwrites the item's own count, so a re-added item
-            // continues from its last saved value.
-            item.InitialTotal = this.ReadTotal(item.Name);
-
-            newEntry.Item = item;
-            // With storeAt 60 an enabled item is saved about once a minute; storeAt of zero or
-            // less saves on every tick.
-            newEntry.NextStore = storeAt;
-            newEntry.StoreInterval = storeAt;
-            if (!found)
-                m_itemSet.Add(newEntry);
-            // The timer starts with the first item added; Remove stops it again once the set is
-            // empty.
-            m_timer.Enabled = true;
         }
 
         public void Remove(TimeLogItem item)
         {
-            foreach (LoggerEntry entry in m_itemSet)
+            lock (m_itemSet)
             {
-                if (entry.Item.Name.ToLower() == item.Name.ToLower())
+                foreach (LoggerEntry entry in m_itemSet)
                 {
-                    // This only updates the in-memory settings; nothing is committed here.
-                    WriteTotal(entry.Item.Name, Convert.ToInt32(entry.Item.Total.TotalSeconds));
-                    // Removing from the list ends the enumeration, so the break must follow
-                    // straight away.
-                    m_itemSet.Remove(entry);
-                    break;
+                    if (entry.Item.Name.ToLower() == item.Name.ToLower())
+                    {
+                        // This only updates the in-memory settings; nothing is committed here.
+                        WriteTotal(entry.Item.Name, Convert.ToInt32(entry.Item.Total.TotalSeconds));
+                        // Removing from the list ends the enumeration, so the break must follow
+                        // straight away.
+                        m_itemSet.Remove(entry);
+                        break;
+                    }
                 }
-            }
 
-            if (m_itemSet.Count <= 0)
-                m_timer.Enabled = false;
+                if (m_itemSet.Count <= 0)
+                    m_timer.Enabled = false;
+            }
         }
 
         public void StopAll()
         {
-
-            // The loop runs over a copy because entries are removed from the list inside it.
-            foreach (LoggerEntry entry in m_itemSet.ToArray())
+            lock (m_itemSet)
             {
-                entry.Item.Enabled = false;
-                WriteTotal(entry.Item.Name, Convert.ToInt32(entry.Item.Total.TotalSeconds));
+                // The loop runs over a copy because entries are removed from the list inside it.
+                foreach (LoggerEntry entry in m_itemSet.ToArray())
+                {
+                    entry.Item.Enabled = false;
+                    WriteTotal(entry.Item.Name, Convert.ToInt32(entry.Item.Total.TotalSeconds));
+                    m_TSF.Commit();
+                    m_itemSet.Remove(entry);
+                }
                 m_TSF.Commit();
-                m_itemSet.Remove(entry);
             }
-            m_TSF.Commit();
         }
 
         #region
 
         private void m_timer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            bool writeSave = false;
-
-            foreach (LoggerEntry entry in m_itemSet)
+            lock (m_itemSet)
             {
-                if (entry.Item.Enabled)
-                {
-                    entry.Item.Increment();
-                    // NextStore stops at zero, so an interval of zero or less never goes negative.
-                    if (entry.NextStore > 0)
-                        entry.NextStore--;
+                bool writeSave = false;
 
-                    if (entry.NextStore <= 0)
+                foreach (LoggerEntry entry in m_itemSet)
+                {
+                    if (entry.Item.Enabled)
                     {
-                        entry.NextStore = entry.StoreInterval;
-                        WriteTotal(entry.Item.Name, Convert.ToInt32(entry.Item.Total.TotalSeconds));
-                        writeSave = true;
+                        entry.Item.Increment();
+                        // NextStore stops at zero, so an interval of zero or less never goes negative.
+                        if (entry.NextStore > 0)
+                            entry.NextStore--;
+
+                        if (entry.NextStore <= 0)
+                        {
+                            entry.NextStore = entry.StoreInterval;
+                            WriteTotal(entry.Item.Name, Convert.ToInt32(entry.Item.Total.TotalSeconds));
+                            writeSave = true;
+                        }
                     }
                 }
-            }
 
-            // All totals due on this tick are written to disk by one commit.
-            if (writeSave)
-            {
-                m_TSF.Commit();
+                // All totals due on this tick are written to disk by one commit.
+                if (writeSave)
+                {
+                    m_TSF.Commit();
+                }
             }
         }
 

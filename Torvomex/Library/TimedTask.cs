@@ -48,7 +48,8 @@ namespace Torvomex.Library
             entry._Task = task;
             // Adding always enables the task, whatever its Enabled state was before.
             entry._Task.Enabled = true;
-            _TaskSet.Add(entry);
+            lock (_TaskSet)
+                _TaskSet.Add(entry);
         }
 
 
@@ -56,14 +57,15 @@ namespace Torvomex.Library
         {
             // Only the first entry holding this task is removed; break stops the enumeration right
             // after the list changes, which would otherwise throw.
-            foreach (TaskEntry entry in _TaskSet)
-            {
-                if (entry._Task == task)
+            lock (_TaskSet)
+                foreach (TaskEntry entry in _TaskSet)
                 {
-                    _TaskSet.Remove(entry);
-                    break;
+                    if (entry._Task == task)
+                    {
+                        _TaskSet.Remove(entry);
+                        break;
+                    }
                 }
-            }
         }
 
         public TimedTask GetTask(int index)
@@ -107,20 +109,23 @@ namespace Torvomex.Library
         void _Clock_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             // Runs on a thread-pool thread from System.Timers, not the thread that calls Add or
-            // Remove, and nothing here locks the list.
-            for (int iTask = 0; iTask < _TaskSet.Count; iTask++)
+            // Remove, so it walks a copy of the list taken under the lock they take.
+            TaskEntry[] tasks;
+            lock (_TaskSet)
+                tasks = _TaskSet.ToArray();
+            for (int iTask = 0; iTask < tasks.Length; iTask++)
             {
-                if (_TaskSet[iTask]._Task.Enabled)
+                if (tasks[iTask]._Task.Enabled)
                 {
-                    TaskEntry entry = _TaskSet[iTask];
+                    TaskEntry entry = tasks[iTask];
                     // Decrement first, then test, so a task with N ticks fires on the Nth elapsed
                     // tick after being added or last fired.
                     if (--entry._Remaining == 0)
                     {
                         // The count is reloaded from the current Interval before the action runs,
                         // so a changed Interval takes effect from the next cycle.
-                        _TaskSet[iTask]._Remaining = IntervalToPeriod(_TaskSet[iTask]._Task.Interval);
-                        _TaskSet[iTask]._Task.Action();
+                        tasks[iTask]._Remaining = IntervalToPeriod(tasks[iTask]._Task.Interval);
+                        tasks[iTask]._Task.Action();
                     }
                 }
             }
@@ -129,13 +134,13 @@ namespace Torvomex.Library
 
 
         /// <summary>
-        /// Converts seconds to whole 0.1 s ticks, truncating: 2.5 s gives 25 ticks, 0.05 s gives 0.
-        /// A result of 0 makes the decrement wrap to UInt32.MaxValue, so such a task effectively
-        /// never fires.
+        /// Converts seconds to the nearest whole 0.1 s tick: 2.5 s gives 25 ticks, 0.3 s gives 3,
+        /// 0.04 s gives 0. A result of 0 makes the decrement wrap to UInt32.MaxValue, so such a
+        /// task effectively never fires.
         /// </summary>
         private UInt32 IntervalToPeriod(double interval)
         {
-            return (UInt32)(interval / _Period);
+            return (UInt32)Math.Round(interval / _Period);
         }
 
 
