@@ -59,5 +59,9 @@ public class LibrarySITests
 		Assert.Equal(1.0, fit.Offset, 9);
 		Assert.Equal(2.0, fit.Xfrom(5), 9);
 		Assert.Equal(0.0, fit.SlopeUncertainty, 9);
+		// through the origin: Σxy/Σx²
+		fit.ZeroOffset = true;
+		Assert.Equal(34.0 / 14.0, fit.Slope, 9);
+		Assert.Equal(0.0, fit.Offset, 9);
 	}
 }

@@ -165,7 +165,7 @@ namespace Torvomex.Library
         public bool ZeroOffset
         {
             get => m_zeroOffset;
-            set => m_zeroOffset = value;
+            set { m_zeroOffset = value; _isCalculated = false; }
         }
 
         /// <summary>
@@ -228,13 +228,20 @@ namespace Torvomex.Library
                     sum_X2 += _x[i] * _x[i];
                 }
 
-                // Closed-form least squares: slope = (nΣxy − ΣxΣy)/(nΣx² − (Σx)²). If all x are
-                // equal the denominator is zero and the result is NaN or infinity. ZeroOffset is
-                // not consulted.
-                m_slope = (count * sum_XY - sum_X * sum_Y) / (count * sum_X2 - sum_X * sum_X);
-                // Offset = mean(y) − slope·mean(x). For points (0,1),(1,3) the slope is 2 and the
-                // offset is 1.
-                m_offset = sum_Y / count - m_slope * sum_X / count;
+                if (m_zeroOffset)
+                {
+                    // Through the origin: slope = Σxy/Σx², and the offset stays 0.
+                    m_slope = sum_XY / sum_X2;
+                }
+                else
+                {
+                    // Closed-form least squares: slope = (nΣxy − ΣxΣy)/(nΣx² − (Σx)²). If all x
+                    // are equal the denominator is zero and the result is NaN or infinity.
+                    m_slope = (count * sum_XY - sum_X * sum_Y) / (count * sum_X2 - sum_X * sum_X);
+                    // Offset = mean(y) − slope·mean(x). For points (0,1),(1,3) the slope is 2 and
+                    // the offset is 1.
+                    m_offset = sum_Y / count - m_slope * sum_X / count;
+                }
 
                 double reside = 0.0;
                 double sumSqr = 0.0;
@@ -249,15 +256,17 @@ namespace Torvomex.Library
                     }
 
                     // Residual standard error: the square root of the sum of squared residuals
-                    // divided by (n−2).
-                    reside = Math.Sqrt(sumSqr / (double)(count - 2));
+                    // divided by (n−2), or by (n−1) through the origin, where only the slope is
+                    // fitted.
+                    reside = Math.Sqrt(sumSqr / (double)(count - (m_zeroOffset ? 1UL : 2UL)));
 
-                    double Delta = (count * sum_X2 - sum_X * sum_X);
+                    double Delta = m_zeroOffset ? count * sum_X2 : (count * sum_X2 - sum_X * sum_X);
 
                     // σ_slope = s·√(n/Δ) and σ_offset = s·√(Σx²/Δ), where Δ is the slope
-                    // denominator.
+                    // denominator; through the origin σ_slope = s/√Σx² and the offset has none.
                     m_slopeErr = reside * Math.Sqrt(count / Delta);
-                    m_offsetErr = reside * Math.Sqrt(sum_X2 / Delta);
+                    if (!m_zeroOffset)
+                        m_offsetErr = reside * Math.Sqrt(sum_X2 / Delta);
                 }
             }
 
