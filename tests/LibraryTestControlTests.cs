@@ -35,6 +35,15 @@ public class LibraryTestControlTests
 			Assert.Equal(new[] { "HX100", "HX200" }, look.InjFamilyListFor(1).ToArray());
 			Assert.Equal("", look.InstructionsFor(1));
 
+			// then a plan in the Testplans folder itself
+			File.WriteAllText(Path.Combine(root, "HXtop.xml"), "<TestPlan/>");
+			look.RootFolder = root;
+			look.Prefix = "HX";
+			Assert.Equal(1, look.Match());
+			Assert.Equal(new[] { false }, look.IsCustomerList);
+			Assert.Equal(Path.Combine(root, "HXtop.xml"), look.TestplanFor(0));
+			Assert.Equal("", look.InstructionsFor(0));
+
 			// the docs folder found from the Testplans folder sits beside it
 			top.RootFolder = maker;
 			top.Prefix = "QZ range";

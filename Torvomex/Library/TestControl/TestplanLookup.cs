@@ -162,9 +162,9 @@ namespace Torvomex.Library.TestControl
 
                 m_manufacturerList = m_Match.FolderList;
                 m_injectorList = m_Match.FilenameList;
-                // This branch does not run the injector table, so the customer flags stay as the
-                // table last left them.
-                m_CustomerInjList = m_injtable.InjCustomerList;
+                // This branch does not run the injector table: the files found here are none of
+                // them from a customer folder.
+                m_CustomerInjList = new bool[m_injectorList.Length];
                 }
             else
                 {
@@ -193,7 +193,10 @@ namespace Torvomex.Library.TestControl
         //
         public string TestplanFor(int index)
         {
-        // The index refers to InjectorList from the last Match call, which is sorted by name.
+        // The index refers to InjectorList from the last Match call, which is sorted by name. After
+        // a Match on the top "Testplans" folder that list holds the files found in it.
+        if (m_injectorList == m_Match.FilenameList)
+            return (Path.GetFullPath(Path.Combine(m_rootFolder, m_injectorList[index])));
         return (Path.GetFullPath(m_injtable.TestplanFor(index)));
         }
         //
@@ -202,9 +205,9 @@ namespace Torvomex.Library.TestControl
         public string InstructionsFor(int index)
         {
         // The instructions name is joined to the docs folder, which is only set when Match last
-        // ran on the top "Testplans" folder.
+        // ran on the top "Testplans" folder. The files found in that folder have none.
         string fr = string.Empty;
-        if (m_injtable.InstructionsFor(index) != string.Empty)
+        if (m_injectorList != m_Match.FilenameList && m_injtable.InstructionsFor(index) != string.Empty)
             {
             fr = m_docsFolder;
             fr += m_injtable.InstructionsFor(index);
