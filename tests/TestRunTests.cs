@@ -247,6 +247,50 @@ public class TestRunTests : IDisposable
 	}
 
 	[Fact]
+	public void AnInterlockEndsTheStepAndTheSessionIsToldWhy()
+	{
+		UserSettings.AutoTest = false;
+		TestPlanA259v2 plan = OpenPlan(true, "Coil", "Delivery");
+		List<string> faults = new List<string>();
+		aTestSession.StepFaultFn heard = (sender, fault) => faults.Add(fault);
+		AppDat.TestSession.onStepFault += heard;
+		try
+		{
+			for (int i = 1; i <= 2; i++)
+			{
+				AppDat.TestSession.Select(i);
+				Press(2);
+				Until(() => false, 1);
+				// what the DAQ's system error event calls
+				if (i == 1) ((CoilStep)plan.GetStepAt(1)).SystemError();
+				else ((DeliveryStep)plan.GetStepAt(2)).SystemError();
+				Assert.True(Until(() => !AppDat.TestSession.StepActive, 10));
+				Assert.Equal(TestResultState.Failed, plan.GetStepAt(i).StepStatus);
+			}
+		}
+		finally { AppDat.TestSession.onStepFault -= heard; }
+		Assert.Equal(new[] { "@Interlock", "@Interlock" }, faults.ToArray());
+	}
+
+	[Fact]
+	public void TheResponseAverageIsKeptWhileTheResponseMoves()
+	{
+		OpenPlan(true, "Delivery");
+		DAQ daq = DAQ.Instance();
+		// injecting at 200 bar, where the board answers 400 us
+		Assert.True(daq.SendTStepSettings(new Natural(10, Natural.Units.count), new EventRate(1000, EventRate.Units.ipm),
+			new Pressure(200, Pressure.Units.bar), new Time(1, Time.Units.Milliseconds)));
+		Assert.True(Until(() => Math.Abs(daq.AvResponse.GetValueAs(Time.Units.MicroSeconds) - 400) < 1, 20));
+		Time steady = daq.AvResponse;
+		// with the injector off the board answers 0 us: the samples spread too much to be averaged
+		daq.DisableInjector();
+		Assert.True(Until(() => daq.Response.GetValueAs(Time.Units.MicroSeconds) == 0, 5));
+		int samples = 0;
+		Until(() => ++samples == 2, 5);
+		Assert.Equal(steady, daq.AvResponse);
+	}
+
+	[Fact]
 	public void AutoRunStopsAtAFailingStepWithAbortOnFailure()
 	{
 		UserSettings.AutoTest = true;
@@ -300,8 +344,8 @@ public class TestRunTests : IDisposable
 		Assert.False(AppDat.TestSession.Apply());
 
 		NOPStep nop = (NOPStep)plan.GetStepAt(1);
-		// Their stabilisation counts one millisecond a second.
-		nop.DurationDemand = new Time(2, Time.Units.Milliseconds);
+		// Their stabilisation counts a second a second.
+		nop.DurationDemand = new Time(2, Time.Units.Seconds);
 		nop.Execute(AppDat.TestSession);
 		Assert.True(Until(() => !nop.IsActive, 120));
 		Assert.NotEmpty(nop.ResultSet);
@@ -310,10 +354,21 @@ public class TestRunTests : IDisposable
 
 		AppDat.TestSession.Select(2);
 		MDPStep mdp = (MDPStep)plan.GetStepAt(2);
-		mdp.DurationDemand = new Time(2, Time.Units.Milliseconds);
+		mdp.DurationDemand = new Time(2, Time.Units.Seconds);
 		mdp.Execute(AppDat.TestSession);
 		Assert.True(Until(() => !mdp.IsActive, 120));
 		Assert.NotEmpty(mdp.ResultSet);
 		Assert.True(Find<Control>("MDPPane").Visible);
+
+		// J16: the points are saved with the results and read back
+		AppDat.ResultsAvailable = true;
+		Until(() => false, 1);
+		Press(8);
+		Find<ThTextField>("FileName").Text = "points";
+		Find<Button>("SaveBtn").PerformClick();
+		TestPlanA259v2 results = new TestPlanA259v2(Path.Combine(ProgEnviron.ResultsPath, "points.xml"));
+		Assert.True(results.Load());
+		Assert.Equal(nop.ResultSet.Count, ((NOPStep)results.GetStepAt(1)).ResultSet.Count);
+		Assert.Equal(mdp.ResultSet.Count, ((MDPStep)results.GetStepAt(2)).ResultSet.Count);
 	}
 }

@@ -1076,6 +1076,7 @@ namespace HEUI180
             m_AvPressureStore.Clear();
             m_AvResponseStore.Clear();
             m_RespStdDev.Reset();
+            m_AvResponse.SetValueTo(0);
             m_AvBkLeakFlowStore.Clear();
             m_AvSpillFlowStore.Clear();
             m_AvQuantityStore.Clear();
@@ -1083,7 +1084,8 @@ namespace HEUI180
 
             // After the buffers are cleared, each reader runs once, so the published averages hold
             // one fresh sample instead of old values. GetAvQuantity adds its sample only when a
-            // valid result is flagged, so the quantity average can stay empty.
+            // valid result is flagged, so the quantity average can stay empty; the response
+            // average stays 0 until enough steady samples have come in.
             this.AvPressure();
             this.FilterAvResponse();
             this.GetAvBkLeakFlow();
@@ -1194,7 +1196,6 @@ namespace HEUI180
         private Torvomex.Library.Time FilterAvResponse()
         {
             m_Response = m_acb.Injector.Response[0];
-            m_AvResponse = new Torvomex.Library.Time(m_RespStdDev.RollingAvgValue, Torvomex.Library.Time.Units.MicroSeconds);
 
             // A response below m_ResponseMin (100 us by default) is stored as zero, and that zero
             // still goes into the statistics. A reading of 60 us therefore adds a 0 us sample,
@@ -1211,7 +1212,8 @@ namespace HEUI180
             {   //Sample num>
                 // The filtered average is taken only when the spread of recent samples is below
                 // m_ResponseSD (20 us by default). With 5 samples of 300, 302, 298, 301 and 299
-                // us, the spread is about 1.6 us, so the roughly 300 us average is used.
+                // us, the spread is about 1.6 us, so the roughly 300 us average is used. A wider
+                // spread keeps the last average taken, or 0 after a reset.
                 if (m_RespStdDev.Value < m_ResponseSD)
                 {   //Std dev below requirement, so filter is allowing
                     m_AvResponse = new Torvomex.Library.Time(m_RespStdDev.RollingAvgValue, Torvomex.Library.Time.Units.MicroSeconds);

@@ -563,6 +563,12 @@ namespace HEUI180.TestPlanA259.v2
         private void ReportProgress()
         {
             // Invoked by the states through ReportInfo.
+            m_ErrorType = _workingDataSet.Error;
+            // The code is the enum's number and the text is its name after "@". For example,
+            // PressureTol gives 3 and "@PressureTol", and NoError gives 0 and "@NoError". Both are
+            // updated on every report, finished or not, before the session is told of an error.
+            m_ErrorCode.Value = (uint)Convert.ToUInt16(_workingDataSet.Error);
+            m_ErrorTxt.Value = "@" + Enum.GetName(typeof(ErrorType), Convert.ToInt16(_workingDataSet.Error));
             if (_workingDataSet.IsFinished)
             {
                 // Detached first, so no further tick, data or error event drives a finished
@@ -607,13 +613,6 @@ namespace HEUI180.TestPlanA259.v2
                 session.onReportProgress(percent, percent.ToString());               
 
             }
-            m_ErrorType = _workingDataSet.Error;
-            // The code is the enum's number and the text is its name after "@". For example,
-            // PressureTol gives 3 and "@PressureTol", and NoError gives 0 and "@NoError". Both are
-            // updated on every report, finished or not.
-            m_ErrorCode.Value = (uint)Convert.ToUInt16(_workingDataSet.Error);
-            m_ErrorTxt.Value = "@" + Enum.GetName(typeof(ErrorType), Convert.ToInt16(_workingDataSet.Error));
-
         }
 
 

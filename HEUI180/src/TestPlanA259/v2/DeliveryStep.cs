@@ -510,6 +510,11 @@ namespace HEUI180.TestPlanA259.v2
 
         private void ReportProgress()
         {
+            // The error fields are refreshed on every report, before the session is told of an
+            // error. ErrorTxt is "@" followed by the enum name, so Interlock gives "@Interlock".
+            m_ErrorType = _workingDataSet.Error;
+            m_ErrorCode.Value = Convert.ToUInt16(m_ErrorType);
+            m_ErrorTxt.Value = "@" + Enum.GetName(typeof(ErrorType), Convert.ToInt16(m_ErrorType));
             if (_workingDataSet.IsFinished)
             {
                 // Events are detached before the session is told the step ended, so no late
@@ -549,12 +554,6 @@ namespace HEUI180.TestPlanA259.v2
                 float progress = 100;
                 session.onReportProgress(progress, progress.ToString());
             }
-
-            // The error fields are refreshed on every report. ErrorTxt is "@" followed by the enum
-            // name, so Interlock gives "@Interlock".
-            m_ErrorType = _workingDataSet.Error;
-            m_ErrorCode.Value = Convert.ToUInt16(m_ErrorType);
-            m_ErrorTxt.Value = "@" + Enum.GetName(typeof(ErrorType), Convert.ToInt16(m_ErrorType));
         }
         #endregion
     }

@@ -164,7 +164,9 @@ namespace HEUI180.TestPlanA259.v2
             bool retVal = base.LoadResults(xfile, segAddr);
 
             String resAddr = BlockAddr.Combine(segAddr, "Results");
-            for (int i = 0; i < m_ResultSet.Count; i++)
+            // The points in the file replace those held.
+            m_ResultSet.Clear();
+            for (int i = 0; i < xfile.NumberOfNodesByPath(resAddr + N_DataPoint); i++)
             {
                 addr = BlockAddr.Indexed(resAddr, N_DataPoint, i + 1);
                 ResultPoint res = new ResultPoint();
@@ -473,6 +475,13 @@ namespace HEUI180.TestPlanA259.v2
         // Callback from the state machine
         void ReportProgress()
         {
+            // These error fields are updated on every callback, finished or not, before the
+            // session is told of an error. The text is the enum member name prefixed with "@",
+            // for example "@Interlock".
+            m_ErrorType = _workingDataSet.Error;
+            // Convert.ToUInt16 throws OverflowException if the error value is outside 0 to 65535.
+            m_ErrorCode.Value = (uint)Convert.ToUInt16((_workingDataSet.Error));
+            m_ErrorTxt.Value = "@" + System.Enum.GetName(typeof(ErrorType), (Convert.ToInt16(_workingDataSet.Error)));
             if (_workingDataSet.IsFinished)
             {
                 Teardown_MDP();
@@ -514,13 +523,6 @@ namespace HEUI180.TestPlanA259.v2
                 float percentComplete = (float)100.00;
                 session.onReportProgress(percentComplete, percentComplete.ToString());
             }
-
-            // These error fields are updated on every callback, finished or not. The text is the
-            // enum member name prefixed with "@", for example "@Interlock".
-            m_ErrorType = _workingDataSet.Error;
-            // Convert.ToUInt16 throws OverflowException if the error value is outside 0 to 65535.
-            m_ErrorCode.Value = (uint)Convert.ToUInt16((_workingDataSet.Error));
-            m_ErrorTxt.Value = "@" + System.Enum.GetName(typeof(ErrorType), (Convert.ToInt16(_workingDataSet.Error)));
         }
         #endregion        
     }

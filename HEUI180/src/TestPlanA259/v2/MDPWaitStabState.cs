@@ -70,9 +70,9 @@ namespace HEUI180.TestPlanA259.v2
 		/// <returns>The correct state of the state machine</returns>
 		public override MDPstate TimeStep()
 		{
-			// Each TimeStep counts as 1 ms, so a DelayTime of 500 ms takes 500 TimeSteps; a zero
-			// or negative DelayTime moves on at the first one.
-			m_data.DelayTimeRemaining -= new Time(1, Time.Units.Milliseconds);
+			// Each TimeStep, one a second, counts as 1 s, so a DelayTime of 5 s takes 5 TimeSteps;
+			// a zero or negative DelayTime moves on at the first one.
+			m_data.DelayTimeRemaining -= new Time(1, Time.Units.Seconds);
             if (m_data.DelayTimeRemaining <= new Time(0, Time.Units.Milliseconds))
             {
                 // Pressure is checked only once, when the delay has run out; readings during the

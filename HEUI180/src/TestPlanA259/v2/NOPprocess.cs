@@ -49,9 +49,9 @@ namespace HEUI180.TestPlanA259.v2
 
         public override NOPstate TimeStep()
         {
-            // Each call removes 1 ms from the remaining delay. The stability check runs only once
-            // the remaining delay reaches zero or goes below it.
-            m_data.DelayTimeRemaining -= new H.Time(1.0, H.Time.Units.Milliseconds);
+            // Each call, one a second, removes 1 s from the remaining delay. The stability check
+            // runs only once the remaining delay reaches zero or goes below it.
+            m_data.DelayTimeRemaining -= new H.Time(1.0, H.Time.Units.Seconds);
             
             if (m_data.DelayTimeRemaining > new H.Time(0.0, H.Time.Units.Milliseconds))
                 return this;
@@ -578,7 +578,9 @@ namespace HEUI180.TestPlanA259.v2
             string indexedaddr;
             string baddr = H.BlockAddr.Combine(segAddr, "Results");
 
-            for (int i = 0; i < m_ResultSet.Count; i++)
+            // The points in the file replace those held.
+            m_ResultSet.Clear();
+            for (int i = 0; i < xfile.NumberOfNodesByPath(baddr + N_DataPoint); i++)
             {
                 indexedaddr = H.BlockAddr.Indexed(baddr,
                                                   N_DataPoint,
@@ -843,6 +845,13 @@ namespace HEUI180.TestPlanA259.v2
 
         private void ReportProgress()
         {
+            // Error code and text are refreshed on every report, including reports made while the
+            // step is still running, before the session is told of an error. The text is the enum
+            // name prefixed with "@".
+            this.m_ErrorType = _workingDataSet.Error;
+            this.m_ErrorCode.Value = (UInt16)Convert.ToUInt16(_workingDataSet.Error);
+            this.m_ErrorTxt.Value = "@" + Enum.GetName(typeof(ErrorType), 
+                                                       Convert.ToInt16(_workingDataSet.Error));
 
             // Teardown runs only once the end state has set IsFinished. Until then every report
             // only updates progress.
@@ -895,15 +904,6 @@ namespace HEUI180.TestPlanA259.v2
                 float d = (100.0f);
                 session.onReportProgress(d, d.ToString());
             }
-
-
-
-            // Error code and text are refreshed on every report, including reports made while the
-            // step is still running. The text is the enum name prefixed with "@".
-            this.m_ErrorType = _workingDataSet.Error;
-            this.m_ErrorCode.Value = (UInt16)Convert.ToUInt16(_workingDataSet.Error);
-            this.m_ErrorTxt.Value = "@" + Enum.GetName(typeof(ErrorType), 
-                                                       Convert.ToInt16(_workingDataSet.Error));
         }
 
 
