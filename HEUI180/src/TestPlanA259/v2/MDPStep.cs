@@ -166,7 +166,8 @@ namespace HEUI180.TestPlanA259.v2
             String resAddr = BlockAddr.Combine(segAddr, "Results");
             // The points in the file replace those held.
             m_ResultSet.Clear();
-            for (int i = 0; i < xfile.NumberOfNodesByPath(resAddr + N_DataPoint); i++)
+            int points = xfile.NumberOfNodesByPath(resAddr + N_DataPoint);
+            for (int i = 0; i < points; i++)
             {
                 addr = BlockAddr.Indexed(resAddr, N_DataPoint, i + 1);
                 ResultPoint res = new ResultPoint();

@@ -580,7 +580,8 @@ namespace HEUI180.TestPlanA259.v2
 
             // The points in the file replace those held.
             m_ResultSet.Clear();
-            for (int i = 0; i < xfile.NumberOfNodesByPath(baddr + N_DataPoint); i++)
+            int points = xfile.NumberOfNodesByPath(baddr + N_DataPoint);
+            for (int i = 0; i < points; i++)
             {
                 indexedaddr = H.BlockAddr.Indexed(baddr,
                                                   N_DataPoint,
