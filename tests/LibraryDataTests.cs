@@ -24,6 +24,8 @@ public class LibraryDataTests : IDisposable
 		string step = BlockAddr.Single("Steps/", "Step");
 		cfg.SetValue(BlockAddr.ItemRef(step + "Rail", "Max"), new Pressure(1500, Pressure.Units.bar).ToStringRaw());
 		cfg.SetValue("NetPort", "10001");
+		// a new child joins the elements of its path that already stand
+		cfg.SetValue("Steps/Step/Rail/Min", "0");
 
 		XmlCfgFile back = new XmlCfgFile(F("Machine.dat"));
 		XmlHeader read = new XmlHeader();
@@ -35,6 +37,7 @@ public class LibraryDataTests : IDisposable
 		Assert.Equal(10001, back.GetValue("NetPort", 0));
 		Assert.Equal("192.168.0.1", back.GetValue("IPAddress", "192.168.0.1"));
 		Assert.True(back.DefaultUsed);
+		Assert.Equal(1, back.NumberOfNodes("Rail"));
 
 		XmlDatFile dat = new XmlDatFile(F("Machine.dat"));
 		Assert.Equal(10001, dat.GetValue<int>("NetPort"));
@@ -48,6 +51,11 @@ public class LibraryDataTests : IDisposable
 		XmlCfgFile again = new XmlCfgFile(F("Machine.dat"));
 		Assert.Equal("plain", again.GetValue("NetPort", "kind", ""));
 		Assert.Equal("tcp", again.GetValue("NetPort", "unit", ""));
+
+		// a one-step name on a new data file names its root
+		XmlDatFile fresh = new XmlDatFile(F("fresh.dat"));
+		fresh.SetValue("Count", "3");
+		Assert.Equal(3, fresh.GetValue<int>("//Count"));
 
 		// a file that is not XML is an error; one in a missing folder reads the defaults
 		File.WriteAllText(F("bad.dat"), "<MachineSettings><NetPort>");

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Globalization;
+using System.Threading;
 using System.Text;
 using Torvomex.Library;
 using Xunit;
@@ -105,6 +107,18 @@ public class LibraryDriversTests
 			Assert.True(acb1.IO.SetDigitalInLatchMode(0, 2));
 			Assert.Equal("59,Digital outputs ;0,2,\r", board.Received);
 			Assert.True(acb1.Injector.InjCycleLimit.InRange(1000));
+			// a D term goes out as the value set
+			acb1.VCV.DTerm = 2.5;
+			Assert.Equal("70,VCV D Term;2.5,\r", board.Received);
+			acb1.PCV.DTerm = 1.5;
+			Assert.Equal("74,PCV D Term;1.5,\r", board.Received);
+			// only the events sent become live, and event 5 may be sent alone
+			Assert.True(acb1.Injector.ModifyEvent(2, new Time(100, Time.Units.MicroSeconds), new Time(2000, Time.Units.MicroSeconds)));
+			Assert.True(acb1.Injector.SetEvents(2, 2));
+			Assert.Equal(10000, acb1.Injector.Width[0].GetValueAs(Time.Units.MicroSeconds), 6);
+			Assert.Equal(2000, acb1.Injector.Width[1].GetValueAs(Time.Units.MicroSeconds), 6);
+			Assert.True(acb1.Injector.SetEvents(5, 5));
+			Assert.Equal("5,0,0,", acb1.Injector.GetEvents(5, 5));
 		}
 		finally { board.Close(); }
 	}
@@ -112,9 +126,11 @@ public class LibraryDriversTests
 	[Fact]
 	public void Acb2FramesCommandsAndParsesReplies()
 	{
+		string fw = "V1.20";
 		Board board = new Board(cmd => cmd == 1
-			? "ACB2,V1.20,8021,Ready,1,0,0,0,0,0,0,0,0,0,24.1,1.5,12,0.8,2.5,40.5,1500.5,11.9,0.9,1.1,5,6,0.2,0.3,7.5,2,3,4,31,31.5,32,32.5,250,251,252,253,1234,1.25,1.5,1200,5.5,6.5"
-			: cmd == 12 ? "1480.5" : "OK");
+			? "ACB2," + fw + ",8021,Ready,1,0,0,0,0,0,0,0,0,0,24.1,1.5,12,0.8,2.5,40.5,1500.5,11.9,0.9,1.1,5,6,0.2,0.3,7.5,2,3,4,31,31.5,32,32.5,250,251,252,253,1234,1.25,1.5,1200,5.5,6.5"
+			: cmd == 12 ? "1480.5" : cmd == 24 ? "31.0,31.0,31.0" : cmd == 25 ? "100.5,200,300,400" : cmd == 27 ? "1.05,1.1" : "OK");
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 		try
 		{
 			ACB2 acb2 = new ACB2(board.Link) { Parameters = new ACB2_Parameters_101() };
@@ -135,8 +151,36 @@ public class LibraryDriversTests
 			Assert.True(acb2.Rail.RdRailPressure);
 			Assert.Equal(1480.5, acb2.Rail.RailPress.GetValueAs(Pressure.Units.bar), 6);
 			ErrorPaths(board, () => acb2.Rail.RdRailPressure);
+
+			// replies read the same where the machine writes decimals with a comma; a short reply is a failure
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			Assert.False(acb2.Injector.RdResistance);
+			Assert.Equal(30.85, acb2.Injector.resistance[0].GetValueAs(Resistance.Units.ohms), 6);
+			Assert.True(acb2.Injector.RdResponse);
+			Assert.Equal(100.5, acb2.Injector.Response[0].GetValueAs(Time.Units.MicroSeconds), 6);
+			Assert.True(acb2.Actuator_1.RdCurrentGain);
+			Assert.Equal(1.05, acb2.Actuator_1.CurrentGain, 6);
+			fw = "V1.05";
+			Assert.True(acb2.ReadFeedbackImage());
+			Assert.False(acb2.Injector.RdResistance);
+			Assert.Equal(31.0, acb2.Injector.resistance[0].GetValueAs(Resistance.Units.ohms), 6);
 		}
-		finally { board.Close(); }
+		finally { Thread.CurrentThread.CurrentCulture = culture; board.Close(); }
+	}
+
+	// P terms held to 0..1, the PCV D term to 0..50 and the PCV pressure lock to 0..7
+	private class NarrowPTerm : ACB2_Parameters_101
+	{
+		private class Narrow : ACB2_Limits_101
+		{
+			public Narrow()
+			{
+				_PCVPTerm = _VCVPTerm = new SIBounds<double>(1.0, 0.0);
+				_PCVDTerm = new SIBounds<double>(50.0, 0.0);
+				_PCVPressLockedTo = new SIBounds<uint>(7, 0);
+			}
+		}
+		public NarrowPTerm() { _Limits = new Narrow(); }
 	}
 
 	[Fact]
@@ -151,7 +195,27 @@ public class LibraryDriversTests
 			Assert.Equal(120, acb2.Actuator_1.Speed.GetValueAs(EventRate.Units.ipm), 6);
 			acb2.Actuator_1.Period = new Time(100, Time.Units.Milliseconds);
 			Assert.Equal("85,Actuator period;1,100\r", board.Received);
-			Assert.True(new ACB2_Limits_101().CycleCount.InRange(1000));
+			// period, frequency and speed follow each other
+			Assert.Equal(10, acb2.Actuator_1.CycleFrequency.GetValueAs(Frequency.Units.hertz), 6);
+			Assert.Equal(600, acb2.Actuator_1.Speed.GetValueAs(EventRate.Units.ipm), 6);
+			acb2.Actuator_1.CycleFrequency = new Frequency(4, Frequency.Units.hertz);
+			Assert.Equal(250, acb2.Actuator_1.Period.GetValueAs(Time.Units.Milliseconds), 6);
+			acb2.Actuator_1.Speed = new EventRate(300, EventRate.Units.ipm);
+			Assert.Equal(200, acb2.Actuator_1.Period.GetValueAs(Time.Units.Milliseconds), 6);
+			Assert.Equal(5, acb2.Actuator_1.CycleFrequency.GetValueAs(Frequency.Units.hertz), 6);
+			ACB2_Limits_101 limits = new ACB2_Limits_101();
+			Assert.True(limits.CycleCount.InRange(1000));
+			Assert.True(limits.InjTriggerDelay.InRange(new Time(500, Time.Units.MicroSeconds)) && limits.InjPulseWidth.InRange(new Time(500, Time.Units.MicroSeconds)) && limits.InjSelect.InRange(2));
+			Assert.True(acb2.Injector.IntTrigLimits.Upper);
+			// the rail offset is held to its own bounds, which go below zero
+			acb2.Rail.Offset = new Pressure(-50, Pressure.Units.bar);
+			Assert.Equal("94,Rail pressure offset;-50.0\r", board.Received);
+			// each loop term is held to its own bounds
+			acb2.Parameters = new NarrowPTerm();
+			acb2.PCV.ITerm = acb2.PCV.DTerm = acb2.VCV.ITerm = acb2.VCV.DTerm = 5;
+			Assert.True(acb2.PCV.ITerm == 5 && acb2.PCV.DTerm == 5 && acb2.VCV.ITerm == 5 && acb2.VCV.DTerm == 5);
+			Assert.Equal(50, acb2.PCV.DTermLimit.Upper);
+			Assert.Equal((uint)7, acb2.PCV.PressLockToLimit.Upper);
 			// channel 0 sets every channel
 			Assert.True(acb2.IO.SetDigitalInLatchMode(0, 2));
 			Assert.Equal("48,Digital outputs ;0,2\r", board.Received);

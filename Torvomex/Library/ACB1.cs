@@ -1488,7 +1488,7 @@ namespace Torvomex.Library
             /// <returns></returns>
             public bool SetEvents(uint StartEvent, uint EndEvent)
             {
-                if ((StartEvent > 0) && ((uint)StartEvent < m_TempDelay.Length) && (EndEvent >= StartEvent) && ((uint)EndEvent <= m_TempDelay.Length))
+                if ((StartEvent > 0) && ((uint)StartEvent <= m_TempDelay.Length) && (EndEvent >= StartEvent) && ((uint)EndEvent <= m_TempDelay.Length))
                 {
                     string TxPayload = null;
                     for (uint Event = StartEvent; Event <= EndEvent; Event++)
@@ -1499,10 +1499,12 @@ namespace Torvomex.Library
                     }
                     if (m_acb1.TalkToDevice(84, "Event data", TxPayload) == true)
                     {
-                        // On success the whole staged arrays are copied over the live ones, not
-                        // just the events that were sent.
-                        m_TempDelay.CopyTo(m_Delay, 0);                                     // make the updated events live
-                        m_TempWidth.CopyTo(m_Width, 0);                                     // make the updated events live
+                        // On success the events that were sent are copied over the live ones.
+                        for (uint Event = StartEvent; Event <= EndEvent; Event++)
+                        {
+                            m_Delay[Event - 1] = m_TempDelay[Event - 1];                    // make the updated events live
+                            m_Width[Event - 1] = m_TempWidth[Event - 1];
+                        }
                         return true;
                     }
                 }
@@ -1518,7 +1520,7 @@ namespace Torvomex.Library
             public string GetEvents(uint StartEvent, uint EndEvent)
             { 
                 string TxPayload = null;
-                if ((StartEvent > 0) && ((uint)StartEvent < m_TempDelay.Length) && (EndEvent >= StartEvent) && ((uint)EndEvent <= m_TempDelay.Length))
+                if ((StartEvent > 0) && ((uint)StartEvent <= m_TempDelay.Length) && (EndEvent >= StartEvent) && ((uint)EndEvent <= m_TempDelay.Length))
                 {
                     for (uint Event = StartEvent; Event <= EndEvent; Event++)
                     {
@@ -2382,7 +2384,7 @@ namespace Torvomex.Library
                 get { return m_DTerm; }
                 set
                 {
-                    if(m_acb1.TalkToDevice(70, "VCV D Term", m_acb1.VCV.DTerm.ToString("###.##"))  == true)
+                    if(m_acb1.TalkToDevice(70, "VCV D Term", value.ToString("###.##"))  == true)
                     {
                         m_DTerm = value;
                     }
@@ -3396,7 +3398,7 @@ namespace Torvomex.Library
                 get { return m_DTerm; }
                 set
                 {
-                    if (m_acb1.TalkToDevice(74, "PCV D Term", m_acb1.PCV.DTerm.ToString("###.##"))  == true)
+                    if (m_acb1.TalkToDevice(74, "PCV D Term", value.ToString("###.##"))  == true)
                     {
                         m_DTerm = value;
                     }

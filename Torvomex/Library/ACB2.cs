@@ -1013,7 +1013,7 @@ namespace Torvomex.Library
                 get { return m_Offset; }
                 set
                 {
-                    if (m_Limits.Demand.InRange(value))
+                    if (m_Limits.Offset.InRange(value))
                     {
 
                         if (m_acb2.TalkToDevice(94, "Rail pressure offset", value.GetValueAs(Pressure.Units.bar).ToString("##0.0", _enCulture)))
@@ -1272,7 +1272,7 @@ namespace Torvomex.Library
                     m_Limits.PressLockedTo = value.PCVPressLockedTo;
                     m_Limits.PTerm = value.PCVPTerm;
                     m_Limits.ITerm = value.PCVITerm;
-                    m_Limits.DTerm = value.PCVITerm;
+                    m_Limits.DTerm = value.PCVDTerm;
                 }
             }
             #endregion
@@ -1422,7 +1422,7 @@ namespace Torvomex.Library
                 get { return m_ITerm; }
                 set
                 {
-                    if (m_Limits.PTerm.InRange(value))
+                    if (m_Limits.ITerm.InRange(value))
                     {
                         if (m_acb2.TalkToDevice(73, "PCV PID I Term", value.ToString("##0.##", _enCulture)))
                             m_ITerm = value;
@@ -1434,7 +1434,7 @@ namespace Torvomex.Library
                 get { return m_DTerm; }
                 set
                 {
-                    if (m_Limits.PTerm.InRange(value))
+                    if (m_Limits.DTerm.InRange(value))
                     {
                         if (m_acb2.TalkToDevice(74, "PCV PID D Term", value.ToString("##0.##", _enCulture)))
                             m_DTerm = value;
@@ -1892,9 +1892,9 @@ namespace Torvomex.Library
                         // values, for example "31.0,31.0,31.0,31.0".
                         for (int i = 0; i < NumInjectors; i++)
                         {
-                            if (strs[i] != null)
+                            if (i < strs.Length)
                             {
-                                m_Resistance[i].SetValueTo(Convert.ToDouble(strs[i]), Resistance.Units.ohms);
+                                m_Resistance[i].SetValueTo(Convert.ToDouble(strs[i], _enCulture), Resistance.Units.ohms);
                                 m_Resistance[i] = FixResistanceForFirmware110(m_Resistance[i]);
                             }
                             else
@@ -1919,8 +1919,8 @@ namespace Torvomex.Library
                 double fwNumber =  0;
                 Resistance offset = new Resistance(0.15, Resistance.Units.ohms);
                 string strNum = Transforms.ExtractFloat(m_acb2.Board.FirmwareVersion);
-                // Parsed with the current culture, unlike the other fields.
-                if (!Double.TryParse(strNum, out fwNumber))
+                // Parsed with the fixed culture, like the other fields.
+                if (!Double.TryParse(strNum, NumberStyles.Float, _enCulture, out fwNumber))
                     fwNumber = 0;
                 // Rounding to 2 places makes 1.1000001 compare equal to 1.1 and not above it.
                 fwNumber = Math.Round(fwNumber,2);
@@ -1939,10 +1939,10 @@ namespace Torvomex.Library
                         string[] strs = sResponse.Split(',');
                         for (int i = 0; i < NumInjectors; i++)
                         {
-                            if (strs[i] != null)       // response=  100,200,300,400<CR>
+                            if (i < strs.Length)       // response=  100,200,300,400<CR>
                             {
                                 strs[i] = strs[i].Trim();
-                                m_Response[i].SetValueTo(Convert.ToDouble(strs[i]), Time.Units.MicroSeconds);
+                                m_Response[i].SetValueTo(Convert.ToDouble(strs[i], _enCulture), Time.Units.MicroSeconds);
                             }
                             else
                                 return false;
@@ -2292,10 +2292,12 @@ namespace Torvomex.Library
                     {
                         // Sent in whole ms. "######" rounds and writes 0 as empty.
                         double dValue = value.GetValueAs(Time.Units.Milliseconds);
-                        m_Frequency.SetValueTo(1.0 / dValue, Frequency.Units.hertz);
-                        m_Speed.SetValueTo(1.0 / dValue, EventRate.Units.ips);
                         if (m_acb2.TalkToDevice(85, "Actuator period", m_Chan.ToString("#") +"," + dValue.ToString("######", _enCulture)))
+                        {
                             m_Period = value;
+                            m_Frequency.SetValueTo(1000.0 / dValue, Frequency.Units.hertz);
+                            m_Speed.SetValueTo(1000.0 / dValue, EventRate.Units.ips);
+                        }
                     }
                 }
             }
@@ -2307,10 +2309,12 @@ namespace Torvomex.Library
                     if (m_Limits.InjFrequency.InRange(value))
                     {
                         double dValue = value.GetValueAs(Frequency.Units.hertz);
-                        m_Period.SetValueTo(1 / dValue, Time.Units.Milliseconds);
-                        m_Speed.SetValueTo(dValue, EventRate.Units.ips);
                         if (m_acb2.TalkToDevice(86, "Actuator frequency", m_Chan.ToString("#") + "," + dValue.ToString("##.##",_enCulture)))
+                        {
                             m_Frequency = value;
+                            m_Period.SetValueTo(1000.0 / dValue, Time.Units.Milliseconds);
+                            m_Speed.SetValueTo(dValue, EventRate.Units.ips);
+                        }
                     }
                 }
             }
@@ -2323,10 +2327,12 @@ namespace Torvomex.Library
                     if (m_Limits.InjSpeed.InRange(value))
                     {
                         double dValue = value.GetValueAs(EventRate.Units.ipm);
-                        m_Period.SetValueTo(1 / dValue, Time.Units.Milliseconds); ;
-                        m_Frequency.SetValueTo(1 / dValue, Frequency.Units.hertz);
                         if (m_acb2.TalkToDevice(87, "Actuator speed", m_Chan.ToString("#") + "," + dValue.ToString("####", _enCulture)))
+                        {
                             m_Speed = value;
+                            m_Period.SetValueTo(60000.0 / dValue, Time.Units.Milliseconds);
+                            m_Frequency.SetValueTo(dValue / 60.0, Frequency.Units.hertz);
+                        }
                     }
                 }
             }
@@ -2341,7 +2347,7 @@ namespace Torvomex.Library
                         string[] strs = sResponse.Split(',');
                         // The reply lists the gains by channel: channel 1 takes element 0, channel
                         // 2 takes element 1.
-                        m_CurrentGain = Convert.ToDouble(strs[m_Chan-1]);
+                        m_CurrentGain = Convert.ToDouble(strs[m_Chan-1], _enCulture);
                         return true;
                     }
                     return false;
@@ -3318,7 +3324,7 @@ namespace Torvomex.Library
                 get { return m_ITerm; }
                 set 
                 {
-                    if (m_Limits.PTerm.InRange(value))
+                    if (m_Limits.ITerm.InRange(value))
                     {
                         if (m_acb2.TalkToDevice(69, "VCV PID I Term", value.ToString("##0.##", _enCulture)))
                             m_ITerm = value;
@@ -3330,7 +3336,7 @@ namespace Torvomex.Library
                 get { return m_DTerm; }
                 set 
                 {
-                    if (m_Limits.PTerm.InRange(value))
+                    if (m_Limits.DTerm.InRange(value))
                     {
                         if (m_acb2.TalkToDevice(70, "VCV PID D Term", value.ToString("##0.##", _enCulture)))
                             m_DTerm = value;

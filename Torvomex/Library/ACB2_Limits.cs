@@ -273,7 +273,7 @@ namespace Torvomex.Library
         /// </summary>
         public SIBounds<uint> PCVPressLockedTo
         {
-            get { return _VCVPressLockedTo; }
+            get { return _PCVPressLockedTo; }
         }
 
         /// <summary>
@@ -745,6 +745,12 @@ namespace Torvomex.Library
             this._ResponseStartLimits = new SIBounds<uint>(4, 0);
             // A gain of 0.80..1.20 allows up to ±20% around the default of 1.00.
             this._InjCurrentGainDemand = new SIBounds<double>(1.20, 0.80);
+            // The trigger delay and pulse width take the delay and width bounds above, the
+            // injector selection the selection bounds, and the trigger is internal or not.
+            this._InjTriggerDelay = new SIBounds<Time>(new Time(1000000.0, Time.Units.MicroSeconds), new Time(0.0, Time.Units.MicroSeconds));
+            this._InjPulseWidth = new SIBounds<Time>(new Time(22000.0, Time.Units.MicroSeconds), new Time(100.0, Time.Units.MicroSeconds));
+            this._InjSelect = new SIBounds<uint>(4, 0);
+            this._InternalTrigger = new SIBounds<bool>(true, false);
             // Analogue input index 0 or 1.
             this._AnalogueInFeedback = new SIBounds<uint>(1, 0);
             // Injector drive supply bounds of 0..185 V.

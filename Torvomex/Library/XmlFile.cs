@@ -289,10 +289,19 @@ namespace Torvomex.Library
 					loopstart = 1;
 			}
 
+			// the new branch starts below the deepest element of the path that already stands
+			XmlNode parent = xDoc.DocumentElement;
+			for (; loopstart < names.Length - 1 && parent.SelectSingleNode(names[loopstart]) != null; ++loopstart)
+				parent = parent.SelectSingleNode(names[loopstart]);
+
 			for (int jj = loopstart; jj < names.Length - 1; ++jj)
 				newElt[jj].AppendChild(newElt[jj + 1]);
 
-			xDoc.DocumentElement.AppendChild(newElt[loopstart]);
+			// a one-step path on an empty document names the root itself
+			if (loopstart < names.Length)
+				parent.AppendChild(newElt[loopstart]);
+			else
+				parent.InnerText = NewValue;
 		}
 
 		#endregion
@@ -700,8 +709,9 @@ namespace Torvomex.Library
 		/// </summary>
 		~XmlDatFile()
 		{
+			// A failed write is dropped here: a throw on the finalizer thread ends the process.
 			if (m_HasChanged)
-				Commit();
+				try { Commit(); } catch (Exception) { }
 		}
 
 		#endregion
@@ -877,8 +887,9 @@ namespace Torvomex.Library
 		// destructor
 		~XmlCfgFile()
 		{
+			// A failed write is dropped here: a throw on the finalizer thread ends the process.
 			if (m_HasChanged)
-				Commit();
+				try { Commit(); } catch (Exception) { }
 		}
 
 		#region Get:

@@ -69,8 +69,8 @@ namespace Torvomex.Library.Crypto
 			if (m_HasChanged)
 			{
 				m_HasChanged = false;
-				DoEncrypt();
-				base.Commit();
+				// A failed write is dropped here: a throw on the finalizer thread ends the process.
+				try { DoEncrypt(); base.Commit(); } catch (Exception) { }
 			}
 		}
 
