@@ -271,13 +271,15 @@ public class ScreensTests
 			grid.Rows[0].Cells[1].Value = "Acme Diesel";
 			Application.DoEvents();
 			// on the screen, the first row's caption cell, not the panel picture behind the grid, and
-			// text drawn in it ("Owner name") and in its value cell
-			using (System.Drawing.Bitmap screen = new System.Drawing.Bitmap(grid.Width, grid.Height))
+			// text drawn in it ("Owner name") and in its value cell; the grid's part that the screen holds, as its
+			// width follows the fonts found
+			System.Drawing.Rectangle shown = System.Drawing.Rectangle.Intersect(grid.RectangleToScreen(new System.Drawing.Rectangle(System.Drawing.Point.Empty, grid.Size)), Screen.PrimaryScreen.Bounds);
+			using (System.Drawing.Bitmap screen = new System.Drawing.Bitmap(shown.Width, shown.Height))
 			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(screen))
 			{
-				g.CopyFromScreen(grid.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, screen.Size);
+				g.CopyFromScreen(shown.Location, System.Drawing.Point.Empty, screen.Size);
 				Assert.Equal(System.Drawing.Color.AliceBlue.ToArgb(), screen.GetPixel(5, 5).ToArgb());
-				Assert.All(new[] { 0, 1 }.Select(column => grid.GetCellDisplayRectangle(column, 0, false)), cell => Assert.Contains(
+				Assert.All(new[] { 0, 1 }.Select(column => System.Drawing.Rectangle.Intersect(grid.GetCellDisplayRectangle(column, 0, false), new System.Drawing.Rectangle(System.Drawing.Point.Empty, screen.Size))), cell => Assert.Contains(
 					Enumerable.Range(cell.Left, cell.Width).SelectMany(x => Enumerable.Range(cell.Top, cell.Height).Select(y => screen.GetPixel(x, y))), c => c.R + c.G + c.B < 450));
 			}
 			typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
