@@ -747,9 +747,9 @@ namespace Torvomex.Library
             this._InjCurrentGainDemand = new SIBounds<double>(1.20, 0.80);
             // The trigger delay and pulse width take the delay and width bounds above, the
             // injector selection the selection bounds, and the trigger is internal or not.
-            this._InjTriggerDelay = new SIBounds<Time>(new Time(1000000.0, Time.Units.MicroSeconds), new Time(0.0, Time.Units.MicroSeconds));
-            this._InjPulseWidth = new SIBounds<Time>(new Time(22000.0, Time.Units.MicroSeconds), new Time(100.0, Time.Units.MicroSeconds));
-            this._InjSelect = new SIBounds<uint>(4, 0);
+            this._InjTriggerDelay = this._InjDelay;
+            this._InjPulseWidth = this._InjWidth;
+            this._InjSelect = this._SelectLimits;
             this._InternalTrigger = new SIBounds<bool>(true, false);
             // Analogue input index 0 or 1.
             this._AnalogueInFeedback = new SIBounds<uint>(1, 0);
